@@ -13,7 +13,7 @@ namespace PaperCraft
     /// Score screen for one to four players: shows one top-ten table per player count, paged with
     /// the first player's pad, and reads and writes the tables through the save device.
     /// </summary>
-    class HighScores : Game
+    class HighScores
     {
         public bool Exit
         {
