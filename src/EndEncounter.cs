@@ -732,6 +732,8 @@ namespace PaperCraft
                 rank = 0;
                 ties = 0;
 
+                b.C_Total = b.C_ShotsFiredBonus + b.C_ShotsHitBonus + b.C_AccuracyBonus + b.C_DamageDealtBonus +
+                    b.C_MomentumBonus + b.C_DamageTakenBonus + b.C_EnemiesKilledBonus;
                 PlayerBonuses.Add(b);
             }
 

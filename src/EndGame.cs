@@ -159,6 +159,7 @@ namespace PaperCraft
         public void Update( GameTime gameTime )
         {
             float Delta = ( float ) (gameTime.ElapsedGameTime.TotalSeconds);
+            HandleInput();
 
             // Nothing turns and no beam charges until the fade counter has run out; the beams
             // still scroll and damage ships meanwhile.
@@ -513,7 +514,7 @@ namespace PaperCraft
             PressedStart = new bool[4] { true, true, true, true };
 
             FadeIn = 8.0f;
-            FadeIn = 8.0f;
+            DisplayScores = false;
 
             Rotation = 0;
             RotationSpeed = 0;

@@ -522,7 +522,7 @@ namespace PaperCraft {
                         else
                             m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.enemyType, enemy.ShipColor);
 
-                        for (int j = 0; j < staticMembers.NumberOfMomentumPUs(enemy.enemyType); ++j)
+                        for (int j = 0, count = staticMembers.NumberOfMomentumPUs(enemy.enemyType); j < count; ++j)
                             m_Powerups.AddPowerup(enemy.CenterPosition);
 
                         //  Remove the enemy
@@ -583,9 +583,8 @@ namespace PaperCraft {
                     // Each wave launches six missiles, each turned π/6 further than the last,
                     // which makes a full half-turn fan starting at Direction.
                     for (int i = 0; i < 6; ++i) {
-                        // Random(Count-1) picks the target index. With a single enemy this asks
-                        // for Random(0).
-                        int random = staticMembers.Random(m_Phase.Enemies.Count-1);
+                        // Random(Count) picks the target index, any enemy of the wave.
+                        int random = staticMembers.Random(m_Phase.Enemies.Count);
                         m_Missiles.AddPlayerMissile(player.Position + m_vPlayer, m_Phase.Enemies[random], rotationOffset, player.ShipColor, index);
 
                         rotationOffset += (float)(Math.PI / 6.0f);
@@ -682,7 +681,7 @@ namespace PaperCraft {
                         else
                             m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.enemyType, enemy.ShipColor);
 
-                        for (int i = 0; i < staticMembers.NumberOfMomentumPUs(enemy.enemyType); ++i)
+                        for (int i = 0, count = staticMembers.NumberOfMomentumPUs(enemy.enemyType); i < count; ++i)
                         {
                             m_Powerups.AddPowerup(enemy.CenterPosition);
                         }
@@ -821,9 +820,7 @@ namespace PaperCraft {
                                     enemy.Update(gameTime, player.PrimaryCD.Center, Direction);
                                 } else {
                                     int index = GetPlayerTarget();
-                                    // This casts a list position to PlayerIndex, which matches
-                                    // player.Index only when list order follows controller order.
-                                    enemy.Target = (PlayerIndex)index;
+                                    enemy.Target = Players[index].Index;
                                     enemy.Update(gameTime, Players[index].PrimaryCD.Center, Direction);
                                 }
                                 break;
@@ -1082,9 +1079,8 @@ namespace PaperCraft {
                             if (vampire.TurretConfiguration == TurretConfig.Beam) {
                                 if (vampire.WithinRange) {
                                     vamp = true;
-                                    // Unlike the battleship, a vampire ticks when CheckCannon is
-                                    // non-zero. Momentum is drained before shield or health.
-                                    if (vampire.CheckCannon != 0.0f) {
+                                    // Momentum is drained before shield or health.
+                                    if (vampire.CheckCannon == 0.0f) {
                                         vampire.CheckCannon = vampire.ResetCannon;
 
                                         if (player.Momentum > 0) {
@@ -1156,7 +1152,7 @@ namespace PaperCraft {
                             else
                                 m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.enemyType, enemy.ShipColor);
 
-                            for (int k = 0; k < staticMembers.NumberOfMomentumPUs(enemy.enemyType); ++k)
+                            for (int k = 0, count = staticMembers.NumberOfMomentumPUs(enemy.enemyType); k < count; ++k)
                             {
                                 m_Powerups.AddPowerup(enemy.PrimaryCD.Center);
                             }
@@ -1273,7 +1269,7 @@ namespace PaperCraft {
                             else
                                 m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.enemyType, enemy.ShipColor);
 
-                            for (int k = 0; k < staticMembers.NumberOfMomentumPUs(enemy.enemyType); ++k)
+                            for (int k = 0, count = staticMembers.NumberOfMomentumPUs(enemy.enemyType); k < count; ++k)
                             {
                                 m_Powerups.AddPowerup(enemy.CenterPosition);
                             }

@@ -2578,7 +2578,7 @@ namespace PaperCraft
                 }
                 
                 // Reset the Image position on the screen
-                Position.Y += m_tWater.Width;
+                Position.Y += m_tWater.Height;
             }
             else if (m_vPlayerDirection.Y < 0 && Position.Y > 0)
             {

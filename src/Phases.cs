@@ -225,7 +225,7 @@ namespace PaperCraft
             m_tShip_Vampire = m_Content.Load<Texture2D>("Sprites/Vampire/Vampire");
             m_tShip_Carrier = m_Content.Load<Texture2D>("Sprites/Carrier");
             m_tStructure_SmallCannon = m_Content.Load<Texture2D>("RefineryBattle/TurretWithCannon");
-            m_tHitBox = m_Content.Load<Texture2D>("Overlays/WhiteDot");
+            m_tHitBox = m_Content.Load<Texture2D>("Overlays/whiteDot");
             m_tBattleshipBeamCannon = m_Content.Load<Texture2D>("Bullets/redBeam");
             m_tVampireBeamCannon = m_Content.Load<Texture2D>("Bullets/vampBeam");
 

@@ -331,6 +331,7 @@ namespace PaperCraft
                     m_Audio.LoadPlayerSounds();
                     m_Audio.LoadPlayerSkillSounds();
                     m_Audio.LoadEnemyBowlerSounds();
+                    m_Audio.LoadEnemyArcSounds();
                     m_Audio.LoadEnemyHulkSounds();
                     m_Audio.LoadEnemyBattleShipSounds();
                     m_Audio.LoadOtherLevelSounds();
@@ -1242,6 +1243,9 @@ namespace PaperCraft
 
                     // Opening the tac triangle editor switches the screen. SetLoadingStatus puts
                     // GAME and TACTRIANGLE in the same group, so no content reload happens.
+                    foreach (Player player in m_Players.PlayerList)
+                        if (player.bWantsToUseTacTriangle && !tacTriangle.Enabled)
+                            tacTriangle.Enable();
                     if (tacTriangle.Enabled)
                     {
                         foreach (Player player in m_Players.PlayerList)
@@ -2750,6 +2754,8 @@ namespace PaperCraft
                 vQuit.X -= (m_tDiedQuit.Width - 10);
                 vQuit.Y -= size.Y;
                 vQuit.Y += m_tDiedOverlay.Height / 2 + m_tDiedQuit.Height - 10;
+                spriteBatch.Draw(m_tDiedRetry, vRetry, Color.White);
+                spriteBatch.Draw(m_tDiedQuit, vQuit, Color.White);
             }
 
             // FadeOut is used as a 0 to 1 alpha. The base approach image is shown when the

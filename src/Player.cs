@@ -1020,6 +1020,10 @@ namespace PaperCraft
             // Get and update joystick movement.
             GamePadState gamePadState = GamePad.GetState(Index);
             UpdateThumbsticks(gamePadState);
+            if (gamePadState.IsButtonDown(Buttons.Back))
+            {
+                m_bWantsToUseTacTriangle = true;
+            }
             
             // Reset Bullet Firing.
             m_bIsFiring = false;

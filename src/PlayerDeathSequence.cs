@@ -338,12 +338,11 @@ namespace PaperCraft
                                     break;
 
                                 case ButtonOptions.Y:
-                                    // This case has no break after a failure, so the right-button
-                                    // check below still runs on the cleared current icon.
                                     if (b.PressedA || b.PressedB || b.PressedX)
                                     {
                                         player.MissionScore -= 10000;
                                         Failed(m_lCurrentDB[i].DeathIndex);
+                                        break;
                                     }
                                     if (b.PressedY)
                                     {

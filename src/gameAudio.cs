@@ -592,7 +592,7 @@ namespace PaperCraft
             snd = new SndEffect();
             soundEffect = content.Load<SoundEffect>("Sounds/Refinery/ShieldDestroyed");
             snd.Sound = soundEffect;
-            snd.Type = audioType.REFINERY_STRUCTURE_DESTROYED;
+            snd.Type = audioType.REFINERY_SHIELD_DESTROYED;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
