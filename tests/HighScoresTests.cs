@@ -43,7 +43,9 @@ namespace PaperCraft.Tests
         {
             NewDevice();
             new HighScores(null, NewPlayers(1234)).SaveGame();
-            new HighScores(null, NewPlayers(50, 70)).SaveGame();
+            HighScores second = new HighScores(null, NewPlayers(50, 70));
+            second.LoadScores();
+            second.SaveGame();
 
             HighScores next = new HighScores(null, NewPlayers());
             Assert.False(next.LoadScores());

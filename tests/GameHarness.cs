@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Reflection;
+using EasyStorage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+namespace PaperCraft.Tests
+{
+    /// <summary>
+    /// The real game, stepped frame by frame with a fixed 60 Hz clock, its pads set by the test.
+    /// </summary>
+    class TestGame : PlatformerGame
+    {
+        static readonly TimeSpan Frame = TimeSpan.FromTicks(166666);
+        TimeSpan m_Total;
+
+        public TestGame()
+        {
+            SaveDevice.RootDirectory = Directory.CreateTempSubdirectory().FullName;
+            DeviceManagement.SaveDevice = null;
+            for (int i = 0; i < 4; i++)
+                GamePad.SetTestState((PlayerIndex)i, new GamePadState());
+            RunOneFrame();
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            platform.GetType().GetProperty("IsActive").SetValue(platform, true);
+        }
+
+        public void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                m_Total += Frame;
+                GameTime time = new GameTime(m_Total, Frame);
+                Update(time);
+                Draw(time);
+            }
+        }
+
+        /// <summary>
+        /// Steps until the screen reads as wanted, or fails after the given frames.
+        /// </summary>
+        public void StepUntil(Func<bool> done, int frames = 600)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+                Step();
+            if (!done())
+                throw new Exception("still on " + Screen + " after " + frames + " frames");
+        }
+
+        /// <summary>
+        /// Holds the pad's buttons and sticks for some frames, then lets go for some frames.
+        /// </summary>
+        public void Press(PlayerIndex pad, Buttons buttons, int held = 2, int released = 2, Vector2 left = default(Vector2), Vector2 right = default(Vector2), float trigger = 0)
+        {
+            GamePad.SetTestState(pad, new GamePadState(new GamePadThumbSticks(left, right), new GamePadTriggers(trigger, 0),
+                new GamePadButtons(buttons), new GamePadDPad()));
+            Step(held);
+            GamePad.SetTestState(pad, new GamePadState(new GamePadThumbSticks(), new GamePadTriggers(),
+                new GamePadButtons(), new GamePadDPad()));
+            Step(released);
+        }
+
+        public T Field<T>(string name)
+        {
+            return (T)typeof(PlatformerGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+        }
+
+        public void SetField(string name, object value)
+        {
+            typeof(PlatformerGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, value);
+        }
+
+        internal ScreenOptions Screen
+        {
+            get { return Field<ScreenOptions>("screen"); }
+        }
+
+        internal Players Players
+        {
+            get { return Field<Players>("m_Players"); }
+        }
+
+        /// <summary>
+        /// Passes the logo and joins the given pad as lead on the main menu.
+        /// </summary>
+        public void JoinLead(PlayerIndex pad = PlayerIndex.One)
+        {
+            Press(pad, Buttons.A);
+            StepUntil(() => Screen == ScreenOptions.MAIN_MENU && !Field<bool>("loadScreen"));
+            Press(pad, Buttons.Start, 2, 10);
+        }
+
+        /// <summary>
+        /// Clears the pads but keeps the game: MonoGame's OpenAL sound cannot start again in a
+        /// process once a game has shut it down.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            for (int i = 0; i < 4; i++)
+                GamePad.SetTestState((PlayerIndex)i, null);
+        }
+    }
+}
