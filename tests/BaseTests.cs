@@ -1,0 +1,233 @@
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace PaperCraft.Tests
+{
+    /// <summary>
+    /// The jobs played at the base: the map, the store and the end of the game.
+    /// </summary>
+    public class BaseTests
+    {
+        static T Get<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(owner);
+        }
+
+        static void Set(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(owner, value);
+        }
+
+        static void StepUntilLoaded(TestGame game, ScreenOptions screen)
+        {
+            game.StepUntil(() => game.Screen == screen && !game.Field<bool>("loadScreen"));
+        }
+
+        /// <summary>
+        /// Joins the lead (and the other pads) on the main menu, starts a new game and pages the
+        /// ship tutorial.
+        /// </summary>
+        static TestGame NewGame(params PlayerIndex[] others)
+        {
+            TestGame game = new TestGame();
+            game.JoinLead();
+            game.Press(PlayerIndex.One, Buttons.A);
+            StepUntilLoaded(game, ScreenOptions.NEW_GAME);
+            foreach (PlayerIndex pad in others)
+            {
+                game.Press(pad, Buttons.A, 2, 20);
+                game.Press(pad, Buttons.A, 2, 20);
+            }
+            game.Press(PlayerIndex.One, Buttons.A, 2, 20);
+            game.Press(PlayerIndex.One, Buttons.Start);
+            StepUntilLoaded(game, ScreenOptions.GAME);
+            game.Press(PlayerIndex.One, Buttons.A);
+            game.Press(PlayerIndex.One, Buttons.A);
+            Assert.True(game.Field<bool>("m_bTutorialShip"));
+            return game;
+        }
+
+        /// <summary>
+        /// Goes from the mission to the store, as the lead's X does once every ship is down, and
+        /// pages the store tutorial.
+        /// </summary>
+        static void QuitToStore(TestGame game)
+        {
+            game.SetField("nextScreen", ScreenOptions.STORE);
+            StepUntilLoaded(game, ScreenOptions.STORE);
+            for (int i = 0; i < 4 && !game.Field<bool>("m_bTutorialStore"); i++)
+                game.Press(PlayerIndex.One, Buttons.A);
+            Assert.True(game.Field<bool>("m_bTutorialStore"));
+        }
+
+        [Fact]
+        public void MapStickPicksARefineryAndALaunchesTowardIt()
+        {
+            using (TestGame game = NewGame())
+            {
+                QuitToStore(game);
+                game.Press(PlayerIndex.One, Buttons.Y);
+                StepUntilLoaded(game, ScreenOptions.MAP);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("m_bTutorialMap"));
+
+                Refinery map = game.Field<Refinery>("m_Refineries");
+                Player lead = game.Players.PlayerList[0];
+                Assert.Equal(180, lead.Fuel);
+
+                // A with nothing selected does nothing.
+                game.Press(PlayerIndex.One, Buttons.A, 2, 10);
+                Assert.Equal(ScreenOptions.MAP, game.Screen);
+                Assert.DoesNotContain(map.m_lLocations, l => l.SelectedLocation);
+
+                // The stick to the right picks the level 1 refinery east of the base.
+                game.Press(PlayerIndex.One, Buttons.None, 2, 20, new Vector2(1, 0));
+                Refinery.Location target = Assert.Single(map.m_lLocations, l => l.SelectedLocation);
+                Assert.Equal(new Vector2(437, 315), target.Position);
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                StepUntilLoaded(game, ScreenOptions.GAME);
+                Map course = game.Field<Map>("m_Map");
+                Assert.Equal(Vector2.Distance(new Vector2(361, 312), target.Position), course.TotalDistance, 2);
+
+                // The encounter ends at the refinery; the lead's A steps through the results.
+                game.SetField("nextScreen", ScreenOptions.ENDENCOUNTER);
+                StepUntilLoaded(game, ScreenOptions.ENDENCOUNTER);
+                for (int i = 0; i < 5 && game.Screen == ScreenOptions.ENDENCOUNTER; i++)
+                    game.Press(PlayerIndex.One, Buttons.A, 2, 10);
+                StepUntilLoaded(game, ScreenOptions.MAP);
+                Assert.Equal(180 - course.TotalDistance, lead.Fuel, 2);
+                Assert.True(target.CurrentLocation);
+
+                // Y away from the base does nothing.
+                game.Press(PlayerIndex.One, Buttons.Y, 2, 10);
+                Assert.Equal(ScreenOptions.MAP, game.Screen);
+                Assert.Equal(ScreenOptions.MAP, game.Field<ScreenOptions>("nextScreen"));
+            }
+        }
+
+        [Fact]
+        public void StoreBuysWithCashOrTechPointsAndBUndoes()
+        {
+            using (TestGame game = NewGame(PlayerIndex.Two))
+            {
+                game.SetField("m_nCargo", 1000f);
+                game.Players.PlayerList[1].TechPoints = 1;
+                QuitToStore(game);
+                Store store = game.Field<Store>("m_Store");
+                StoreValues lead = store.m_PlayerItems[0];
+                StoreValues second = store.m_PlayerItems[1];
+                Assert.Equal(eStoreSelection.FUEL_TANK, lead.StoreSelection);
+                Assert.Equal("Cost: 250 Cash", lead.Cost);
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(360, lead.Fuel_Tank);
+                Assert.Equal(750, lead.Cash);
+                Assert.Equal("Cost: 500 Cash", lead.Cost);
+
+                // The trial stops the fuel tank at its second level.
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(360, lead.Fuel_Tank);
+                Assert.Equal(750, lead.Cash);
+
+                game.Press(PlayerIndex.One, Buttons.None, 2, 2, new Vector2(0, -1));
+                Assert.Equal(eStoreSelection.BOOSTER_JET, lead.StoreSelection);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(18, lead.Booster_Jet);
+                Assert.Equal(250, lead.Cash);
+                Assert.Equal("Cost: 750 Cash", lead.Cost);
+
+                // Not enough cash: nothing is bought.
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(18, lead.Booster_Jet);
+                Assert.Equal(250, lead.Cash);
+
+                // The second pad browses on its own and pays with its tech point.
+                Assert.Equal(eStoreSelection.REACTOR_CORE, second.StoreSelection);
+                game.Press(PlayerIndex.Two, Buttons.A);
+                Assert.Equal(185, second.Reactor_Core);
+                Assert.Equal(0, second.Tech_Points);
+                game.Press(PlayerIndex.Two, Buttons.A);
+                Assert.Equal(185, second.Reactor_Core);
+
+                // B puts back the lead's cash and upgrades as they were on arrival.
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.Equal(180, lead.Fuel_Tank);
+                Assert.Equal(13, lead.Booster_Jet);
+                Assert.Equal(1000, lead.Cash);
+                Assert.Equal("Cost: 250 Cash", lead.Cost);
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(18, lead.Booster_Jet);
+
+                // Only the lead's Y leaves; the ships take what was bought.
+                game.Press(PlayerIndex.Two, Buttons.Y, 2, 10);
+                Assert.Equal(ScreenOptions.STORE, game.Screen);
+                game.Press(PlayerIndex.One, Buttons.Y);
+                StepUntilLoaded(game, ScreenOptions.MAP);
+                Assert.Equal(18, game.Players.PlayerList[0].BoosterJet);
+                Assert.Equal(185, game.Players.PlayerList[1].Reactor);
+                Assert.Equal(750f, game.Field<float>("m_nCargo"));
+            }
+        }
+
+        [Fact]
+        public void BuyingTheDefenseArrayWinsAndBReturnsToTheMainMenu()
+        {
+            using (TestGame game = NewGame())
+            {
+                game.SetField("m_nCargo", 50000f);
+                QuitToStore(game);
+                for (int i = 0; i < 3; i++)
+                    game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
+                Assert.Equal(eStoreSelection.PLANETARY_DEFENSE_ARRAY, game.Field<Store>("m_Store").m_PlayerItems[0].StoreSelection);
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                StepUntilLoaded(game, ScreenOptions.ENDGAME);
+                EndGame end = game.Field<EndGame>("m_EndGame");
+                Assert.True(end.PlayerWon);
+                Assert.Equal(2000000, game.Players.PlayerList[0].Score);
+
+                // The success scene fades until A skips it.
+                game.Step(30);
+                Assert.NotEqual(0f, Get<float>(end, "FadeIn"));
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(0f, Get<float>(end, "FadeIn"));
+
+                // The scores follow (the wait is cut short here); B before them does nothing.
+                game.Press(PlayerIndex.One, Buttons.B, 2, 10);
+                Assert.Equal(ScreenOptions.ENDGAME, game.Screen);
+                Set(end, "ShowScores", 1.0f);
+                game.StepUntil(() => end.DisplayScores, 2 * 60);
+                game.Press(PlayerIndex.One, Buttons.B);
+                StepUntilLoaded(game, ScreenOptions.MAIN_MENU);
+                Assert.Empty(game.Players.PlayerList);
+                Assert.False(game.Field<bool>("presskey"));
+            }
+        }
+
+        [Fact]
+        public void TheClockRunningOutLosesAndStartSkipsTheFade()
+        {
+            using (TestGame game = NewGame())
+            {
+                // The last half second of the hour is flown.
+                Set(game.Field<MasterEnemy>("m_Enemy"), "m_nTimer", 3599.5f);
+                game.Step(60);
+                Assert.True(game.Field<MasterEnemy>("m_Enemy").Timer <= 0);
+
+                game.SetField("nextScreen", ScreenOptions.STORE);
+                StepUntilLoaded(game, ScreenOptions.ENDGAME);
+                EndGame end = game.Field<EndGame>("m_EndGame");
+                Assert.False(end.PlayerWon);
+                Assert.Equal(0, game.Players.PlayerList[0].Score);
+
+                game.Step(30);
+                game.Press(PlayerIndex.One, Buttons.Start);
+                Assert.Equal(0f, Get<float>(end, "FadeIn"));
+            }
+        }
+    }
+}
