@@ -786,6 +786,7 @@ namespace PaperCraft
                             // destination and all others are deselected.
                             foreach (Refinery.Location location in m_Refineries.m_lLocations)
                             {
+                                location.CurrentLocation = false;
                                 if (location.Energy == 0)
                                     location.SelectedLocation = true;
                                 else

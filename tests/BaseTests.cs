@@ -109,6 +109,31 @@ namespace PaperCraft.Tests
         }
 
         [Fact]
+        public void QuittingToTheBaseStartsTheNextMissionFromTheBase()
+        {
+            using (TestGame game = NewGame())
+            {
+                // The mission flown left from the level 1 refinery east of the base.
+                Refinery map = game.Field<Refinery>("m_Refineries");
+                Refinery.Location east = map.m_lLocations.Find(l => l.Position == new Vector2(437, 315));
+                map.m_lLocations[0].CurrentLocation = false;
+                east.CurrentLocation = true;
+
+                QuitToStore(game);
+                game.Press(PlayerIndex.One, Buttons.Y);
+                StepUntilLoaded(game, ScreenOptions.MAP);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.False(east.CurrentLocation);
+
+                game.Press(PlayerIndex.One, Buttons.None, 2, 20, new Vector2(-1, 0));
+                Refinery.Location west = Assert.Single(map.m_lLocations, l => l.SelectedLocation);
+                game.Press(PlayerIndex.One, Buttons.A);
+                StepUntilLoaded(game, ScreenOptions.GAME);
+                Assert.Equal(Vector2.Distance(new Vector2(361, 312), west.Position), game.Field<Map>("m_Map").TotalDistance, 2);
+            }
+        }
+
+        [Fact]
         public void StoreBuysWithCashOrTechPointsAndBUndoes()
         {
             using (TestGame game = NewGame(PlayerIndex.Two))
