@@ -1487,6 +1487,8 @@ namespace PaperCraft
         /// </summary>
         public void Reset()
         {
+            m_bButtonPreviouslyPressedY = true;
+            m_bButtonPreviouslyPressedStart = true;
             m_nDistanceToTarget = 0;
             m_nTargetCargo = 0;
             m_nTargetLevel = -1;

@@ -32,6 +32,12 @@ namespace PaperCraft.Tests
         static TestGame NewGame(params PlayerIndex[] others)
         {
             TestGame game = new TestGame();
+            StartGame(game, others);
+            return game;
+        }
+
+        static void StartGame(TestGame game, params PlayerIndex[] others)
+        {
             game.JoinLead();
             game.Press(PlayerIndex.One, Buttons.A);
             StepUntilLoaded(game, ScreenOptions.NEW_GAME);
@@ -40,13 +46,13 @@ namespace PaperCraft.Tests
                 game.Press(pad, Buttons.A, 2, 20);
                 game.Press(pad, Buttons.A, 2, 20);
             }
+            game.Step(20);
             game.Press(PlayerIndex.One, Buttons.A, 2, 20);
             game.Press(PlayerIndex.One, Buttons.Start);
             StepUntilLoaded(game, ScreenOptions.GAME);
-            game.Press(PlayerIndex.One, Buttons.A);
-            game.Press(PlayerIndex.One, Buttons.A);
+            for (int i = 0; i < 2 && !game.Field<bool>("m_bTutorialShip"); i++)
+                game.Press(PlayerIndex.One, Buttons.A);
             Assert.True(game.Field<bool>("m_bTutorialShip"));
-            return game;
         }
 
         /// <summary>
@@ -130,6 +136,32 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.One, Buttons.A);
                 StepUntilLoaded(game, ScreenOptions.GAME);
                 Assert.Equal(Vector2.Distance(new Vector2(361, 312), west.Position), game.Field<Map>("m_Map").TotalDistance, 2);
+            }
+        }
+
+        [Fact]
+        public void YLeavingTheStoreInASecondGameStaysOnTheMap()
+        {
+            using (TestGame game = NewGame())
+            {
+                QuitToStore(game);
+                game.Press(PlayerIndex.One, Buttons.Y);
+                StepUntilLoaded(game, ScreenOptions.MAP);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("m_bTutorialMap"));
+
+                // Pause -> Main Menu, then a new game.
+                game.Press(PlayerIndex.One, Buttons.Start);
+                game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
+                game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
+                game.Press(PlayerIndex.One, Buttons.A);
+                StepUntilLoaded(game, ScreenOptions.MAIN_MENU);
+                StartGame(game);
+                QuitToStore(game);
+
+                // Y is held for a tenth of a second, as a player's press is.
+                game.Press(PlayerIndex.One, Buttons.Y, 6, 10);
+                Assert.Equal(ScreenOptions.MAP, game.Screen);
             }
         }
 
