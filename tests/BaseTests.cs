@@ -203,6 +203,10 @@ namespace PaperCraft.Tests
 
                 // The second pad browses on its own and pays with its tech point.
                 Assert.Equal(eStoreSelection.REACTOR_CORE, second.StoreSelection);
+                game.Press(PlayerIndex.Two, Buttons.None, 2, 16, new Vector2(0, -1));
+                Assert.Equal(eStoreSelection.TACTICAL_COMPUTER, second.StoreSelection);
+                Assert.Equal(eStoreSelection.BOOSTER_JET, lead.StoreSelection);
+                game.Press(PlayerIndex.Two, Buttons.None, 2, 16, new Vector2(0, 1));
                 game.Press(PlayerIndex.Two, Buttons.A);
                 Assert.Equal(185, second.Reactor_Core);
                 Assert.Equal(0, second.Tech_Points);
