@@ -171,7 +171,7 @@ namespace PaperCraft
                         {
                             staticMembers.SoundEffectsVolume = Math.Round( staticMembers.SoundEffectsVolume + .05, 2 );
                             m_Audio.PlaySound( audioType.UI_MENU_CONFIRM );
-                            m_sEffectNumber = ( staticMembers.SoundEffectsVolume * 100 ).ToString();
+                            m_sEffectNumber = ( staticMembers.SoundEffectsVolume * 100 ).ToString( "G15" );
                         }
                     }
                     else
@@ -180,7 +180,7 @@ namespace PaperCraft
                         {
                             staticMembers.MusicVolume = Math.Round( staticMembers.MusicVolume + .05, 2 );
                             m_Audio.PlaySound( audioType.UI_MENU_CONFIRM );
-                            m_sMusicNumber = ( staticMembers.MusicVolume * 100 ).ToString();
+                            m_sMusicNumber = ( staticMembers.MusicVolume * 100 ).ToString( "G15" );
                             // Music plays again at the new level so the change can be heard.
                             m_Audio.PlayMusic( audioType.UI_MENU_CONFIRM );
                         }
@@ -197,7 +197,7 @@ namespace PaperCraft
                         {
                             staticMembers.SoundEffectsVolume = Math.Round( staticMembers.SoundEffectsVolume - .05, 2 );
                             m_Audio.PlaySound( audioType.UI_MENU_CONFIRM );
-                            m_sEffectNumber = ( staticMembers.SoundEffectsVolume * 100 ).ToString();
+                            m_sEffectNumber = ( staticMembers.SoundEffectsVolume * 100 ).ToString( "G15" );
                         }
                     }
                     else
@@ -206,7 +206,7 @@ namespace PaperCraft
                         {
                             staticMembers.MusicVolume = Math.Round( staticMembers.MusicVolume - .05, 2 );
                             m_Audio.PlaySound( audioType.UI_MENU_CONFIRM );
-                            m_sMusicNumber = ( staticMembers.MusicVolume * 100 ).ToString();
+                            m_sMusicNumber = ( staticMembers.MusicVolume * 100 ).ToString( "G15" );
                             m_Audio.PlayMusic( audioType.UI_MENU_CONFIRM );
                         }
                     }

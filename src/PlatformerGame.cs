@@ -1175,6 +1175,7 @@ namespace PaperCraft
                         m_Audio.PlaySound(audioType.UI_MENU_START);
                         nextScreen = ScreenOptions.MAIN_MENU;
                         PreviouslyPressedB = true;
+                        m_Options.Exit = false;
                     }
                     #endregion
                     break;
