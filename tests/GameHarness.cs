@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using EasyStorage;
@@ -13,6 +14,9 @@ namespace PaperCraft.Tests
     class TestGame : PlatformerGame
     {
         static readonly TimeSpan Frame = TimeSpan.FromTicks(166666);
+        // Every game stays referenced: one left to the collector has its window and GL context
+        // finalized while a later game runs, which crashes the test process.
+        static readonly List<TestGame> s_Games = new List<TestGame>();
         TimeSpan m_Total;
 
         public TestGame()
@@ -24,6 +28,7 @@ namespace PaperCraft.Tests
             RunOneFrame();
             object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
             platform.GetType().GetProperty("IsActive").SetValue(platform, true);
+            s_Games.Add(this);
         }
 
         public void Step(int frames = 1)
