@@ -1,0 +1,326 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using EasyStorage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Xunit;
+
+namespace PaperCraft.Tests
+{
+    /// <summary>
+    /// The menu jobs played through the real game: main menu exit, pause, options, unlock, high
+    /// scores, credits and the way back to the main menu.
+    /// </summary>
+    public class MenuJobsTests
+    {
+        static readonly Vector2 Up = new Vector2(0, 1);
+        static readonly Vector2 Down = new Vector2(0, -1);
+        static readonly Vector2 Right = new Vector2(1, 0);
+        static readonly Vector2 Left = new Vector2(-1, 0);
+
+        static object Private(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        static void SetPrivate(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
+        }
+
+        /// <summary>
+        /// Moves the lead's stick once and waits out the menus' 0.25 s repeat timer.
+        /// </summary>
+        static void Stick(TestGame game, Vector2 direction, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+                game.Press(PlayerIndex.One, Buttons.None, 2, 16, direction);
+        }
+
+        /// <summary>
+        /// Main menu Start, ready, Start, then pages the ship tutorial away: the mission is flying.
+        /// </summary>
+        static void StartMission(TestGame game)
+        {
+            game.Press(PlayerIndex.One, Buttons.A);
+            game.StepUntil(() => game.Screen == ScreenOptions.NEW_GAME);
+            // A pad's A is ignored for 0.25 s after its last action on player select.
+            game.Step(20);
+            game.Press(PlayerIndex.One, Buttons.A, 2, 20);
+            game.Press(PlayerIndex.One, Buttons.Start);
+            game.StepUntil(() => game.Screen == ScreenOptions.GAME && !game.Field<bool>("loadScreen"));
+            game.Press(PlayerIndex.One, Buttons.A);
+            game.Press(PlayerIndex.One, Buttons.A);
+            Assert.True(game.Field<bool>("m_bTutorialShip"));
+        }
+
+        static List<PlayerScore> Table(TestGame game, string name)
+        {
+            return (List<PlayerScore>)Private(game.Field<HighScores>("m_HighScores"), name);
+        }
+
+        [Fact]
+        public void ExitOnTheMainMenuClosesTheGame()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.JoinLead();
+                Stick(game, Up, 2);
+                Assert.Equal(MainMenuOptions.EXIT, game.Field<MainMenuOptions>("m_MainMenu"));
+
+                game.Press(PlayerIndex.One, Buttons.A, 1, 0);
+                Assert.True((bool)typeof(Game).GetField("_shouldExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game));
+            }
+        }
+
+        [Fact]
+        public void PauseStopsGameMapAndStoreAndBResumes()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.JoinLead();
+                // Options seen from the main menu first, then from the pause.
+                Stick(game, Down, 2);
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.Press(PlayerIndex.One, Buttons.B);
+                Stick(game, Up, 2);
+                StartMission(game);
+                Pause pause = game.Field<Pause>("m_Pause");
+                Map map = game.Field<Map>("m_Map");
+
+                game.Press(PlayerIndex.One, Buttons.Start);
+                Assert.True(pause.Active);
+                float distance = map.DistanceTraveled;
+                game.Step(10);
+                Assert.Equal(distance, map.DistanceTraveled);
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(pause.Settings);
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(pause.Settings);
+                Assert.True(pause.Active);
+
+                Stick(game, Down);
+                game.Press(PlayerIndex.One, Buttons.A);
+                foreach (string picture in new string[] { "OVERVIEW", "LABORATORY", "BRIEFINGROOM", "MISSION", "HUD" })
+                {
+                    game.Press(PlayerIndex.One, Buttons.A);
+                    Assert.Equal(picture, Private(pause, "m_PauseDescriptions").ToString());
+                    game.Press(PlayerIndex.One, Buttons.B);
+                    Stick(game, Down);
+                }
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.Equal("NONE", Private(pause, "m_PauseHowToPlay").ToString());
+                Assert.True(pause.Active);
+
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(pause.Active);
+                game.Step(2);
+                Assert.NotEqual(distance, map.DistanceTraveled);
+
+                // The store, as after quitting a mission, with its tutorial paged away.
+                game.SetField("nextScreen", ScreenOptions.STORE);
+                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("m_bTutorialStore"));
+                game.Press(PlayerIndex.One, Buttons.Start);
+                Assert.True(pause.Active);
+                Stick(game, Up);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("PurchaseWarning"));
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(game.Field<bool>("PurchaseWarning"));
+                Assert.True(Guide.IsTrialMode);
+                if (pause.Active)
+                    game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(pause.Active);
+
+                game.Press(PlayerIndex.One, Buttons.Y);
+                game.StepUntil(() => game.Screen == ScreenOptions.MAP && !game.Field<bool>("loadScreen"));
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("m_bTutorialMap"));
+                game.Press(PlayerIndex.One, Buttons.Start);
+                Assert.True(pause.Active);
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(pause.Active);
+                Assert.Equal(ScreenOptions.MAP, game.Screen);
+            }
+        }
+
+        [Fact]
+        public void OptionsStepVolumesByFivePercentWithinZeroToHundred()
+        {
+            double music = staticMembers.MusicVolume, effects = staticMembers.SoundEffectsVolume;
+            try
+            {
+                using (TestGame game = new TestGame())
+                {
+                    game.JoinLead();
+                    Stick(game, Down, 2);
+                    game.Press(PlayerIndex.One, Buttons.A);
+                    Assert.Equal(ScreenOptions.SETTINGS, game.Screen);
+                    Options options = game.Field<Options>("m_Options");
+
+                    staticMembers.SoundEffectsVolume = 0.1;
+                    Stick(game, Left, 3);
+                    Assert.Equal(0.0, staticMembers.SoundEffectsVolume);
+
+                    Stick(game, Down);
+                    staticMembers.MusicVolume = 0.9;
+                    Stick(game, Right, 3);
+                    Assert.Equal(1.0, staticMembers.MusicVolume);
+                    Assert.Equal(1.0f, MediaPlayer.Volume);
+                    Stick(game, Left, 9);
+                    Assert.Equal(0.55, staticMembers.MusicVolume);
+                    Assert.Equal(0.55f, MediaPlayer.Volume);
+                    Assert.Equal("55", Private(options, "m_sMusicNumber"));
+
+                    game.Press(PlayerIndex.One, Buttons.B);
+                    Assert.Equal(ScreenOptions.MAIN_MENU, game.Screen);
+                    Assert.Single(game.Players.PlayerList);
+                }
+            }
+            finally
+            {
+                staticMembers.MusicVolume = music;
+                staticMembers.SoundEffectsVolume = effects;
+                MediaPlayer.Volume = (float)music;
+            }
+        }
+
+        [Fact]
+        public void UnlockWithNobodySignedInWarnsAndKeepsTheTrial()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.JoinLead();
+                Stick(game, Up);
+                Assert.Equal(MainMenuOptions.TRIAL, game.Field<MainMenuOptions>("m_MainMenu"));
+
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.True(game.Field<bool>("PurchaseWarning"));
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.False(game.Field<bool>("PurchaseWarning"));
+                Assert.Single(game.Players.PlayerList);
+                Assert.True(game.Field<bool>("TrialMode"));
+            }
+        }
+
+        [Fact]
+        public void HighScoresShowTheSavedTablesPagedByTheStick()
+        {
+            using (TestGame game = new TestGame())
+            {
+                // A save file cut short after one two-player record.
+                Directory.CreateDirectory(Path.Combine(SaveDevice.RootDirectory, DeviceManagement.containerName));
+                File.WriteAllText(Path.Combine(SaveDevice.RootDirectory, DeviceManagement.containerName, DeviceManagement.fileName_options),
+                    "Guest\n4200\n3\n100\n1\n2\n5\nGuest\n");
+                game.JoinLead();
+                Stick(game, Down);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(ScreenOptions.HIGHSCORES, game.Screen);
+                Assert.Equal(4200, Assert.Single(Table(game, "TwoPlayerScores")).Score);
+
+                HighScores scores = game.Field<HighScores>("m_HighScores");
+                Stick(game, Down);
+                Assert.Equal(NumberOfPlayers.Two, Private(scores, "m_Screen"));
+                Stick(game, Up, 2);
+                Assert.Equal(NumberOfPlayers.Four, Private(scores, "m_Screen"));
+
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.Equal(ScreenOptions.MAIN_MENU, game.Screen);
+                Assert.Single(game.Players.PlayerList);
+            }
+        }
+
+        [Fact]
+        public void EncounterEndSavesAScoreTheNextRunReads()
+        {
+            string root;
+            using (TestGame game = new TestGame())
+            {
+                root = SaveDevice.RootDirectory;
+                game.JoinLead();
+                StartMission(game);
+                Assert.NotNull(DeviceManagement.SaveDevice);
+                game.Players.PlayerList[0].Score = 777;
+
+                SetPrivate(game.Field<Map>("m_Map"), "m_bEndOfLevel", true);
+                game.StepUntil(() => game.Screen == ScreenOptions.ENDENCOUNTER);
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.StepUntil(() => game.Screen == ScreenOptions.MAP || game.Screen == ScreenOptions.STORE);
+            }
+
+            using (TestGame next = new TestGame())
+            {
+                SaveDevice.RootDirectory = root;
+                next.JoinLead();
+                next.Step(2);
+                Assert.True(Assert.Single(Table(next, "OnePlayerScores")).Score >= 777);
+            }
+        }
+
+        [Fact]
+        public void CreditsShowAndBReturnsToTheMenu()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.JoinLead();
+                Stick(game, Down, 3);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(ScreenOptions.CREDITS, game.Screen);
+                game.Step(30);
+                Assert.Equal(ScreenOptions.CREDITS, game.Screen);
+
+                game.Press(PlayerIndex.One, Buttons.B);
+                Assert.Equal(ScreenOptions.MAIN_MENU, game.Screen);
+                Assert.Single(game.Players.PlayerList);
+            }
+        }
+
+        [Fact]
+        public void PauseMainMenuAndEndGameResetForANewGame()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.JoinLead();
+                StartMission(game);
+                game.Players.PlayerList[0].Score = 500;
+
+                game.Press(PlayerIndex.One, Buttons.Start);
+                Stick(game, Down, 2);
+                game.Press(PlayerIndex.One, Buttons.A);
+                game.StepUntil(() => game.Screen == ScreenOptions.MAIN_MENU && !game.Field<bool>("loadScreen"));
+                Assert.Empty(game.Players.PlayerList);
+                Assert.False(game.Field<bool>("presskey"));
+
+                game.JoinLead();
+                StartMission(game);
+                Assert.Equal(0, game.Players.PlayerList[0].Score);
+
+                // The invasion clock runs out at the base: the end game, then B.
+                game.SetField("nextScreen", ScreenOptions.STORE);
+                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                MasterEnemy enemy = game.Field<MasterEnemy>("m_Enemy");
+                SetPrivate(enemy, "m_nTimer", Private(enemy, "m_nInvasionTime"));
+                game.StepUntil(() => game.Screen == ScreenOptions.ENDGAME && !game.Field<bool>("loadScreen"));
+                // The scores come up after 32 s of the end scene; that wait is cut short.
+                SetPrivate(game.Field<EndGame>("m_EndGame"), "ShowScores", 0.1f);
+                game.StepUntil(() => game.Field<EndGame>("m_EndGame").DisplayScores, 30);
+                game.Press(PlayerIndex.One, Buttons.B);
+                game.StepUntil(() => game.Screen == ScreenOptions.MAIN_MENU && !game.Field<bool>("loadScreen"));
+                Assert.Empty(game.Players.PlayerList);
+
+                game.JoinLead();
+                StartMission(game);
+                Assert.Single(game.Players.PlayerList);
+            }
+        }
+    }
+}
