@@ -1176,6 +1176,7 @@ namespace PaperCraft
                         m_Audio.PlaySound(audioType.UI_MENU_START);
                         nextScreen = ScreenOptions.MAIN_MENU;
                         PreviouslyPressedB = true;
+                        m_Options.Exit = false;
                     }
                     #endregion
                     break;
