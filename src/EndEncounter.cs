@@ -516,9 +516,7 @@ namespace PaperCraft
                 m_nYOffset1 = m_vHudLocation.Y + 116;
                 float angle = -0.5235988f;
                 Vector2 location2 = new Vector2(m_nXOffset1, m_nYOffset1);
-                // Only the first seven rows are revealed here. The eighth row, the mission bonus,
-                // is never drawn or added in this loop.
-                for (int i = 0; i < COMPETITIVEROWS - 1; i++)
+                for (int i = 0; i < COMPETITIVEROWS; i++)
                 {
                     m_nXOffset1 = m_vHudLocation.X + 256;
                     m_nYOffset1 += m_nColumnHeight;
