@@ -1866,7 +1866,6 @@ namespace PaperCraft
                     break;
                 case ScreenOptions.STORE:
                     #region Store
-                    OptionSelected = false;
                     if (!m_bTutorialStore)
                     {
                         GamePadState currentState1 = GamePad.GetState(m_Players.GetPlayer(0).Index);
@@ -1913,7 +1912,6 @@ namespace PaperCraft
                     break;
                 case ScreenOptions.MAP:
                     #region Map
-                    OptionSelected = false;
 
                     if (!m_bTutorialMap)
                     {
