@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using EasyStorage;
@@ -13,10 +14,16 @@ namespace PaperCraft.Tests
     class TestGame : PlatformerGame
     {
         static readonly TimeSpan Frame = TimeSpan.FromTicks(166666);
+        /// <summary>
+        /// Every game stays referenced: one left to the collector has its window and sound
+        /// finalized on another thread, which crashes the test host.
+        /// </summary>
+        static readonly List<TestGame> s_Games = new List<TestGame>();
         TimeSpan m_Total;
 
         public TestGame()
         {
+            s_Games.Add(this);
             SaveDevice.RootDirectory = Directory.CreateTempSubdirectory().FullName;
             DeviceManagement.SaveDevice = null;
             for (int i = 0; i < 4; i++)
