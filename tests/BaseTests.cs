@@ -10,16 +10,6 @@ namespace PaperCraft.Tests
     /// </summary>
     public class BaseTests
     {
-        static T Get<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(owner);
-        }
-
-        static void Set(object owner, string name, object value)
-        {
-            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(owner, value);
-        }
-
         static void StepUntilLoaded(TestGame game, ScreenOptions screen)
         {
             game.StepUntil(() => game.Screen == screen && !game.Field<bool>("loadScreen"));
@@ -253,14 +243,14 @@ namespace PaperCraft.Tests
 
                 // The success scene fades until A skips it.
                 game.Step(30);
-                Assert.NotEqual(0f, Get<float>(end, "FadeIn"));
+                Assert.NotEqual(0f, Fields.Get<float>(end, "FadeIn"));
                 game.Press(PlayerIndex.One, Buttons.A);
-                Assert.Equal(0f, Get<float>(end, "FadeIn"));
+                Assert.Equal(0f, Fields.Get<float>(end, "FadeIn"));
 
                 // The scores follow (the wait is cut short here); B before them does nothing.
                 game.Press(PlayerIndex.One, Buttons.B, 2, 10);
                 Assert.Equal(ScreenOptions.ENDGAME, game.Screen);
-                Set(end, "ShowScores", 1.0f);
+                Fields.Set(end, "ShowScores", 1.0f);
                 game.StepUntil(() => end.DisplayScores, 2 * 60);
                 game.Press(PlayerIndex.One, Buttons.B);
                 StepUntilLoaded(game, ScreenOptions.MAIN_MENU);
@@ -275,7 +265,7 @@ namespace PaperCraft.Tests
             using (TestGame game = NewGame())
             {
                 // The last half second of the hour is flown.
-                Set(game.Field<MasterEnemy>("m_Enemy"), "m_nTimer", 3599.5f);
+                Fields.Set(game.Field<MasterEnemy>("m_Enemy"), "m_nTimer", 3599.5f);
                 game.Step(60);
                 Assert.True(game.Field<MasterEnemy>("m_Enemy").Timer <= 0);
 
@@ -287,7 +277,7 @@ namespace PaperCraft.Tests
 
                 game.Step(30);
                 game.Press(PlayerIndex.One, Buttons.Start);
-                Assert.Equal(0f, Get<float>(end, "FadeIn"));
+                Assert.Equal(0f, Fields.Get<float>(end, "FadeIn"));
             }
         }
     }

@@ -105,4 +105,34 @@ namespace PaperCraft.Tests
                 GamePad.SetTestState((PlayerIndex)i, null);
         }
     }
+
+    /// <summary>
+    /// Reads and writes a field of any of the game's objects, private ones and those of base
+    /// classes included.
+    /// </summary>
+    static class Fields
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public static T Get<T>(object target, string name)
+        {
+            return (T)Find(target, name).GetValue(target);
+        }
+
+        public static void Set(object target, string name, object value)
+        {
+            Find(target, name).SetValue(target, value);
+        }
+
+        static FieldInfo Find(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Any);
+                if (field != null)
+                    return field;
+            }
+            throw new MissingFieldException(name);
+        }
+    }
 }

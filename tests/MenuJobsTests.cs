@@ -21,16 +21,6 @@ namespace PaperCraft.Tests
         static readonly Vector2 Right = new Vector2(1, 0);
         static readonly Vector2 Left = new Vector2(-1, 0);
 
-        static object Private(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        static void SetPrivate(object owner, string name, object value)
-        {
-            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
-        }
-
         /// <summary>
         /// Moves the lead's stick once and waits out the menus' 0.25 s repeat timer.
         /// </summary>
@@ -59,7 +49,7 @@ namespace PaperCraft.Tests
 
         static List<PlayerScore> Table(TestGame game, string name)
         {
-            return (List<PlayerScore>)Private(game.Field<HighScores>("m_HighScores"), name);
+            return Fields.Get<List<PlayerScore>>(game.Field<HighScores>("m_HighScores"), name);
         }
 
         [Fact]
@@ -108,12 +98,12 @@ namespace PaperCraft.Tests
                 foreach (string picture in new string[] { "OVERVIEW", "LABORATORY", "BRIEFINGROOM", "MISSION", "HUD" })
                 {
                     game.Press(PlayerIndex.One, Buttons.A);
-                    Assert.Equal(picture, Private(pause, "m_PauseDescriptions").ToString());
+                    Assert.Equal(picture, Fields.Get<object>(pause, "m_PauseDescriptions").ToString());
                     game.Press(PlayerIndex.One, Buttons.B);
                     Stick(game, Down);
                 }
                 game.Press(PlayerIndex.One, Buttons.B);
-                Assert.Equal("NONE", Private(pause, "m_PauseHowToPlay").ToString());
+                Assert.Equal("NONE", Fields.Get<object>(pause, "m_PauseHowToPlay").ToString());
                 Assert.True(pause.Active);
 
                 game.Press(PlayerIndex.One, Buttons.B);
@@ -177,7 +167,7 @@ namespace PaperCraft.Tests
                     Stick(game, Left, 9);
                     Assert.Equal(0.55, staticMembers.MusicVolume);
                     Assert.Equal(0.55f, MediaPlayer.Volume);
-                    Assert.Equal("55", Private(options, "m_sMusicNumber"));
+                    Assert.Equal("55", Fields.Get<object>(options, "m_sMusicNumber"));
 
                     game.Press(PlayerIndex.One, Buttons.B);
                     Assert.Equal(ScreenOptions.MAIN_MENU, game.Screen);
@@ -227,9 +217,9 @@ namespace PaperCraft.Tests
 
                 HighScores scores = game.Field<HighScores>("m_HighScores");
                 Stick(game, Down);
-                Assert.Equal(NumberOfPlayers.Two, Private(scores, "m_Screen"));
+                Assert.Equal(NumberOfPlayers.Two, Fields.Get<object>(scores, "m_Screen"));
                 Stick(game, Up, 2);
-                Assert.Equal(NumberOfPlayers.Four, Private(scores, "m_Screen"));
+                Assert.Equal(NumberOfPlayers.Four, Fields.Get<object>(scores, "m_Screen"));
 
                 game.Press(PlayerIndex.One, Buttons.B);
                 Assert.Equal(ScreenOptions.MAIN_MENU, game.Screen);
@@ -249,7 +239,7 @@ namespace PaperCraft.Tests
                 Assert.NotNull(DeviceManagement.SaveDevice);
                 game.Players.PlayerList[0].Score = 777;
 
-                SetPrivate(game.Field<Map>("m_Map"), "m_bEndOfLevel", true);
+                Fields.Set(game.Field<Map>("m_Map"), "m_bEndOfLevel", true);
                 game.StepUntil(() => game.Screen == ScreenOptions.ENDENCOUNTER);
                 game.Press(PlayerIndex.One, Buttons.A);
                 game.Press(PlayerIndex.One, Buttons.A);
@@ -308,10 +298,10 @@ namespace PaperCraft.Tests
                 game.SetField("nextScreen", ScreenOptions.STORE);
                 game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
                 MasterEnemy enemy = game.Field<MasterEnemy>("m_Enemy");
-                SetPrivate(enemy, "m_nTimer", Private(enemy, "m_nInvasionTime"));
+                Fields.Set(enemy, "m_nTimer", Fields.Get<object>(enemy, "m_nInvasionTime"));
                 game.StepUntil(() => game.Screen == ScreenOptions.ENDGAME && !game.Field<bool>("loadScreen"));
                 // The scores come up after 32 s of the end scene; that wait is cut short.
-                SetPrivate(game.Field<EndGame>("m_EndGame"), "ShowScores", 0.1f);
+                Fields.Set(game.Field<EndGame>("m_EndGame"), "ShowScores", 0.1f);
                 game.StepUntil(() => game.Field<EndGame>("m_EndGame").DisplayScores, 30);
                 game.Press(PlayerIndex.One, Buttons.B);
                 game.StepUntil(() => game.Screen == ScreenOptions.MAIN_MENU && !game.Field<bool>("loadScreen"));

@@ -46,31 +46,6 @@ namespace PaperCraft.Tests
             return game;
         }
 
-        static T Get<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, Any);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        static void Set(object target, string name, object value)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, Any);
-                if (field != null)
-                {
-                    field.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new MissingFieldException(name);
-        }
-
         /// <summary>
         /// Holds the pad's state for one frame.
         /// </summary>
@@ -98,7 +73,7 @@ namespace PaperCraft.Tests
         static Hulk ParkHulk(Level level, Vector2 position, int health)
         {
             Hulk hulk = new Hulk(new Vector2(128, 128));
-            Set(hulk, "position", position);
+            Fields.Set(hulk, "position", position);
             hulk.Health = health;
             level.Phase.Enemies.Add(hulk);
             return hulk;
@@ -109,8 +84,8 @@ namespace PaperCraft.Tests
         /// </summary>
         static void FinishScroll(Map map)
         {
-            Vector2 end = Get<Vector2>(map, "m_vEndPos");
-            Set(map, "m_vCurrentPos", new Vector2(end.X, end.Y - 719));
+            Vector2 end = Fields.Get<Vector2>(map, "m_vEndPos");
+            Fields.Set(map, "m_vCurrentPos", new Vector2(end.X, end.Y - 719));
         }
 
         /// <summary>
@@ -141,8 +116,8 @@ namespace PaperCraft.Tests
             {
                 Level level = game.Field<Level>("level");
                 Player ship = game.Players.PlayerList[0];
-                Missiles missiles = Get<Missiles>(level, "m_Missiles");
-                Powerups powerups = Get<Powerups>(level, "m_Powerups");
+                Missiles missiles = Fields.Get<Missiles>(level, "m_Missiles");
+                Powerups powerups = Fields.Get<Powerups>(level, "m_Powerups");
 
                 Vector2 start = ship.Position;
                 game.Press(PlayerIndex.One, Buttons.None, 10, 1, new Vector2(1, 0));
@@ -234,7 +209,7 @@ namespace PaperCraft.Tests
 
                 // Near the end of the trip to a level 1 refinery.
                 map.RefineryLevel = 1;
-                Set(map, "m_fDistanceTraveled", map.TotalDistance - 0.05f);
+                Fields.Set(map, "m_fDistanceTraveled", map.TotalDistance - 0.05f);
                 game.StepUntil(() => map.FadingOut == 1, 60);
                 Assert.True(level.Phase.StopSpawning);
                 map.FadeOut = 1;
@@ -248,7 +223,7 @@ namespace PaperCraft.Tests
                 Assert.Equal(3, structures.Count);
                 foreach (Enemy structure in structures)
                 {
-                    Set(structure, "position", new Vector2(structure.Position.X, Get<int>(structure, "m_vEndPos")));
+                    Fields.Set(structure, "position", new Vector2(structure.Position.X, Fields.Get<int>(structure, "m_vEndPos")));
                     structure.Health = 2;
                 }
 
@@ -372,7 +347,7 @@ namespace PaperCraft.Tests
                 two.ShotsFired = 5; two.ShotsHit = 1; two.DamageDealt = 5; two.EnemiesKilled = 0; two.MissionScore = 0;
 
                 // The encounter ends while the lead holds A: the screen waits for a fresh press.
-                Set(map, "m_bEndOfLevel", true);
+                Fields.Set(map, "m_bEndOfLevel", true);
                 for (int i = 0; i < 10; i++)
                     Hold(game, PlayerIndex.One, Buttons.A);
                 Assert.Equal(ScreenOptions.ENDENCOUNTER, game.Screen);
