@@ -58,16 +58,24 @@ namespace PaperCraft.Tests
             Assert.True(game.Field<bool>("m_bTutorialStore"));
         }
 
+        /// <summary>
+        /// The lead's Y leaves the store for the map, and A pages the map tutorial.
+        /// </summary>
+        static void OpenMap(TestGame game)
+        {
+            game.Press(PlayerIndex.One, Buttons.Y);
+            StepUntilLoaded(game, ScreenOptions.MAP);
+            game.Press(PlayerIndex.One, Buttons.A);
+            Assert.True(game.Field<bool>("m_bTutorialMap"));
+        }
+
         [Fact]
         public void MapStickPicksARefineryAndALaunchesTowardIt()
         {
             using (TestGame game = NewGame())
             {
                 QuitToStore(game);
-                game.Press(PlayerIndex.One, Buttons.Y);
-                StepUntilLoaded(game, ScreenOptions.MAP);
-                game.Press(PlayerIndex.One, Buttons.A);
-                Assert.True(game.Field<bool>("m_bTutorialMap"));
+                OpenMap(game);
 
                 Refinery map = game.Field<Refinery>("m_Refineries");
                 Player lead = game.Players.PlayerList[0];
@@ -116,9 +124,7 @@ namespace PaperCraft.Tests
                 east.CurrentLocation = true;
 
                 QuitToStore(game);
-                game.Press(PlayerIndex.One, Buttons.Y);
-                StepUntilLoaded(game, ScreenOptions.MAP);
-                game.Press(PlayerIndex.One, Buttons.A);
+                OpenMap(game);
                 Assert.False(east.CurrentLocation);
 
                 game.Press(PlayerIndex.One, Buttons.None, 2, 20, new Vector2(-1, 0));
@@ -135,10 +141,7 @@ namespace PaperCraft.Tests
             using (TestGame game = NewGame())
             {
                 QuitToStore(game);
-                game.Press(PlayerIndex.One, Buttons.Y);
-                StepUntilLoaded(game, ScreenOptions.MAP);
-                game.Press(PlayerIndex.One, Buttons.A);
-                Assert.True(game.Field<bool>("m_bTutorialMap"));
+                OpenMap(game);
 
                 // Pause -> Main Menu, then a new game.
                 game.Press(PlayerIndex.One, Buttons.Start);
