@@ -538,7 +538,7 @@ namespace PaperCraft
                     {
                         if (i == 0)
                         {
-                            if (m_PlayerItems[i].StoreSelection == eStoreSelection.MOAB)
+                            if (m_PlayerItems[i].StoreSelection == eStoreSelection.TECH_POINT)
                             {
                                 m_PlayerItems[i].StoreSelection = eStoreSelection.FUEL_TANK;
                             }
@@ -571,7 +571,7 @@ namespace PaperCraft
                             {
                                 if (m_PlayerItems[i].StoreSelection == eStoreSelection.FUEL_TANK)
                                 {
-                                    m_PlayerItems[i].StoreSelection = eStoreSelection.MOAB;
+                                    m_PlayerItems[i].StoreSelection = eStoreSelection.TECH_POINT;
                                 }
                                 else
                                 {

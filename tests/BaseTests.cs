@@ -232,11 +232,22 @@ namespace PaperCraft.Tests
         {
             using (TestGame game = NewGame())
             {
-                game.SetField("m_nCargo", 50000f);
+                game.SetField("m_nCargo", 60000f);
                 QuitToStore(game);
-                for (int i = 0; i < 3; i++)
+                StoreValues lead = game.Field<Store>("m_Store").m_PlayerItems[0];
+
+                // Up from the top of the lead's list wraps to the tech point, bought with cash.
+                game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, 1));
+                Assert.Equal(eStoreSelection.TECH_POINT, lead.StoreSelection);
+                game.Press(PlayerIndex.One, Buttons.A);
+                Assert.Equal(50000, lead.Cash);
+                Assert.Equal(1, lead.Tech_Points);
+                Assert.Equal("Cost: 15000", lead.Cost);
+
+                // Down from the tech point wraps to the fuel tank; three more reach the tower.
+                for (int i = 0; i < 4; i++)
                     game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
-                Assert.Equal(eStoreSelection.PLANETARY_DEFENSE_ARRAY, game.Field<Store>("m_Store").m_PlayerItems[0].StoreSelection);
+                Assert.Equal(eStoreSelection.PLANETARY_DEFENSE_ARRAY, lead.StoreSelection);
 
                 game.Press(PlayerIndex.One, Buttons.A);
                 StepUntilLoaded(game, ScreenOptions.ENDGAME);
