@@ -10,41 +10,6 @@ namespace PaperCraft.Tests
     /// </summary>
     public class BaseTests
     {
-        static void StepUntilLoaded(TestGame game, ScreenOptions screen)
-        {
-            game.StepUntil(() => game.Screen == screen && !game.Field<bool>("loadScreen"));
-        }
-
-        /// <summary>
-        /// Joins the lead (and the other pads) on the main menu, starts a new game and pages the
-        /// ship tutorial.
-        /// </summary>
-        static TestGame NewGame(params PlayerIndex[] others)
-        {
-            TestGame game = new TestGame();
-            StartGame(game, others);
-            return game;
-        }
-
-        static void StartGame(TestGame game, params PlayerIndex[] others)
-        {
-            game.JoinLead();
-            game.Press(PlayerIndex.One, Buttons.A);
-            StepUntilLoaded(game, ScreenOptions.NEW_GAME);
-            foreach (PlayerIndex pad in others)
-            {
-                game.Press(pad, Buttons.A, 2, 20);
-                game.Press(pad, Buttons.A, 2, 20);
-            }
-            game.Step(20);
-            game.Press(PlayerIndex.One, Buttons.A, 2, 20);
-            game.Press(PlayerIndex.One, Buttons.Start);
-            StepUntilLoaded(game, ScreenOptions.GAME);
-            for (int i = 0; i < 2 && !game.Field<bool>("m_bTutorialShip"); i++)
-                game.Press(PlayerIndex.One, Buttons.A);
-            Assert.True(game.Field<bool>("m_bTutorialShip"));
-        }
-
         /// <summary>
         /// Goes from the mission to the store, as the lead's X does once every ship is down, and
         /// pages the store tutorial.
@@ -52,7 +17,7 @@ namespace PaperCraft.Tests
         static void QuitToStore(TestGame game)
         {
             game.SetField("nextScreen", ScreenOptions.STORE);
-            StepUntilLoaded(game, ScreenOptions.STORE);
+            game.StepUntilLoaded(ScreenOptions.STORE);
             for (int i = 0; i < 4 && !game.Field<bool>("m_bTutorialStore"); i++)
                 game.Press(PlayerIndex.One, Buttons.A);
             Assert.True(game.Field<bool>("m_bTutorialStore"));
@@ -64,7 +29,7 @@ namespace PaperCraft.Tests
         static void OpenMap(TestGame game)
         {
             game.Press(PlayerIndex.One, Buttons.Y);
-            StepUntilLoaded(game, ScreenOptions.MAP);
+            game.StepUntilLoaded(ScreenOptions.MAP);
             game.Press(PlayerIndex.One, Buttons.A);
             Assert.True(game.Field<bool>("m_bTutorialMap"));
         }
@@ -72,7 +37,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void MapStickPicksARefineryAndALaunchesTowardIt()
         {
-            using (TestGame game = NewGame())
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 QuitToStore(game);
                 OpenMap(game);
@@ -92,16 +57,16 @@ namespace PaperCraft.Tests
                 Assert.Equal(new Vector2(437, 315), target.Position);
 
                 game.Press(PlayerIndex.One, Buttons.A);
-                StepUntilLoaded(game, ScreenOptions.GAME);
+                game.StepUntilLoaded(ScreenOptions.GAME);
                 Map course = game.Field<Map>("m_Map");
                 Assert.Equal(Vector2.Distance(new Vector2(361, 312), target.Position), course.TotalDistance, 2);
 
                 // The encounter ends at the refinery; the lead's A steps through the results.
                 game.SetField("nextScreen", ScreenOptions.ENDENCOUNTER);
-                StepUntilLoaded(game, ScreenOptions.ENDENCOUNTER);
+                game.StepUntilLoaded(ScreenOptions.ENDENCOUNTER);
                 for (int i = 0; i < 5 && game.Screen == ScreenOptions.ENDENCOUNTER; i++)
                     game.Press(PlayerIndex.One, Buttons.A, 2, 10);
-                StepUntilLoaded(game, ScreenOptions.MAP);
+                game.StepUntilLoaded(ScreenOptions.MAP);
                 Assert.Equal(180 - course.TotalDistance, lead.Fuel, 2);
                 Assert.True(target.CurrentLocation);
 
@@ -115,7 +80,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void QuittingToTheBaseStartsTheNextMissionFromTheBase()
         {
-            using (TestGame game = NewGame())
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 // The mission flown left from the level 1 refinery east of the base.
                 Refinery map = game.Field<Refinery>("m_Refineries");
@@ -130,7 +95,7 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.One, Buttons.None, 2, 20, new Vector2(-1, 0));
                 Refinery.Location west = Assert.Single(map.m_lLocations, l => l.SelectedLocation);
                 game.Press(PlayerIndex.One, Buttons.A);
-                StepUntilLoaded(game, ScreenOptions.GAME);
+                game.StepUntilLoaded(ScreenOptions.GAME);
                 Assert.Equal(Vector2.Distance(new Vector2(361, 312), west.Position), game.Field<Map>("m_Map").TotalDistance, 2);
             }
         }
@@ -138,7 +103,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void YLeavingTheStoreInASecondGameStaysOnTheMap()
         {
-            using (TestGame game = NewGame())
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 QuitToStore(game);
                 OpenMap(game);
@@ -148,8 +113,9 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
                 game.Press(PlayerIndex.One, Buttons.None, 2, 16, new Vector2(0, -1));
                 game.Press(PlayerIndex.One, Buttons.A);
-                StepUntilLoaded(game, ScreenOptions.MAIN_MENU);
-                StartGame(game);
+                game.StepUntilLoaded(ScreenOptions.MAIN_MENU);
+                game.JoinLead();
+                game.Fly(PlayerIndex.One);
                 QuitToStore(game);
 
                 // Y is held for a tenth of a second, as a player's press is.
@@ -161,7 +127,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void StoreBuysWithCashOrTechPointsAndBUndoes()
         {
-            using (TestGame game = NewGame(PlayerIndex.Two))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One, PlayerIndex.Two))
             {
                 game.SetField("m_nCargo", 1000f);
                 game.Players.PlayerList[1].TechPoints = 1;
@@ -220,7 +186,7 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.Two, Buttons.Y, 2, 10);
                 Assert.Equal(ScreenOptions.STORE, game.Screen);
                 game.Press(PlayerIndex.One, Buttons.Y);
-                StepUntilLoaded(game, ScreenOptions.MAP);
+                game.StepUntilLoaded(ScreenOptions.MAP);
                 Assert.Equal(18, game.Players.PlayerList[0].BoosterJet);
                 Assert.Equal(185, game.Players.PlayerList[1].Reactor);
                 Assert.Equal(750f, game.Field<float>("m_nCargo"));
@@ -230,7 +196,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void BuyingTheDefenseArrayWinsAndBReturnsToTheMainMenu()
         {
-            using (TestGame game = NewGame())
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 game.SetField("m_nCargo", 60000f);
                 QuitToStore(game);
@@ -250,7 +216,7 @@ namespace PaperCraft.Tests
                 Assert.Equal(eStoreSelection.PLANETARY_DEFENSE_ARRAY, lead.StoreSelection);
 
                 game.Press(PlayerIndex.One, Buttons.A);
-                StepUntilLoaded(game, ScreenOptions.ENDGAME);
+                game.StepUntilLoaded(ScreenOptions.ENDGAME);
                 EndGame end = game.Field<EndGame>("m_EndGame");
                 Assert.True(end.PlayerWon);
                 Assert.Equal(2000000, game.Players.PlayerList[0].Score);
@@ -267,7 +233,7 @@ namespace PaperCraft.Tests
                 Fields.Set(end, "ShowScores", 1.0f);
                 game.StepUntil(() => end.DisplayScores, 2 * 60);
                 game.Press(PlayerIndex.One, Buttons.B);
-                StepUntilLoaded(game, ScreenOptions.MAIN_MENU);
+                game.StepUntilLoaded(ScreenOptions.MAIN_MENU);
                 Assert.Empty(game.Players.PlayerList);
                 Assert.False(game.Field<bool>("presskey"));
             }
@@ -276,7 +242,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void TheClockRunningOutLosesAndStartSkipsTheFade()
         {
-            using (TestGame game = NewGame())
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 // The last half second of the hour is flown.
                 Fields.Set(game.Field<MasterEnemy>("m_Enemy"), "m_nTimer", 3599.5f);
@@ -284,7 +250,7 @@ namespace PaperCraft.Tests
                 Assert.True(game.Field<MasterEnemy>("m_Enemy").Timer <= 0);
 
                 game.SetField("nextScreen", ScreenOptions.STORE);
-                StepUntilLoaded(game, ScreenOptions.ENDGAME);
+                game.StepUntilLoaded(ScreenOptions.ENDGAME);
                 EndGame end = game.Field<EndGame>("m_EndGame");
                 Assert.False(end.PlayerWon);
                 Assert.Equal(0, game.Players.PlayerList[0].Score);

@@ -5,6 +5,7 @@ using System.Reflection;
 using EasyStorage;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Xunit;
 
 namespace PaperCraft.Tests
 {
@@ -91,8 +92,58 @@ namespace PaperCraft.Tests
         public void JoinLead(PlayerIndex pad = PlayerIndex.One)
         {
             Press(pad, Buttons.A);
-            StepUntil(() => Screen == ScreenOptions.MAIN_MENU && !Field<bool>("loadScreen"));
+            StepUntilLoaded(ScreenOptions.MAIN_MENU);
             Press(pad, Buttons.Start, 2, 10);
+        }
+
+        /// <summary>
+        /// Steps until the screen is shown and its content loaded.
+        /// </summary>
+        public void StepUntilLoaded(ScreenOptions screen)
+        {
+            StepUntil(() => Screen == screen && !Field<bool>("loadScreen"));
+        }
+
+        /// <summary>
+        /// From the main menu's Start item: the other pads join and ready on player select, the
+        /// lead readies and starts the mission; the ship tutorial is showing when this returns.
+        /// </summary>
+        public void StartMission(PlayerIndex lead, params PlayerIndex[] others)
+        {
+            Press(lead, Buttons.A);
+            StepUntilLoaded(ScreenOptions.NEW_GAME);
+            foreach (PlayerIndex pad in others)
+            {
+                Press(pad, Buttons.A, 2, 20);
+                Press(pad, Buttons.A, 2, 20);
+            }
+            // A pad's A is ignored for 0.25 s after its last action on player select.
+            Step(20);
+            Press(lead, Buttons.A, 2, 20);
+            Press(lead, Buttons.Start);
+            StepUntilLoaded(ScreenOptions.GAME);
+        }
+
+        /// <summary>
+        /// Starts the mission and pages the ship tutorial away: the mission is flying.
+        /// </summary>
+        public void Fly(PlayerIndex lead, params PlayerIndex[] others)
+        {
+            StartMission(lead, others);
+            for (int i = 0; i < 2 && !Field<bool>("m_bTutorialShip"); i++)
+                Press(lead, Buttons.A);
+            Assert.True(Field<bool>("m_bTutorialShip"));
+        }
+
+        /// <summary>
+        /// A new game whose lead, with the other pads, is flying a mission.
+        /// </summary>
+        public static TestGame Flying(PlayerIndex lead, params PlayerIndex[] others)
+        {
+            TestGame game = new TestGame();
+            game.JoinLead(lead);
+            game.Fly(lead, others);
+            return game;
         }
 
         /// <summary>

@@ -30,23 +30,6 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.One, Buttons.None, 2, 16, direction);
         }
 
-        /// <summary>
-        /// Main menu Start, ready, Start, then pages the ship tutorial away: the mission is flying.
-        /// </summary>
-        static void StartMission(TestGame game)
-        {
-            game.Press(PlayerIndex.One, Buttons.A);
-            game.StepUntil(() => game.Screen == ScreenOptions.NEW_GAME);
-            // A pad's A is ignored for 0.25 s after its last action on player select.
-            game.Step(20);
-            game.Press(PlayerIndex.One, Buttons.A, 2, 20);
-            game.Press(PlayerIndex.One, Buttons.Start);
-            game.StepUntil(() => game.Screen == ScreenOptions.GAME && !game.Field<bool>("loadScreen"));
-            game.Press(PlayerIndex.One, Buttons.A);
-            game.Press(PlayerIndex.One, Buttons.A);
-            Assert.True(game.Field<bool>("m_bTutorialShip"));
-        }
-
         static List<PlayerScore> Table(TestGame game, string name)
         {
             return Fields.Get<List<PlayerScore>>(game.Field<HighScores>("m_HighScores"), name);
@@ -77,7 +60,7 @@ namespace PaperCraft.Tests
                 game.Press(PlayerIndex.One, Buttons.A);
                 game.Press(PlayerIndex.One, Buttons.B);
                 Stick(game, Up, 2);
-                StartMission(game);
+                game.Fly(PlayerIndex.One);
                 Pause pause = game.Field<Pause>("m_Pause");
                 Map map = game.Field<Map>("m_Map");
 
@@ -113,7 +96,7 @@ namespace PaperCraft.Tests
 
                 // The store, as after quitting a mission, with its tutorial paged away.
                 game.SetField("nextScreen", ScreenOptions.STORE);
-                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.STORE);
                 game.Press(PlayerIndex.One, Buttons.A);
                 game.Press(PlayerIndex.One, Buttons.A);
                 Assert.True(game.Field<bool>("m_bTutorialStore"));
@@ -130,7 +113,7 @@ namespace PaperCraft.Tests
                 Assert.False(pause.Active);
 
                 game.Press(PlayerIndex.One, Buttons.Y);
-                game.StepUntil(() => game.Screen == ScreenOptions.MAP && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.MAP);
                 game.Press(PlayerIndex.One, Buttons.A);
                 Assert.True(game.Field<bool>("m_bTutorialMap"));
                 game.Press(PlayerIndex.One, Buttons.Start);
@@ -235,7 +218,7 @@ namespace PaperCraft.Tests
             {
                 root = SaveDevice.RootDirectory;
                 game.JoinLead();
-                StartMission(game);
+                game.Fly(PlayerIndex.One);
                 Assert.NotNull(DeviceManagement.SaveDevice);
                 game.Players.PlayerList[0].Score = 777;
 
@@ -280,35 +263,35 @@ namespace PaperCraft.Tests
             using (TestGame game = new TestGame())
             {
                 game.JoinLead();
-                StartMission(game);
+                game.Fly(PlayerIndex.One);
                 game.Players.PlayerList[0].Score = 500;
 
                 game.Press(PlayerIndex.One, Buttons.Start);
                 Stick(game, Down, 2);
                 game.Press(PlayerIndex.One, Buttons.A);
-                game.StepUntil(() => game.Screen == ScreenOptions.MAIN_MENU && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.MAIN_MENU);
                 Assert.Empty(game.Players.PlayerList);
                 Assert.False(game.Field<bool>("presskey"));
 
                 game.JoinLead();
-                StartMission(game);
+                game.Fly(PlayerIndex.One);
                 Assert.Equal(0, game.Players.PlayerList[0].Score);
 
                 // The invasion clock runs out at the base: the end game, then B.
                 game.SetField("nextScreen", ScreenOptions.STORE);
-                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.STORE);
                 MasterEnemy enemy = game.Field<MasterEnemy>("m_Enemy");
                 Fields.Set(enemy, "m_nTimer", Fields.Get<object>(enemy, "m_nInvasionTime"));
-                game.StepUntil(() => game.Screen == ScreenOptions.ENDGAME && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.ENDGAME);
                 // The scores come up after 32 s of the end scene; that wait is cut short.
                 Fields.Set(game.Field<EndGame>("m_EndGame"), "ShowScores", 0.1f);
                 game.StepUntil(() => game.Field<EndGame>("m_EndGame").DisplayScores, 30);
                 game.Press(PlayerIndex.One, Buttons.B);
-                game.StepUntil(() => game.Screen == ScreenOptions.MAIN_MENU && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.MAIN_MENU);
                 Assert.Empty(game.Players.PlayerList);
 
                 game.JoinLead();
-                StartMission(game);
+                game.Fly(PlayerIndex.One);
                 Assert.Single(game.Players.PlayerList);
             }
         }

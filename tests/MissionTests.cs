@@ -19,34 +19,6 @@ namespace PaperCraft.Tests
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>
-        /// Joins the pads on player select, readies them and starts the mission; the ship
-        /// tutorial is showing when this returns.
-        /// </summary>
-        static TestGame StartMission(params PlayerIndex[] pads)
-        {
-            TestGame game = new TestGame();
-            game.JoinLead(pads[0]);
-            game.Press(pads[0], Buttons.A, 2, 2);
-            game.StepUntil(() => game.Screen == ScreenOptions.NEW_GAME && !game.Field<bool>("loadScreen"));
-            for (int i = 1; i < pads.Length; i++)
-                game.Press(pads[i], Buttons.A, 2, 16);
-            foreach (PlayerIndex pad in pads)
-                game.Press(pad, Buttons.A, 2, 16);
-            game.Press(pads[0], Buttons.Start, 2, 2);
-            game.StepUntil(() => game.Screen == ScreenOptions.GAME && !game.Field<bool>("loadScreen"));
-            return game;
-        }
-
-        static TestGame Fly(params PlayerIndex[] pads)
-        {
-            TestGame game = StartMission(pads);
-            game.Press(pads[0], Buttons.A, 2, 2);
-            game.Press(pads[0], Buttons.A, 2, 2);
-            Assert.True(game.Field<bool>("m_bTutorialShip"));
-            return game;
-        }
-
-        /// <summary>
         /// Holds the pad's state for one frame.
         /// </summary>
         static void Hold(TestGame game, PlayerIndex pad, Buttons buttons, Vector2 left = default(Vector2), Vector2 right = default(Vector2), float trigger = 0)
@@ -112,7 +84,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void ShipMovesShootsLocksMissilesUsesBoughtSkillsAndTunesTheTacTriangle()
         {
-            using (TestGame game = Fly(PlayerIndex.One))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 Level level = game.Field<Level>("level");
                 Player ship = game.Players.PlayerList[0];
@@ -199,7 +171,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void MapScrollsIntoTheRefineryBattleWhoseStructuresFallAndTheEncounterEnds()
         {
-            using (TestGame game = Fly(PlayerIndex.One))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 Level level = game.Field<Level>("level");
                 Map map = game.Field<Map>("m_Map");
@@ -250,7 +222,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void ReviveAnswersEveryIconAndAWrongButtonCostsScoreAndCargo()
         {
-            using (TestGame game = Fly(PlayerIndex.One, PlayerIndex.Two))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One, PlayerIndex.Two))
             {
                 Level level = game.Field<Level>("level");
                 PlayerDeathSequence revive = level.DeathSequence;
@@ -295,7 +267,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void AllDeadShowsRetryAndQuitWhereLeadsARestartsAndXQuitsToTheStoreWithoutCargo()
         {
-            using (TestGame game = Fly(PlayerIndex.One))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One))
             {
                 Level level = game.Field<Level>("level");
                 Map map = game.Field<Map>("m_Map");
@@ -329,7 +301,7 @@ namespace PaperCraft.Tests
                 ship.Health = 0;
                 game.Step(2);
                 game.Press(PlayerIndex.One, Buttons.X, 2, 1);
-                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.STORE);
                 Assert.Equal(0, game.Players.PlayerList[0].Cargo);
                 Assert.True(ship.IsAlive);
             }
@@ -338,7 +310,7 @@ namespace PaperCraft.Tests
         [Fact]
         public void ResultsStepThroughRankedBonusesAddThemToScoresAndSaveThem()
         {
-            using (TestGame game = Fly(PlayerIndex.One, PlayerIndex.Two))
+            using (TestGame game = TestGame.Flying(PlayerIndex.One, PlayerIndex.Two))
             {
                 Map map = game.Field<Map>("m_Map");
                 EndEncounter results = game.Field<EndEncounter>("m_EndEncounter");
@@ -375,7 +347,7 @@ namespace PaperCraft.Tests
 
                 // The first mission heads home, so the results lead to the store.
                 game.Press(PlayerIndex.One, Buttons.A);
-                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.STORE);
                 string saved = File.ReadAllText(Path.Combine(SaveDevice.RootDirectory, DeviceManagement.containerName, DeviceManagement.fileName_options));
                 Assert.Contains("22750", saved);
                 Assert.Contains("8000", saved);
@@ -385,8 +357,10 @@ namespace PaperCraft.Tests
         [Fact]
         public void TutorialsPageOnWithAOrStartAndShowOncePerRun()
         {
-            using (TestGame game = StartMission(PlayerIndex.One))
+            using (TestGame game = new TestGame())
             {
+                game.JoinLead();
+                game.StartMission(PlayerIndex.One);
                 Map map = game.Field<Map>("m_Map");
                 Player ship = game.Players.PlayerList[0];
                 game.Step(20);
@@ -402,7 +376,7 @@ namespace PaperCraft.Tests
                 ship.Health = 0;
                 game.Step(2);
                 game.Press(PlayerIndex.One, Buttons.X, 2, 1);
-                game.StepUntil(() => game.Screen == ScreenOptions.STORE && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.STORE);
                 game.Step(5);
                 Assert.False(game.Field<bool>("m_bTutorialStore"));
                 // A press that lands on a slow frame still turns the page: the trial warning is

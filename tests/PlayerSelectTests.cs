@@ -13,7 +13,7 @@ namespace PaperCraft.Tests
             {
                 game.JoinLead(PlayerIndex.One);
                 game.Press(PlayerIndex.One, Buttons.A);
-                game.StepUntil(() => game.Screen == ScreenOptions.NEW_GAME && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.NEW_GAME);
 
                 game.Press(PlayerIndex.Three, Buttons.A, 2, 20);
                 Assert.Equal(new[] { PlayerIndex.One, PlayerIndex.Three }, game.Players.PlayerList.ConvertAll(p => p.Index));
@@ -28,7 +28,7 @@ namespace PaperCraft.Tests
 
                 game.Press(PlayerIndex.Three, Buttons.A, 2, 20);
                 game.Press(PlayerIndex.One, Buttons.Start, 2, 2);
-                game.StepUntil(() => game.Screen == ScreenOptions.GAME && !game.Field<bool>("loadScreen"));
+                game.StepUntilLoaded(ScreenOptions.GAME);
                 Assert.Equal(2, game.Players.PlayerList.Count);
             }
         }
