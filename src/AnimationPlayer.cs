@@ -123,7 +123,7 @@ namespace PaperCraft
             // centre, not its top-left corner.
             Rectangle dest = new Rectangle((int)position.X, (int)position.Y, Animation.Texture.Height, Animation.Texture.Height);
             // Draw the current frame.
-            spriteBatch.Draw(Animation.Texture, dest, source, color, x, new Vector2(Animation.Texture.Height/2, Animation.Texture.Height/2), SpriteEffects.None, 0);
+            spriteBatch.Draw(Animation.Texture, dest, source, color, x, new Vector2(Animation.Texture.Height/2, Animation.Texture.Height/2), spriteEffects, 0);
         }
         /// <summary>
         /// Stretches the frame into dest; the zero origin means rotation turns it about the
@@ -155,7 +155,7 @@ namespace PaperCraft
             // Calculate the source rectangle of the current frame.
             Rectangle source = new Rectangle(FrameIndex * Animation.Texture.Height, 0, Animation.Texture.Height, Animation.Texture.Height);
             // Draw the current frame.
-            spriteBatch.Draw(Animation.Texture, dest, source, color, x, Vector2.Zero, SpriteEffects.None, 0);
+            spriteBatch.Draw(Animation.Texture, dest, source, color, x, Vector2.Zero, spriteEffects, 0);
         }
 
         /// <summary>

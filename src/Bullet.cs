@@ -87,7 +87,7 @@ namespace PaperCraft
             m_nAngle = angle;
             m_bOffScreen = false;
             // Radius is a quarter of the texture height, e.g. 16 for a 64 px bullet.
-            m_BoundingCircle = new Circle(position + m_vDimensions / 2, m_vDimensions.Y / 4);
+            m_BoundingCircle = new Circle(position, m_vDimensions.Y / 4);
 
             // Speed components arrive non-negative from Bullets, and direction carries only the
             // sign. For example, speed (6,8) with direction (1,-1) moves by (6,-8) per second.
@@ -105,8 +105,8 @@ namespace PaperCraft
         public void Update(float elapsed)
         {
             m_vPosition += m_vVelocity * elapsed;
-            // After the first update, the circle centre follows the position instead of the offset
-            // used in the constructor.
+            // The position is the sprite's centre (it is drawn about its middle), and so is the
+            // circle's.
             m_BoundingCircle.Center = m_vPosition;
 
             // Off the screen?

@@ -71,11 +71,11 @@ namespace PaperCraft
 
             // Compare the distance with the radius
             Vector2 distance = Center - temp;
-            // Compares squared lengths to avoid a square root. A distance of exactly 0, meaning
-            // the center lies inside or on the rectangle, does not pass the check below.
+            // Compares squared lengths to avoid a square root. A distance of 0 means the center
+            // lies inside or on the rectangle.
             float length = distance.LengthSquared();
 
-            if ( length > 0 && length < Radius * Radius )
+            if ( length < Radius * Radius )
             {
                 return true;
             }

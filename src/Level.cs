@@ -224,10 +224,6 @@ namespace PaperCraft {
                     if (player.PlayMissileReloadSound)
                         m_Audio.PlaySound(audioType.MISSILE_RELOAD);
 
-                    // The death sequence is updated once per living player, so it advances faster
-                    // when more players are alive.
-                    m_DeathSequence.Update(gameTime);
-
                     if (player.CannonActivated)
                         m_Audio.PlaySound(audioType.PLAYER_SKILL_BEAM_ACTIVATE);
 
@@ -272,6 +268,7 @@ namespace PaperCraft {
                                     firingBullet.OffSet, player.BulletSpeed, player.BulletDamage, i);
                                 firingBullet.FiringShot = false;
                                 ++player.ShotsFired;
+                                ++m_iBulletsTotal;
                             }
                         }
                         if (cont)
@@ -279,6 +276,10 @@ namespace PaperCraft {
                     }
                 }
             }
+
+            // The death sequence is updated once a frame while anyone is alive.
+            if (anyLife)
+                m_DeathSequence.Update(gameTime);
 
             if (player_TwocannonFiring)
                 m_Audio.PlayLoopingSound(audioType.PLAYER_SKILL_BIG_BEAM_WEAPON, 1);
@@ -996,9 +997,9 @@ namespace PaperCraft {
                             Battleship ship = (Battleship)enemy;
                             if (ship.TurretConfiguration == TurretConfig.Beam) {
                                 // Beam damage is applied only on frames where CheckCannon is
-                                // exactly 0, which spaces out the ticks.
+                                // exactly 0, which spaces out the ticks; it is reset once every
+                                // player has been checked.
                                 if (ship.CheckCannon == 0) {
-                                    ship.CheckCannon = ship.ResetCannon;
                                     #region spooky math
                                     //logic copied from /PaperCraft/PaperCraft/Bullets.cs 
                                     //see AddEnemyBullet method for more details
@@ -1066,6 +1067,8 @@ namespace PaperCraft {
                                                 m_Audio.PlaySound(audioType.PLAYER_DEATH);
                                                 player.Vibrate = 0.2f;
                                                 GamePad.SetVibration(player.Index, 1.0f, 1.0f);
+                                                OnPlayerKilled(null, player.Index);
+                                                break;
                                             }
                                         }
                                     }
@@ -1107,6 +1110,8 @@ namespace PaperCraft {
                                                     m_Audio.PlaySound(audioType.PLAYER_DEATH);
                                                     player.Vibrate = 0.2f;
                                                     GamePad.SetVibration(player.Index, 1.0f, 1.0f);
+                                                    OnPlayerKilled(null, player.Index);
+                                                    break;
                                                 }
                                             }
                                         }
@@ -1117,6 +1122,11 @@ namespace PaperCraft {
                     }
                     #endregion
                 }
+            }
+            foreach (Enemy enemy in m_Phase.Enemies) {
+                Battleship ship = enemy as Battleship;
+                if (ship != null && ship.TurretConfiguration == TurretConfig.Beam && ship.CheckCannon == 0)
+                    ship.CheckCannon = ship.ResetCannon;
             }
 
             for (int i = 0; i < m_Bullets.PlayerBullets.Count; ++i) {
@@ -1168,10 +1178,8 @@ namespace PaperCraft {
                             }
                             PlaySound(enemy.enemyType, enemySoundType.HULL);
                         }
-                        // A player bullet hits at most one enemy, and only hits count toward
-                        // BulletsFired.
+                        // A player bullet hits at most one enemy.
                         m_Bullets.PlayerBullets.RemoveAt(i--);
-                        ++m_iBulletsTotal;
                         ++m_iBulletsHit;
                         break;
                     }
@@ -1218,9 +1226,7 @@ namespace PaperCraft {
                                 player.Health -= missileDamage;
 
                                 m_Audio.PlaySound(audioType.PLAYER_HULLHIT);
-                                // Unlike the bullet path, the health clamp and death sound need
-                                // health below 0, but a kill still happens at 0.
-                                if( player.Health < 0 ) {
+                                if( player.Health <= 0 ) {
                                     player.Health = 0;
                                     m_Audio.PlaySound(audioType.PLAYER_DEATH);
                                 }

@@ -153,10 +153,12 @@ namespace PaperCraft
             }
 
             // missle will rotate to face the correct target
-            if (!EnemyTarget.Dead)
+            // Player missiles home on their enemy, enemy missiles on their player.
+            if (EnemyTarget != null ? !EnemyTarget.Dead : PlayerTarget.IsAlive)
             {
-                float DirToTarget = (float)Math.Atan2((EnemyTarget.PrimaryCD.Center.Y - Position.Y),
-                                                    (EnemyTarget.PrimaryCD.Center.X - Position.X));
+                Vector2 target = EnemyTarget != null ? EnemyTarget.PrimaryCD.Center : PlayerTarget.PrimaryCD.Center;
+                float DirToTarget = (float)Math.Atan2((target.Y - Position.Y),
+                                                    (target.X - Position.X));
 
                 float AngleToTarget, CurrentAngle;
                 // Atan2 returns (-pi, pi]. This maps it to [0, 2pi) measured the other way round,

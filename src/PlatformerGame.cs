@@ -1284,7 +1284,7 @@ namespace PaperCraft
                     foreach (Player player in m_Players.PlayerList)
                     {
                         if (player.UseTac)
-                            tacTriangle.UpdateTacInputForPlayer(player.Index, player.TacThumbstickInput, fElapsed, true);
+                            tacTriangle.UpdateTacInputForPlayer(player.Index, player.MiniTacThumbstickInput, fElapsed, true);
                         tacTriangle.SetPlayerTacAttributes(player.Index, player.Reactor, player.Momentum, player.Turrets.Count);
                         player.SetDestinationAttributes(tacTriangle.GetTacAttributesForPlayer(player.Index));
                     }

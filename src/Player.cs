@@ -811,7 +811,7 @@ namespace PaperCraft
             {
                 crazy88CoolDown--;
                 BombCooldown--;
-                BeamCannon -= 1;
+                beamCannonCoolDown--;
             }
 
             float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -1248,20 +1248,20 @@ namespace PaperCraft
             m_bBackButtonDownLastFrame = gamePadState.IsButtonDown(Buttons.Back);
 
             // Smooth out the input speed
-            m_vTacMovement.X = gamePadState.ThumbSticks.Right.X;
-            m_vTacMovement.Y = gamePadState.ThumbSticks.Right.Y;
+            m_vMiniTacMovement.X = gamePadState.ThumbSticks.Right.X;
+            m_vMiniTacMovement.Y = gamePadState.ThumbSticks.Right.Y;
 
-            if (Math.Abs(m_vTacMovement.X) < 0.5f)
+            if (Math.Abs(m_vMiniTacMovement.X) < 0.5f)
             {
-                m_vTacMovement.X = 0;
+                m_vMiniTacMovement.X = 0;
             }
 
-            if (Math.Abs(m_vTacMovement.Y) < 0.5f)
+            if (Math.Abs(m_vMiniTacMovement.Y) < 0.5f)
             {
-                m_vTacMovement.Y = 0;
+                m_vMiniTacMovement.Y = 0;
             }
 
-            m_vTacMovement.Y *= -1;
+            m_vMiniTacMovement.Y *= -1;
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace PaperCraft
         /// </summary>
         public void Reset()
         {
-            olda = oldb = oldx = oldy = true;
+            a = b = x = y = olda = oldb = oldx = oldy = true;
         }
     }
 }

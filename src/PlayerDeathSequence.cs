@@ -392,10 +392,9 @@ namespace PaperCraft
                     p.Shield = p.MaxShield;
                     m_lCurrentDB[i] = null;
                     m_lActive[i] = false;
-                    m_lTimers[i] = 0.0f;
                     m_SpawnNumber[i] += 1;
-                    // The timer was zeroed just above, so this always sets Momentum to 0.
                     p.Momentum = (int)(p.Momentum * (m_lTimers[i] / 10.0f));
+                    m_lTimers[i] = 0.0f;
 
                     for (int DbIndex = 0; DbIndex < m_DeathButtons.Count; DbIndex++)
                     {
@@ -526,9 +525,8 @@ namespace PaperCraft
                     {
                         if (m_Players.PlayerList[i].Index == db.DeathIndex)
                         {
-                            // Shader fill runs from 1 down to 0 over ten seconds, not the scaled
-                            // time limit.
-                            percentParameter.SetValue(1.0f - m_lTimers[i]/10.0f);
+                            // Shader fill runs from 1 down to 0 over the scaled time limit.
+                            percentParameter.SetValue(1.0f - m_lTimers[i]/(10.0f * m_Players.PlayerList.Count));
                             db.AnimPlayer.Draw(gameTime, spriteBatch, db.Position, SpriteEffects.None, 0.0f, db.ButtonColor, gamePaused);
                             break;
                         }
@@ -547,7 +545,7 @@ namespace PaperCraft
                     location.X = p.PrimaryCD.Center.X - m_tA.Width/2;
                     location.Y = p.PrimaryCD.Center.Y - m_tA.Height/2;
 
-                    percentParameter.SetValue((1.0f - (m_lTimers[i])/10.0f));
+                    percentParameter.SetValue((1.0f - (m_lTimers[i])/(10.0f * m_Players.PlayerList.Count)));
 
                     switch (m_lCurrentDB[i].Button)
                     {

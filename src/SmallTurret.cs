@@ -106,8 +106,8 @@ namespace PaperCraft
 
             float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            // Moves up the screen by the transition speed, but the clamp below only fires for Y at
-            // or beyond the end, so it catches a downward move.
+            // The transition speed is negative, so the turret moves down the screen from its spawn
+            // a screen above and stops at its end position.
             position.Y += elapsedTime * RefineryBattle_Config.TransitionSpeed * -1;
 
             if (position.Y >= m_vEndPos)

@@ -265,6 +265,60 @@ namespace PaperCraft.Tests
         }
 
         [Fact]
+        public void BattleshipBeamHurtsEveryPlayerInItItsKillCountsAndTheReviveClockRunsOnce()
+        {
+            using (TestGame game = TestGame.Flying(PlayerIndex.One, PlayerIndex.Two, PlayerIndex.Three))
+            {
+                Level level = game.Field<Level>("level");
+                Player one = game.Players.PlayerList[0], two = game.Players.PlayerList[1];
+                Battleship left = new Battleship(new Vector2(256, 256), null, 0, 3);
+                Battleship right = new Battleship(new Vector2(256, 256), left, 0, 3);
+                left.Friend = right;
+                foreach (Battleship ship in new[] { left, right })
+                {
+                    ship.State = Battleship.AttackState.ROTATE;
+                    Fields.Set(ship, "m_turretConfig", TurretConfig.Beam);
+                    Fields.Set(ship, "m_iNumberOfTurrets", 0);
+                    level.Phase.Enemies.Add(ship);
+                }
+                Fields.Set(left, "position", new Vector2(0, 200));
+                Fields.Set(right, "position", new Vector2(1000, 200));
+
+                // Both players stand in the beam; each one is hurt on its tick.
+                foreach (Player ship in new[] { one, two })
+                {
+                    ship.MaxHealth = 100;
+                    ship.Health = 100;
+                    ship.Shield = 0;
+                }
+                one.Position += new Vector2(500, left.PrimaryCD.Center.Y) - one.PrimaryCD.Center;
+                two.Position += new Vector2(700, left.PrimaryCD.Center.Y) - two.PrimaryCD.Center;
+                game.Step(2);
+                Assert.True(one.Health < 100);
+                Assert.True(two.Health < 100);
+
+                // A beam that empties the hull kills, as a bullet does.
+                two.Health = 1;
+                left.CheckCannon = right.CheckCannon = 0;
+                game.Step(2);
+                Assert.False(two.IsAlive);
+                Assert.Equal(1, two.TotalDeaths);
+
+                // With two players alive the revive clock still runs at one second a second.
+                float[] timers = Fields.Get<float[]>(level.DeathSequence, "m_lTimers");
+                float start = timers[1];
+                game.Step(60);
+                Assert.Equal(1.0f, timers[1] - start, 1);
+
+                // An enemy missile fired to the right below its player turns up towards it.
+                Missiles missiles = Fields.Get<Missiles>(level, "m_Missiles");
+                missiles.AddEnemyMissile(new Vector2(one.PrimaryCD.Center.X, 650), one, 0, Color.Red);
+                game.Step(2);
+                Assert.True(missiles.EnemyMissiles[0].Direction < 0);
+            }
+        }
+
+        [Fact]
         public void AllDeadShowsRetryAndQuitWhereLeadsARestartsAndXQuitsToTheStoreWithoutCargo()
         {
             using (TestGame game = TestGame.Flying(PlayerIndex.One))
