@@ -746,8 +746,8 @@ namespace PaperCraft
                     if (((position == Map.TileSecondary.TOP_LEFT || position == Map.TileSecondary.BOTTOM_LEFT) && resultX == type) ||
                         (position != Map.TileSecondary.TOP_LEFT && position != Map.TileSecondary.BOTTOM_LEFT && resultX == primary))
                     {
-                        if (((position == Map.TileSecondary.BOTTOM_RIGHT || position == Map.TileSecondary.TOP_RIGHT) && resultY == type) ||
-                            (position != Map.TileSecondary.BOTTOM_RIGHT && position != Map.TileSecondary.TOP_RIGHT && resultY == primary))
+                        if (((position == Map.TileSecondary.BOTTOM_LEFT || position == Map.TileSecondary.BOTTOM_RIGHT) && resultY == type) ||
+                            (position != Map.TileSecondary.BOTTOM_LEFT && position != Map.TileSecondary.BOTTOM_RIGHT && resultY == primary))
                         {
                             return;
                         }
@@ -859,7 +859,7 @@ namespace PaperCraft
                         }
                     }
                 }
-                else if ((i - 1 > 0) && (m_MapTiles[i - 1, j] != null))
+                else if ((i > 0) && (m_MapTiles[i - 1, j] != null))
                 {
                     inputX1 = m_MapTiles[i - 1, j];
 
@@ -1569,7 +1569,7 @@ namespace PaperCraft
                         }
                     }
                 }
-                else if ((j - 1 > 0) && m_MapTiles[i, j - 1] != null)
+                else if ((j > 0) && m_MapTiles[i, j - 1] != null)
                 {
                     inputY1 = m_MapTiles[i, j - 1];
 
@@ -1720,8 +1720,8 @@ namespace PaperCraft
                             break;
                         case Map.FACE.RIGHT: // right
                             {
-                                SecondaryTiles.Remove(Map.TileSecondaryFull.FOREST_TR);
-                                SecondaryTiles.Remove(Map.TileSecondaryFull.FOREST_BR);
+                                SecondaryTiles.Remove(Map.TileSecondaryFull.FOREST_TL);
+                                SecondaryTiles.Remove(Map.TileSecondaryFull.FOREST_BL);
 
                                 SecondaryTiles.Remove(Map.TileSecondaryFull.DESERT_TR);
                                 SecondaryTiles.Remove(Map.TileSecondaryFull.DESERT_BR);

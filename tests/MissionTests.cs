@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using EasyStorage;
 using Microsoft.Xna.Framework;
@@ -217,6 +219,51 @@ namespace PaperCraft.Tests
                 }, 30);
                 Assert.True(map.EndOfLevel);
             }
+        }
+
+        /// <summary>
+        /// One of the map's private enum values, by name.
+        /// </summary>
+        static object MapEnum(string type, string value)
+        {
+            return Enum.Parse(typeof(Map).GetNestedType(type, BindingFlags.NonPublic), value);
+        }
+
+        static object MapTile(string primary)
+        {
+            return Activator.CreateInstance(typeof(Map).GetNestedType("MapTile", BindingFlags.NonPublic),
+                MapEnum("TileType", primary), MapEnum("TileSecondary", "NONE"), MapEnum("TileType", "NONE"));
+        }
+
+        [Fact]
+        public void MapCornerPiecesMatchTheEdgesTheirNeighboursShow()
+        {
+            Map map = new Map(1);
+            Type corner = typeof(Map).GetNestedType("TileSecondaryFull", BindingFlags.NonPublic);
+            MethodInfo verify = typeof(Map).GetMethod("VerifySelection", Any);
+            MethodInfo remove = typeof(Map).GetMethod("RemoveSecondaryTiles", Any);
+
+            // Heading up-right: grass to the left and desert below; a desert corner at the top
+            // right would leave the bottom edge grass against the desert below.
+            Fields.Set(map, "m_vPlayerDirection", new Vector2(1, -1));
+            Array tiles = Fields.Get<Array>(map, "m_MapTiles");
+            Array.Clear(tiles, 0, tiles.Length);
+            tiles.SetValue(MapTile("GRASS"), 0, 0);
+            tiles.SetValue(MapTile("DESERT"), 1, 1);
+            object[] args = { MapEnum("TileType", "GRASS"), MapEnum("TileSecondaryFull", "DESERT_TR"), 1, 0 };
+            verify.Invoke(map, args);
+            Assert.Equal(MapEnum("TileSecondaryFull", "DESERT_BR"), args[1]);
+
+            // Forest to the right rules out other terrains' right corners and forest's left ones.
+            IList corners = Fields.Get<IList>(map, "SecondaryTiles");
+            corners.Clear();
+            foreach (object value in Enum.GetValues(corner))
+                corners.Add(value);
+            remove.Invoke(map, new object[] { MapEnum("TileType", "FOREST"), MapEnum("FACE", "RIGHT") });
+            Assert.Contains(MapEnum("TileSecondaryFull", "FOREST_TR"), corners.Cast<object>());
+            Assert.Contains(MapEnum("TileSecondaryFull", "FOREST_BR"), corners.Cast<object>());
+            Assert.DoesNotContain(MapEnum("TileSecondaryFull", "FOREST_TL"), corners.Cast<object>());
+            Assert.DoesNotContain(MapEnum("TileSecondaryFull", "FOREST_BL"), corners.Cast<object>());
         }
 
         [Fact]
