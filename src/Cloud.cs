@@ -203,15 +203,15 @@ namespace PaperCraft
             int ymod = 0;
             Vector2 position;
 
-            // With no horizontal direction the cloud is spread along Y; with no vertical
-            // direction, along X; otherwise along one axis chosen at random.
+            // With no horizontal direction the cloud is spread along X; with no vertical
+            // direction, along Y; otherwise along one axis chosen at random.
             if (direct == 0)
             {
-                ymod = directy * (staticMembers.Random(720));
+                xmod = staticMembers.Random(1280);
             }
             else if (directy == 0)
             {
-                xmod = direct * (staticMembers.Random(1280));
+                ymod = staticMembers.Random(720);
             }
             else
             {

@@ -207,18 +207,24 @@ namespace PaperCraft
         /// <param name="direction">Current player direction.</param>
         public void Draw(SpriteBatch spriteBatch, float direction)
         {
-            // Each cloud is drawn once in list order; the level checks do not sort by depth, so
-            // draw order follows spawn order.
+            // One pass per level, farthest (3) first, so nearer clouds are drawn over farther
+            // ones whatever their spawn order.
             foreach (Cloud c in m_Clouds)
             {
                 if (c.Level == 3)
                 {
                     c.Draw(spriteBatch);
                 }
+            }
+            foreach (Cloud c in m_Clouds)
+            {
                 if (c.Level == 2)
                 {
                     c.Draw(spriteBatch);
                 }
+            }
+            foreach (Cloud c in m_Clouds)
+            {
                 if (c.Level == 1)
                 {
                     c.Draw(spriteBatch);

@@ -266,6 +266,53 @@ namespace PaperCraft.Tests
             Assert.DoesNotContain(MapEnum("TileSecondaryFull", "FOREST_BL"), corners.Cast<object>());
         }
 
+        static Texture2D Solid(TestGame game, Color color)
+        {
+            Texture2D texture = new Texture2D(game.GraphicsDevice, 16, 16);
+            Color[] data = new Color[16 * 16];
+            Array.Fill(data, color);
+            texture.SetData(data);
+            return texture;
+        }
+
+        [Fact]
+        public void CloudsSpreadAcrossTheScreenAndNearLayersDrawOverFarOnes()
+        {
+            using (TestGame game = new TestGame())
+            {
+                Texture2D near = Solid(game, Color.Red), far = Solid(game, Color.Blue);
+
+                // Flying straight right the clouds come in at every height; straight up, at every
+                // x.
+                List<Vector2> right = new List<Vector2>(), up = new List<Vector2>();
+                for (int i = 0; i < 20; i++)
+                {
+                    right.Add(Fields.Get<Vector2>(new Cloud(CloudType.CUMULUS, 1, near, 0, new Vector2(1, 0), new Vector2(1, 0), 1), "m_vPosition"));
+                    up.Add(Fields.Get<Vector2>(new Cloud(CloudType.CUMULUS, 1, near, 0, new Vector2(0, 1), new Vector2(0, -1), 1), "m_vPosition"));
+                }
+                Assert.Contains(right, p => p.Y > 360);
+                Assert.Contains(up, p => p.X > 640);
+
+                // A far cloud spawned after a near one still goes under it.
+                Clouds clouds = new Clouds();
+                List<Cloud> list = Fields.Get<List<Cloud>>(clouds, "m_Clouds");
+                list.Add(new Cloud(CloudType.CUMULUS, 1, near, 0, Vector2.One, Vector2.One, 1));
+                list.Add(new Cloud(CloudType.CUMULUS, 3, far, 0, Vector2.One, Vector2.One, 1));
+                foreach (Cloud cloud in list)
+                    Fields.Set(cloud, "m_vPosition", new Vector2(8, 8));
+                RenderTarget2D target = new RenderTarget2D(game.GraphicsDevice, 16, 16);
+                SpriteBatch batch = new SpriteBatch(game.GraphicsDevice);
+                game.GraphicsDevice.SetRenderTarget(target);
+                batch.Begin();
+                clouds.Draw(batch, 0);
+                batch.End();
+                game.GraphicsDevice.SetRenderTarget(null);
+                Color[] pixel = new Color[1];
+                target.GetData(0, new Rectangle(8, 8, 1, 1), pixel, 0, 1);
+                Assert.Equal(Color.Red, pixel[0]);
+            }
+        }
+
         [Fact]
         public void ReviveAnswersEveryIconAndAWrongButtonCostsScoreAndCargo()
         {
