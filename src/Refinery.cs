@@ -1004,14 +1004,14 @@ namespace PaperCraft
                     // the hit box shrinks to the texture itself; within 100 pixels it is twice the
                     // texture. This stops nearby refineries in the same row or column from
                     // catching pushes aimed elsewhere.
-                    if (Math.Abs(m_vStartPos.X - l.DrawLocation.X + m_tSelectionTexture.Width / 2) < 60 || Math.Abs(m_vStartPos.Y - l.DrawLocation.Y + m_tSelectionTexture.Height / 2) < 60)
+                    if (Math.Abs(m_vStartPos.X - l.DrawLocation.X - m_tSelectionTexture.Width / 2) < 60 || Math.Abs(m_vStartPos.Y - l.DrawLocation.Y - m_tSelectionTexture.Height / 2) < 60)
                     {
                         Left = new Vector2(l.DrawLocation.X, l.DrawLocation.Y);
                         Right = new Vector2(l.DrawLocation.X + m_tSelectionTexture.Width, l.DrawLocation.Y + m_tSelectionTexture.Height);
                         Bottom = new Vector2(l.DrawLocation.X, l.DrawLocation.Y + m_tSelectionTexture.Height);
                         Top = new Vector2(l.DrawLocation.X + m_tSelectionTexture.Width, l.DrawLocation.Y);
                     }
-                    else if (Math.Abs(m_vStartPos.X - l.DrawLocation.X + m_tSelectionTexture.Width / 2) < 100 || Math.Abs(m_vStartPos.Y - l.DrawLocation.Y + m_tSelectionTexture.Height / 2) < 100)
+                    else if (Math.Abs(m_vStartPos.X - l.DrawLocation.X - m_tSelectionTexture.Width / 2) < 100 || Math.Abs(m_vStartPos.Y - l.DrawLocation.Y - m_tSelectionTexture.Height / 2) < 100)
                     {
                         Left = new Vector2(l.DrawLocation.X - m_tSelectionTexture.Width / 2, l.DrawLocation.Y - m_tSelectionTexture.Height / 2);
                         Right = new Vector2(l.DrawLocation.X + m_tSelectionTexture.Width * 3 / 2, l.DrawLocation.Y + m_tSelectionTexture.Height * 3 / 2);
