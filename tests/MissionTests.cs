@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using EasyStorage;
 using Microsoft.Xna.Framework;
@@ -216,6 +218,98 @@ namespace PaperCraft.Tests
                     return game.Screen == ScreenOptions.ENDENCOUNTER;
                 }, 30);
                 Assert.True(map.EndOfLevel);
+            }
+        }
+
+        /// <summary>
+        /// One of the map's private enum values, by name.
+        /// </summary>
+        static object MapEnum(string type, string value)
+        {
+            return Enum.Parse(typeof(Map).GetNestedType(type, BindingFlags.NonPublic), value);
+        }
+
+        static object MapTile(string primary)
+        {
+            return Activator.CreateInstance(typeof(Map).GetNestedType("MapTile", BindingFlags.NonPublic),
+                MapEnum("TileType", primary), MapEnum("TileSecondary", "NONE"), MapEnum("TileType", "NONE"));
+        }
+
+        [Fact]
+        public void MapCornerPiecesMatchTheEdgesTheirNeighboursShow()
+        {
+            Map map = new Map(1);
+            Type corner = typeof(Map).GetNestedType("TileSecondaryFull", BindingFlags.NonPublic);
+            MethodInfo verify = typeof(Map).GetMethod("VerifySelection", Any);
+            MethodInfo remove = typeof(Map).GetMethod("RemoveSecondaryTiles", Any);
+
+            // Heading up-right: grass to the left and desert below; a desert corner at the top
+            // right would leave the bottom edge grass against the desert below.
+            Fields.Set(map, "m_vPlayerDirection", new Vector2(1, -1));
+            Array tiles = Fields.Get<Array>(map, "m_MapTiles");
+            Array.Clear(tiles, 0, tiles.Length);
+            tiles.SetValue(MapTile("GRASS"), 0, 0);
+            tiles.SetValue(MapTile("DESERT"), 1, 1);
+            object[] args = { MapEnum("TileType", "GRASS"), MapEnum("TileSecondaryFull", "DESERT_TR"), 1, 0 };
+            verify.Invoke(map, args);
+            Assert.Equal(MapEnum("TileSecondaryFull", "DESERT_BR"), args[1]);
+
+            // Forest to the right rules out other terrains' right corners and forest's left ones.
+            IList corners = Fields.Get<IList>(map, "SecondaryTiles");
+            corners.Clear();
+            foreach (object value in Enum.GetValues(corner))
+                corners.Add(value);
+            remove.Invoke(map, new object[] { MapEnum("TileType", "FOREST"), MapEnum("FACE", "RIGHT") });
+            Assert.Contains(MapEnum("TileSecondaryFull", "FOREST_TR"), corners.Cast<object>());
+            Assert.Contains(MapEnum("TileSecondaryFull", "FOREST_BR"), corners.Cast<object>());
+            Assert.DoesNotContain(MapEnum("TileSecondaryFull", "FOREST_TL"), corners.Cast<object>());
+            Assert.DoesNotContain(MapEnum("TileSecondaryFull", "FOREST_BL"), corners.Cast<object>());
+        }
+
+        static Texture2D Solid(TestGame game, Color color)
+        {
+            Texture2D texture = new Texture2D(game.GraphicsDevice, 16, 16);
+            Color[] data = new Color[16 * 16];
+            Array.Fill(data, color);
+            texture.SetData(data);
+            return texture;
+        }
+
+        [Fact]
+        public void CloudsSpreadAcrossTheScreenAndNearLayersDrawOverFarOnes()
+        {
+            using (TestGame game = new TestGame())
+            {
+                Texture2D near = Solid(game, Color.Red), far = Solid(game, Color.Blue);
+
+                // Flying straight right the clouds come in at every height; straight up, at every
+                // x.
+                List<Vector2> right = new List<Vector2>(), up = new List<Vector2>();
+                for (int i = 0; i < 20; i++)
+                {
+                    right.Add(Fields.Get<Vector2>(new Cloud(CloudType.CUMULUS, 1, near, 0, new Vector2(1, 0), new Vector2(1, 0), 1), "m_vPosition"));
+                    up.Add(Fields.Get<Vector2>(new Cloud(CloudType.CUMULUS, 1, near, 0, new Vector2(0, 1), new Vector2(0, -1), 1), "m_vPosition"));
+                }
+                Assert.Contains(right, p => p.Y > 360);
+                Assert.Contains(up, p => p.X > 640);
+
+                // A far cloud spawned after a near one still goes under it.
+                Clouds clouds = new Clouds();
+                List<Cloud> list = Fields.Get<List<Cloud>>(clouds, "m_Clouds");
+                list.Add(new Cloud(CloudType.CUMULUS, 1, near, 0, Vector2.One, Vector2.One, 1));
+                list.Add(new Cloud(CloudType.CUMULUS, 3, far, 0, Vector2.One, Vector2.One, 1));
+                foreach (Cloud cloud in list)
+                    Fields.Set(cloud, "m_vPosition", new Vector2(8, 8));
+                RenderTarget2D target = new RenderTarget2D(game.GraphicsDevice, 16, 16);
+                SpriteBatch batch = new SpriteBatch(game.GraphicsDevice);
+                game.GraphicsDevice.SetRenderTarget(target);
+                batch.Begin();
+                clouds.Draw(batch, 0);
+                batch.End();
+                game.GraphicsDevice.SetRenderTarget(null);
+                Color[] pixel = new Color[1];
+                target.GetData(0, new Rectangle(8, 8, 1, 1), pixel, 0, 1);
+                Assert.Equal(Color.Red, pixel[0]);
             }
         }
 
