@@ -245,7 +245,7 @@ namespace PaperCraft
             profile.Attributes.Impulse = MathHelper.Max(0, profile.Attributes.Impulse);
 
             //Next translate our shield percentage to an actual shield value
-            float currentShieldPercentage = 100;
+            float currentShieldPercentage = 1;
             if (profile.Attributes.ShieldMax > 0)
             {
                 // Ratio of current HP to the old maximum, so resizing the shield keeps the same
@@ -335,8 +335,9 @@ namespace PaperCraft
         }
         private float CalculateTacTrianglePercentage(Vector2 cursorPosition, Vector2 maxPositionForStat)
         {
-            //Calculate the position of the center of the crosshair, not the corner
-            Vector2 centerCrosshairPosition = cursorPosition + m_vTacCrosshairOffset;
+            // The stored cursor position is already the crosshair's centre; Draw subtracts the
+            // offset to place its corner.
+            Vector2 centerCrosshairPosition = cursorPosition;
 
             float distanceFromMax = (centerCrosshairPosition - maxPositionForStat).Length();
 

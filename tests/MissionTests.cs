@@ -150,6 +150,11 @@ namespace PaperCraft.Tests
                 // LB with the right stick moves the mini tac triangle's cursor.
                 TacTriangle tac = game.Field<TacTriangle>("tacTriangle");
                 PlayerTacProfile profile = tac.Profiles[0];
+                // The cursor starts on the triangle's centre line, as far from the shield corner
+                // as from the attack corner, and the shield starts full.
+                Assert.Equal(profile.AttackPercent, profile.ShieldPercent, 4);
+                Assert.True(profile.Attributes.ShieldMax > 0);
+                Assert.Equal(profile.Attributes.ShieldMax, profile.Attributes.ShieldHP, 4);
                 Vector2 mini = profile.MiniCrosshairPosition;
                 game.Press(PlayerIndex.One, Buttons.LeftShoulder, 20, 1, default(Vector2), new Vector2(1, 0));
                 Assert.True(profile.MiniCrosshairPosition.X > mini.X);
