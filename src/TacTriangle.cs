@@ -372,9 +372,9 @@ namespace PaperCraft
                     DrawStat(spriteBatch, profile.Attributes.Impulse.ToString("00.0"), Tac_Triangle_Config.SpeedCoordinates[playerIndex], GetStatStatusColor(impulseDifference));
                     //Display the new ShieldHP
                     int newShieldAmount = (int)(Tac_Triangle_Config.ShieldPerMW * profile.ShieldPercent * profile.GetTotalMW());
-                    // The cast truncates the difference, so a change under one whole unit shows as
-                    // unchanged.
-                    DrawStat(spriteBatch, newShieldAmount.ToString(), Tac_Triangle_Config.ShieldHPCoordinates[playerIndex], GetStatStatusColor((int)profile.ShieldPercentDifference));
+                    // The colour follows the sign of the shield percent's change, as the ROF
+                    // colour follows the attack percent's.
+                    DrawStat(spriteBatch, newShieldAmount.ToString(), Tac_Triangle_Config.ShieldHPCoordinates[playerIndex], GetStatStatusColor(profile.ShieldPercentDifference));
                     //Display the new number of Missles
                     int missleDifference = (int)profile.Attributes.MissleCapacity - (int)profile.OriginalAttributes.MissleCapacity;
                     DrawStat(spriteBatch, ((int)profile.Attributes.MissleCapacity).ToString(), Tac_Triangle_Config.MissilesCoordinates[playerIndex], GetStatStatusColor(missleDifference));
