@@ -617,9 +617,9 @@ namespace PaperCraft
                 }
             }
 
-            // SaveDevice is used here without a null check, unlike in LoadScores. The write is
+            // With no device chosen yet, as LoadScores allows, nothing is written. The write is
             // asynchronous, so the lists can still change before the delegate runs.
-            if (DeviceManagement.SaveDevice.IsReady)
+            if (DeviceManagement.SaveDevice != null && DeviceManagement.SaveDevice.IsReady)
             {
                 DeviceManagement.SaveDevice.SaveAsync(DeviceManagement.containerName,	//container name
                     DeviceManagement.fileName_options,	//filename

@@ -58,6 +58,16 @@ namespace PaperCraft.Tests
         }
 
         [Fact]
+        public void SavingBeforeADeviceIsChosenKeepsTheScoresInTheTable()
+        {
+            DeviceManagement.SaveDevice = null;
+            HighScores scores = new HighScores(null, NewPlayers(300));
+            Assert.True(scores.LoadScores());
+            scores.SaveGame();
+            Assert.Equal(300, Assert.Single(Table(scores, "OnePlayerScores")).Score);
+        }
+
+        [Fact]
         public void MalformedSaveFileKeepsTheRecordsBeforeTheFault()
         {
             NewDevice();
