@@ -145,6 +145,7 @@ namespace PaperCraft
                 {
                     Exit = true;
                 }
+                PreviouslyPressedB = true;
             }
             else
             {
