@@ -333,7 +333,10 @@ namespace PaperCraft
                 {
                     // While an illustration is shown, A does nothing and no confirm sound plays.
                     if (m_PauseDescriptions != PauseDescriptions.NONE)
+                    {
+                        PreviouslyPressedA = true;
                         return;
+                    }
 
                     switch (m_PauseHowToPlay)
                     {
