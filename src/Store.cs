@@ -528,7 +528,7 @@ namespace PaperCraft
             for (int i = 0; i < m_PlayerItems.Count; i++)
             {
                 GamePadState currentState = GamePad.GetState(m_PlayerItems[i].Index);
-                if (!currentState.IsConnected) return;
+                if (!currentState.IsConnected) continue;
                 GamePadThumbSticks JoyStick = currentState.ThumbSticks;
 
                 //vertical selector
