@@ -323,8 +323,8 @@ namespace PaperCraft
                                 }
                                 m_nTimer = 0;
                                 // The competitive reveal is also meant to finish in about 3
-                                // seconds. With 2 players, each slot gets 3/(6*2) = 0.25 s.
-                                m_nTimePerBonus = 3.0f / (6 * Players.Count);
+                                // seconds. With 2 players, each slot gets 3/(8*2) ≈ 0.19 s.
+                                m_nTimePerBonus = 3.0f / (COMPETITIVEROWS * Players.Count);
                                 m_bDisplayAll = false;
                             }
                             else if (!PreviouslyPressedA)
