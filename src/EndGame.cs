@@ -162,7 +162,7 @@ namespace PaperCraft
             HandleInput();
 
             // Nothing turns and no beam charges until the fade counter has run out; the beams
-            // still scroll and damage ships meanwhile.
+            // still scroll meanwhile, but damage ships only once they are shown.
             if( FadeIn != 0.0f ) {
                 FadeIn -= Delta;
                 if( FadeIn <= 0.0f ) FadeIn = 0.0f;
@@ -224,16 +224,19 @@ namespace PaperCraft
             }
 
             // Only one of the three beams does damage in a given update, in the order 1, 2, 3, so
-            // each beam hits at a third of the frame rate.
+            // each beam hits at a third of the frame rate, once Draw shows it.
             if( rotate == 0) {
-                BeamCannon( Offset1,
-                            new Vector2((float)( Turret.X + Math.Cos( Offset1 ) * Distance1 ), (float)( Turret.Y + Math.Sin( Offset1 ) * Distance1 ) ) );
+                if( DelayTimer > Delay1 )
+                    BeamCannon( Offset1,
+                                new Vector2((float)( Turret.X + Math.Cos( Offset1 ) * Distance1 ), (float)( Turret.Y + Math.Sin( Offset1 ) * Distance1 ) ) );
                 rotate = 1;
             } else if( rotate == 1) {
+                if( DelayTimer > Delay2 )
                     BeamCannon( Offset2,
                                 new Vector2((float)( Turret.X + Math.Cos( Offset2 ) * Distance2 ), (float)( Turret.Y + Math.Sin( Offset2 ) * Distance2 ) ) );
                 rotate = 2;
             } else {
+                if( DelayTimer > Delay3 )
                     BeamCannon( Offset3,
                                new Vector2( (float)(Turret.X + Math.Cos( Offset3 ) * Distance3 ), (float)( Turret.Y + Math.Sin( Offset3 ) * Distance3 ) ) );
                 rotate = 0;
