@@ -112,10 +112,11 @@ namespace PaperCraft
                     {
                         // Once the count reaches the page total, the last page keeps being drawn
                         // and true is returned on every call until the stage changes. Further
-                        // presses keep raising m_nCount, and the m_nCount - 1 index then runs past
-                        // the list.
+                        // presses are taken back here, so the m_nCount - 1 index stays on the
+                        // last page.
                         if (m_nCount >= m_MapTutorial.Count)
                         {
+                            m_nCount = m_MapTutorial.Count;
                             // Centres the page on a 1280x720 screen: a 400x200 page is drawn at
                             // (440, 260). Integer division drops the odd pixel.
                             Vector2 pos = new Vector2(640 - m_MapTutorial[m_nCount - 1].Width / 2, 360 - m_MapTutorial[m_nCount - 1].Height / 2);
@@ -137,6 +138,7 @@ namespace PaperCraft
                     {
                         if (m_nCount >= m_ShipTutorial.Count)
                         {
+                            m_nCount = m_ShipTutorial.Count;
                             Vector2 pos = new Vector2(640 - m_ShipTutorial[m_nCount - 1].Width / 2, 360 - m_ShipTutorial[m_nCount - 1].Height / 2);
                             spriteBatch.Draw(m_ShipTutorial[m_nCount-1], pos, Color.White);
                             spriteBatch.Draw(startContinue, pos + m_vShipTutorial[m_nCount-1], Color.White);
@@ -154,6 +156,7 @@ namespace PaperCraft
                     {
                         if (m_nCount >= m_StoreTutorial.Count)
                         {
+                            m_nCount = m_StoreTutorial.Count;
                             Vector2 pos = new Vector2(640 - m_StoreTutorial[m_nCount - 1].Width / 2, 360 - m_StoreTutorial[m_nCount - 1].Height / 2);
                             spriteBatch.Draw(m_StoreTutorial[m_nCount-1], pos, Color.White);
                             spriteBatch.Draw(startContinue, pos + m_vStoreTutorial[m_nCount-1], Color.White);
