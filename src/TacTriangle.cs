@@ -245,7 +245,7 @@ namespace PaperCraft
             profile.Attributes.Impulse = MathHelper.Max(0, profile.Attributes.Impulse);
 
             //Next translate our shield percentage to an actual shield value
-            float currentShieldPercentage = 100;
+            float currentShieldPercentage = 1;
             if (profile.Attributes.ShieldMax > 0)
             {
                 // Ratio of current HP to the old maximum, so resizing the shield keeps the same
@@ -335,8 +335,9 @@ namespace PaperCraft
         }
         private float CalculateTacTrianglePercentage(Vector2 cursorPosition, Vector2 maxPositionForStat)
         {
-            //Calculate the position of the center of the crosshair, not the corner
-            Vector2 centerCrosshairPosition = cursorPosition + m_vTacCrosshairOffset;
+            // The stored cursor position is already the crosshair's centre; Draw subtracts the
+            // offset to place its corner.
+            Vector2 centerCrosshairPosition = cursorPosition;
 
             float distanceFromMax = (centerCrosshairPosition - maxPositionForStat).Length();
 
@@ -371,9 +372,9 @@ namespace PaperCraft
                     DrawStat(spriteBatch, profile.Attributes.Impulse.ToString("00.0"), Tac_Triangle_Config.SpeedCoordinates[playerIndex], GetStatStatusColor(impulseDifference));
                     //Display the new ShieldHP
                     int newShieldAmount = (int)(Tac_Triangle_Config.ShieldPerMW * profile.ShieldPercent * profile.GetTotalMW());
-                    // The cast truncates the difference, so a change under one whole unit shows as
-                    // unchanged.
-                    DrawStat(spriteBatch, newShieldAmount.ToString(), Tac_Triangle_Config.ShieldHPCoordinates[playerIndex], GetStatStatusColor((int)profile.ShieldPercentDifference));
+                    // The colour follows the sign of the shield percent's change, as the ROF
+                    // colour follows the attack percent's.
+                    DrawStat(spriteBatch, newShieldAmount.ToString(), Tac_Triangle_Config.ShieldHPCoordinates[playerIndex], GetStatStatusColor(profile.ShieldPercentDifference));
                     //Display the new number of Missles
                     int missleDifference = (int)profile.Attributes.MissleCapacity - (int)profile.OriginalAttributes.MissleCapacity;
                     DrawStat(spriteBatch, ((int)profile.Attributes.MissleCapacity).ToString(), Tac_Triangle_Config.MissilesCoordinates[playerIndex], GetStatStatusColor(missleDifference));
