@@ -62,8 +62,8 @@ namespace PaperCraft
 
             // Speed is taken as an absolute value so the sign of travel comes only from
             // m_vDirection in Update.
-            m_vMoveSpeed.X = Math.Abs(800 * playerVelocity.X * boostSpeed);
-            m_vMoveSpeed.Y = Math.Abs(800 * playerVelocity.Y * boostSpeed);
+            m_vMoveSpeed.X = Math.Abs(Cloud_Config.CumulusMaxSpeed * playerVelocity.X * boostSpeed);
+            m_vMoveSpeed.Y = Math.Abs(Cloud_Config.CumulusMaxSpeed * playerVelocity.Y * boostSpeed);
 
             m_bOnScreen = false;
 
@@ -96,16 +96,16 @@ namespace PaperCraft
             {
                 // The view is widened by one texture size on every side so partly visible clouds
                 // still count as on screen.
-                if ((m_vPosition.X > (m_tTexture.Width * -1)) && (m_vPosition.X < (m_tTexture.Width + 1280)) &&
-                    (m_vPosition.Y > (m_tTexture.Height * -1)) && (m_vPosition.Y < m_tTexture.Height + 720))
+                if ((m_vPosition.X > (m_tTexture.Width * -1)) && (m_vPosition.X < (m_tTexture.Width + ScreenDimensions.BackBufferWidth)) &&
+                    (m_vPosition.Y > (m_tTexture.Height * -1)) && (m_vPosition.Y < m_tTexture.Height + ScreenDimensions.BackBufferHeight))
                 {
                     m_bOnScreen = true;
                 }
             }
             else
             {
-                if ((m_vPosition.X < (m_tTexture.Width * -1)) || (m_vPosition.X > (m_tTexture.Width + 1280)) ||
-                    (m_vPosition.Y < (m_tTexture.Height * -1)) || (m_vPosition.Y > m_tTexture.Height + 720))
+                if ((m_vPosition.X < (m_tTexture.Width * -1)) || (m_vPosition.X > (m_tTexture.Width + ScreenDimensions.BackBufferWidth)) ||
+                    (m_vPosition.Y < (m_tTexture.Height * -1)) || (m_vPosition.Y > m_tTexture.Height + ScreenDimensions.BackBufferHeight))
                 {
                     m_bOffScreen = true;
                 }
@@ -138,35 +138,35 @@ namespace PaperCraft
                 case CloudType.CIRRUS:
                     if(m_nLevel == 1)
                     {
-                        m_fSizeModifier = 1.0f;
+                        m_fSizeModifier = Cloud_Config.CirrusL1Ratio;
                         m_fSpeedModifier = 1.0f;
                     }
                     else if(m_nLevel == 2)
                     {
-                        m_fSizeModifier = 0.5f;
+                        m_fSizeModifier = Cloud_Config.CirrusL2Ratio;
                         m_fSpeedModifier = 0.5f;
                     }
                     else
                     {
-                        m_fSizeModifier = 0.25f;
+                        m_fSizeModifier = Cloud_Config.CirrusL3Ratio;
                         m_fSpeedModifier = 0.25f;
                     }
                     break;
                 case CloudType.CUMULUS:
                     if (m_nLevel == 1)
                     {
-                        m_fSizeModifier = 1.0f;
-                        m_fSpeedModifier = 1.0f;
+                        m_fSizeModifier = Cloud_Config.CumulusL1Ratio;
+                        m_fSpeedModifier = Cloud_Config.CumulusL1Speed;
                     }
                     else if (m_nLevel == 2)
                     {
-                        m_fSizeModifier = 0.5f;
-                        m_fSpeedModifier = 0.5f;
+                        m_fSizeModifier = Cloud_Config.CumulusL2Ratio;
+                        m_fSpeedModifier = Cloud_Config.CumulusL2Speed;
                     }
                     else
                     {
-                        m_fSizeModifier = 0.25f;
-                        m_fSpeedModifier = 0.25f;
+                        m_fSizeModifier = Cloud_Config.CumulusL3Ratio;
+                        m_fSpeedModifier = Cloud_Config.CumulusL3Speed;
                     }
                     break;
                 default:
@@ -207,26 +207,26 @@ namespace PaperCraft
             // direction, along Y; otherwise along one axis chosen at random.
             if (direct == 0)
             {
-                xmod = staticMembers.Random(1280);
+                xmod = staticMembers.Random(ScreenDimensions.BackBufferWidth);
             }
             else if (directy == 0)
             {
-                ymod = staticMembers.Random(720);
+                ymod = staticMembers.Random(ScreenDimensions.BackBufferHeight);
             }
             else
             {
                 if (staticMembers.Random() % 2 == 0)
                 {
-                    ymod = staticMembers.Random(720);
+                    ymod = staticMembers.Random(ScreenDimensions.BackBufferHeight);
                 }
                 else
                 {
-                    xmod = staticMembers.Random(1280);
+                    xmod = staticMembers.Random(ScreenDimensions.BackBufferWidth);
                 }
             }
 
             //Find the max we would ever need to travel.
-            float max = (float)Math.Sqrt((double)(m_tTexture.Width * m_tTexture.Width + m_tTexture.Height * m_tTexture.Height));
+            float max = (float)Math.Sqrt(m_tTexture.Width * m_tTexture.Width + m_tTexture.Height * m_tTexture.Height);
             // The offset scales with velocity, so zero velocity on an axis places the cloud at
             // zero on that axis before the half-size shift.
             position.X = playerVelocity.X * max * direct;
