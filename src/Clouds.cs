@@ -73,14 +73,14 @@ namespace PaperCraft
             // Starts at the base booster ratio of 1.0; a zero first booster level would make this
             // a division by zero.
             m_nPlayerBoost = Store_Config.BoosterJetLevel[0] / Store_Config.BoosterJetLevel[0];
-            m_fLayerMax = 25.0f;
-            m_fCumulusL1 = 0;
-            m_fCumulusL2 = 0;
-            m_fCumulusL3 = 0;
+            m_fLayerMax = Cloud_Config.LayerMax;
+            m_fCumulusL1 = Cloud_Config.CumulusL1;
+            m_fCumulusL2 = Cloud_Config.CumulusL2;
+            m_fCumulusL3 = Cloud_Config.CumulusL3;
 
-            m_fCirrusL1 = 0;
-            m_fCirrusL2 = 0;
-            m_fCirrusL3 = 0;
+            m_fCirrusL1 = Cloud_Config.CirrusL1;
+            m_fCirrusL2 = Cloud_Config.CirrusL2;
+            m_fCirrusL3 = Cloud_Config.CirrusL3;
         }
 
         /// <summary>
@@ -92,11 +92,11 @@ namespace PaperCraft
             // A separate ContentManager rooted at "Content" owns these cloud textures.
             content = new ContentManager(serviceprovider, "Content");
 
-            m_ltCumulus.Add(content.Load<Texture2D>("Sprites/Clouds/cumulus1"));
-            m_ltCumulus.Add(content.Load<Texture2D>("Sprites/Clouds/cumulus2"));
-            m_ltCirrus.Add(content.Load<Texture2D>("Sprites/Clouds/cirrus3"));
-            m_ltCirrus.Add(content.Load<Texture2D>("Sprites/Clouds/cirrus4"));
-            m_ltCirrus.Add(content.Load<Texture2D>("Sprites/Clouds/cirrus5"));
+            m_ltCumulus.Add(content.Load<Texture2D>(Cloud_Config.CumulusTexture1));
+            m_ltCumulus.Add(content.Load<Texture2D>(Cloud_Config.CumulusTexture2));
+            m_ltCirrus.Add(content.Load<Texture2D>(Cloud_Config.CirrusTexture3));
+            m_ltCirrus.Add(content.Load<Texture2D>(Cloud_Config.CirrusTexture4));
+            m_ltCirrus.Add(content.Load<Texture2D>(Cloud_Config.CirrusTexture5));
 
         }//LoadContent
 
