@@ -324,7 +324,7 @@ namespace PaperCraft
 
             // This is the default rect used to determine how much of the
             // background image should be drawn
-            m_DefaultRect = new Rectangle(0, 0, 1280, 720);
+            m_DefaultRect = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
 
             // Load in the inital position of the player
             Position = Vector2.Zero;
@@ -2338,7 +2338,7 @@ namespace PaperCraft
 
             // This is the default rect used to determine how much of the
             // background image should be drawn
-            m_DefaultRect = new Rectangle(0, 0, 1280, 720);
+            m_DefaultRect = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
 
             // Load in the inital position of the player
             Position = Vector2.Zero;
@@ -2679,10 +2679,10 @@ namespace PaperCraft
 
                     // One transition scrolls exactly one 720-pixel screen. The end point then
                     // moves up so the next transition is measured from the new screen.
-                    if (m_vCurrentPos.Y <= m_vEndPos.Y - 720)
+                    if (m_vCurrentPos.Y <= m_vEndPos.Y - ScreenDimensions.BackBufferHeight)
                     {
                         // We need to pop back to the original location
-                        m_vEndPos.Y = m_vEndPos.Y - 720;
+                        m_vEndPos.Y = m_vEndPos.Y - ScreenDimensions.BackBufferHeight;
                         m_vCurrentPos.Y = m_vEndPos.Y;
                         m_bTransition = false;
                     }
@@ -2869,10 +2869,10 @@ namespace PaperCraft
                 // down by posY, and the top posY rows show the bottom of the new stage.
                 int posY = (int)(m_vEndPos.Y - m_vCurrentPos.Y);
 
-                Rectangle newPos = new Rectangle(0,  posY, 1280, 720 - posY);
-                Rectangle oldPos = new Rectangle(0,  0, 1280, 720 - posY);
-                Rectangle oldScreen = new Rectangle(0, 0, 1280, 720 - (720 - posY));
-                Rectangle amount = new Rectangle(0, 720 - posY, 1280, posY);
+                Rectangle newPos = new Rectangle(0,  posY, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - posY);
+                Rectangle oldPos = new Rectangle(0,  0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - posY);
+                Rectangle oldScreen = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - (ScreenDimensions.BackBufferHeight - posY));
+                Rectangle amount = new Rectangle(0, ScreenDimensions.BackBufferHeight - posY, ScreenDimensions.BackBufferWidth, posY);
 
                 spriteBatch.Draw(m_tRefineryStages[m_nPhase - 1],
                     newPos, oldPos, Color.White);
@@ -2885,7 +2885,7 @@ namespace PaperCraft
                 {
                     // Base pieces move with the incoming stage. Starting 720 above, they are fully
                     // in place when posY reaches 720.
-                    Vector2 temp = new Vector2(0, posY - 720);
+                    Vector2 temp = new Vector2(0, posY - ScreenDimensions.BackBufferHeight);
                     for (int i = 0; i < m_tBaseStuff.Count; i++)
                     {
                         spriteBatch.Draw(m_tBaseStuff[i], m_vBaseStuff[i] + temp, Color.White);
