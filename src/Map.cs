@@ -244,7 +244,7 @@ namespace PaperCraft
             get { return m_nPlayerBoost; }
             // Stored as a ratio to the first booster level. Example: a value equal to
             // BoosterJetLevel[0] gives 1, which means no boost.
-            set { m_nPlayerBoost = (float)value / (float)Store_Config.BoosterJetLevel[0]; }
+            set { m_nPlayerBoost = value / Store_Config.BoosterJetLevel[0]; }
         }
 
         public bool IsTransitioning
@@ -272,7 +272,7 @@ namespace PaperCraft
         {
             // Reported as a fraction of the configured fade time, so it runs from 0 to 1 while the
             // timer stays inside its clamps.
-            get { return m_nFadeOut / (float)RefineryBattle_Config.FadeOutTime; }
+            get { return m_nFadeOut / RefineryBattle_Config.FadeOutTime; }
             set { m_nFadeOut = value; }
         }
 
@@ -306,7 +306,7 @@ namespace PaperCraft
             m_bBeginBossBattle = false;
 
             // Set the player's boost to default
-            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / (float)Store_Config.BoosterJetLevel[0];
+            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / Store_Config.BoosterJetLevel[0];
 
             // Set the transition to false
             m_bTransition = false;
@@ -2145,7 +2145,7 @@ namespace PaperCraft
                     m_tRefineryStages.Add(content.Load<Texture2D>("Backgrounds/EndGame/concrete"));
 
                     // determines how much of the base to draw
-                    int amount = (int)(((float)m_nTotalPlayerCash / (float)Store_Config.BigBoomDevicePrice) * 7.0f);
+                    int amount = (int)(((float)m_nTotalPlayerCash / Store_Config.BigBoomDevicePrice) * End_Game_Config.numDefenseParts);
 
                     if (amount > 0)
                     {
@@ -2320,7 +2320,7 @@ namespace PaperCraft
             m_bBeginBossBattle = false;
 
             // Set the player's boost to default
-            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / (float)Store_Config.BoosterJetLevel[0];
+            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / Store_Config.BoosterJetLevel[0];
 
             // Set the transition to false
             m_bTransition = false;
@@ -2807,8 +2807,8 @@ namespace PaperCraft
             {
                 for (int j = 0; j < ROWS; j++)
                 {
-                    draw.X = Position.X + i * (int)256;
-                    draw.Y = Position.Y + j * (int)256;
+                    draw.X = Position.X + i * 256;
+                    draw.Y = Position.Y + j * 256;
 
                     // Every cell must be filled before Draw runs. A null cell here would throw, so
                     // the grid is always refilled right after it is cleared.
