@@ -672,7 +672,7 @@ namespace PaperCraft
             m_bTargetTP = false;
             m_nRetrievalTime = 0.0f;
             // 3600 seconds, shown as 1h 0m 0s.
-            m_nEnemyCountdown = 3600;
+            m_nEnemyCountdown = Refinery_Config.EnemyArrivalInSeconds;
             m_nPlayerFuel = 0;
             m_nPlayerBoosterJet = 0;
             // Scale factors from map positions to screen pixels on the overlay.
@@ -686,9 +686,9 @@ namespace PaperCraft
             m_vHomeBase = new Vector2(-1, -1);
             m_vNextPos = new Vector2(-1, -1);
             m_vHudLocation = new Vector2(1024, 288);
-            m_vShipInformation = new Vector2(954, 382);
-            m_vRefineryInformation = new Vector2(756, 62);
-            m_vMapPosition = new Vector2(150, 90);
+            m_vShipInformation = new Vector2(Refinery_Config.ShipInformationX, Refinery_Config.ShipInformationY);
+            m_vRefineryInformation = new Vector2(Refinery_Config.RefineryInformationX, Refinery_Config.RefineryInformationY);
+            m_vMapPosition = new Vector2(Refinery_Config.MapPositionX, Refinery_Config.MapPositionY);
         }
         /// <summary>
         /// Loads Content in the Refinery.cs
@@ -716,8 +716,8 @@ namespace PaperCraft
             m_tHomebase = m_Content.Load<Texture2D>("Backgrounds/Minimap/base");
             m_tStartMission = m_Content.Load<Texture2D>("Map/StartMission");
             m_tGotoStore = m_Content.Load<Texture2D>("Map/Store");
-            m_tPlayerHealthEmpty = m_Content.Load<Texture2D>("Overlays/Health_Empty");
-            m_tPlayerHealthCurrent = m_Content.Load<Texture2D>("Overlays/Health_Full");
+            m_tPlayerHealthEmpty = m_Content.Load<Texture2D>(Level_Config.Player_Health_Empty);
+            m_tPlayerHealthCurrent = m_Content.Load<Texture2D>(Level_Config.Player_Health_Full);
             m_tSelectedLocation = m_Content.Load<Texture2D>("Map/redCross");
             m_tTechT = m_Content.Load<Texture2D>("Overlays/TechT");
             m_tEnemyLight = m_Content.Load<Texture2D>(Refinery_Config.EnemyLightTexture);
@@ -767,7 +767,7 @@ namespace PaperCraft
             // Percent is cargo over a capacity of 1000 per tier, rounded to two places. Example:
             // 1500 of tier 2 gives 75. With tier -1 (nothing selected) or 0 the figure is negative
             // or not finite, but it is only drawn for tier 1 and up.
-            double nPercent = Math.Round((((float)m_nTargetCargo / (float)(m_nTargetLevel * 1000)) * 100.0f), 2);
+            double nPercent = Math.Round((((float)m_nTargetCargo / (m_nTargetLevel * Refinery_Config.Gribnacks_Per_Level)) * 100.0f), 2);
             sb.Remove(0, sb.Length);
             sb.AppendFormat("Cargo Available: {0} {1}%", m_nTargetCargo, nPercent);
             m_sPercentFull = sb.ToString();
@@ -780,7 +780,7 @@ namespace PaperCraft
             m_sETA = sb.ToString();
             // A retrieval time of exactly 480 means the countdown has not started, the value set
             // at creation and after each retrieval, so no time is shown.
-            if (m_nRetrievalTime == 480.0f)
+            if (m_nRetrievalTime == Refinery_Config.EnemyCaptureTime)
                 m_sRetrievalTime = "-:--";
             else
             {
@@ -824,9 +824,9 @@ namespace PaperCraft
         /// </summary>
         private void CreateVectors()
         {
-            m_rMenuPlay = new Rectangle(400, 591, m_tStartMission.Width, m_tStartMission.Height);
-            m_rMenuStore = new Rectangle(138, 591, m_tGotoStore.Width, m_tGotoStore.Height);
-            m_rMapOverlay = new Rectangle(125, 82, 534, 462);
+            m_rMenuPlay = new Rectangle(Refinery_Config.StartIconX, Refinery_Config.StartIconY, m_tStartMission.Width, m_tStartMission.Height);
+            m_rMenuStore = new Rectangle(Refinery_Config.StoreIconX, Refinery_Config.StoreIconY, m_tGotoStore.Width, m_tGotoStore.Height);
+            m_rMapOverlay = new Rectangle(Refinery_Config.MiniMapX, Refinery_Config.MiniMapY, Refinery_Config.MiniMapWidth, Refinery_Config.MiniMapHeight);
             // Text is centred in the 382 pixel refinery panel by offsetting half of its measured
             // width from 191, and rows are spaced by the font's line height. CreateStrings must
             // run first so the widths are current.
@@ -1044,7 +1044,7 @@ namespace PaperCraft
             m_bDoAction = true;
             // The 0.25 second timer blocks further stick input so one push moves the selection by
             // one refinery.
-            m_nSelectionTimer = 0.25f;
+            m_nSelectionTimer = Refinery_Config.playerSelectionTimer;
             m_tSelectionTexture = GetRefinery(m_lLocations[refineryIndex].Energy);
             // The next search starts from the newly selected refinery, so the stick walks from
             // selection to selection instead of always from the ship.
@@ -1329,8 +1329,8 @@ namespace PaperCraft
                 {
                     gribncks += l.Gribnacks;
                     l.Gribnacks = 0;
-                    l.TimeRemaining = 480;
-                    m_nBoostLevel.Add(300.0f);
+                    l.TimeRemaining = Refinery_Config.EnemyCaptureTime;
+                    m_nBoostLevel.Add(Refinery_Config.EnemyBoostTime);
                 }
                 percent = l.CurrentPercentage();
                 texture = GetRefinery(l.Energy);
@@ -1410,27 +1410,27 @@ namespace PaperCraft
         private void AddLocations()
         {
             m_lLocations.Clear();
-            AddLocation(new Vector2(361, 312), 0);
-            AddLocation(new Vector2(286, 316), 1);
-            AddLocation(new Vector2(437, 315), 1);
-            AddLocation(new Vector2(362, 190), 2);        
-            AddLocation(new Vector2(247, 403), 2);
-            AddLocation(new Vector2(485, 403), 2);
-            AddLocation(new Vector2(174, 376), 3);
-            AddLocation(new Vector2(302, 124), 3);
-            AddLocation(new Vector2(550, 249), 3);
-            AddLocation(new Vector2(422, 492), 3);
-            AddLocation(new Vector2(165, 165), 4);
-            AddLocation(new Vector2(165, 477), 4);
-            AddLocation(new Vector2(454, 569), 4);
-            AddLocation(new Vector2(630, 319), 4);
-            AddLocation(new Vector2(463, 69), 4);
-            AddLocation(new Vector2(196, 32), 5);
-            AddLocation(new Vector2(528, 30), 5);
-            AddLocation(new Vector2(694, 317), 5);
-            AddLocation(new Vector2(26, 314), 5);
-            AddLocation(new Vector2(193, 604), 5);
-            AddLocation(new Vector2(527, 604), 5);
+            AddLocation(new Vector2(Refinery_Config.Base_X_MiniMap, Refinery_Config.Base_Y_MiniMap), 0);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap1, Refinery_Config.Refinery_Y_MiniMap1), Refinery_Config.Refinery_Level1);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap2, Refinery_Config.Refinery_Y_MiniMap2), Refinery_Config.Refinery_Level2);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap3, Refinery_Config.Refinery_Y_MiniMap3), Refinery_Config.Refinery_Level3);        
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap4, Refinery_Config.Refinery_Y_MiniMap4), Refinery_Config.Refinery_Level4);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap5, Refinery_Config.Refinery_Y_MiniMap5), Refinery_Config.Refinery_Level5);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap6, Refinery_Config.Refinery_Y_MiniMap6), Refinery_Config.Refinery_Level6);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap7, Refinery_Config.Refinery_Y_MiniMap7), Refinery_Config.Refinery_Level7);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap8, Refinery_Config.Refinery_Y_MiniMap8), Refinery_Config.Refinery_Level8);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap9, Refinery_Config.Refinery_Y_MiniMap9), Refinery_Config.Refinery_Level9);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap10, Refinery_Config.Refinery_Y_MiniMap10), Refinery_Config.Refinery_Level10);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap11, Refinery_Config.Refinery_Y_MiniMap11), Refinery_Config.Refinery_Level11);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap12, Refinery_Config.Refinery_Y_MiniMap12), Refinery_Config.Refinery_Level12);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap13, Refinery_Config.Refinery_Y_MiniMap13), Refinery_Config.Refinery_Level13);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap14, Refinery_Config.Refinery_Y_MiniMap14), Refinery_Config.Refinery_Level14);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap15, Refinery_Config.Refinery_Y_MiniMap15), Refinery_Config.Refinery_Level15);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap16, Refinery_Config.Refinery_Y_MiniMap16), Refinery_Config.Refinery_Level16);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap17, Refinery_Config.Refinery_Y_MiniMap17), Refinery_Config.Refinery_Level17);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap18, Refinery_Config.Refinery_Y_MiniMap18), Refinery_Config.Refinery_Level18);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap19, Refinery_Config.Refinery_Y_MiniMap19), Refinery_Config.Refinery_Level19);
+            AddLocation(new Vector2(Refinery_Config.Refinery_X_MiniMap20, Refinery_Config.Refinery_Y_MiniMap20), Refinery_Config.Refinery_Level20);
         }
         /// <summary>
         /// Gets a Refinery Texture.
@@ -1494,7 +1494,7 @@ namespace PaperCraft
             m_nTargetLevel = -1;
             m_bTargetTP = false;
             m_nRetrievalTime = 0.0f;
-            m_nEnemyCountdown = 3600;
+            m_nEnemyCountdown = Refinery_Config.EnemyArrivalInSeconds;
             m_nPlayerFuel = 0;
             m_nPlayerBoosterJet = 0;
             // Resets the hull and penalty factor to full. The constructor leaves it at 0 until
@@ -1668,7 +1668,7 @@ namespace PaperCraft
             public Location()
             {
                 m_nEnergy = 0;
-                m_nTimeRemaining = 480.0f;
+                m_nTimeRemaining = Refinery_Config.EnemyCaptureTime;
                 m_bFull = false;
                 m_bCurrentLocation = false;
                 m_bSelectedLocation = false;
@@ -1699,17 +1699,17 @@ namespace PaperCraft
                     // its 1000*N capacity in 480 seconds regardless of tier, the same span as the
                     // starting TimeRemaining.
                     m_nGribnacks += 2.0833333f * m_nEnergy * time;
-                    if (m_nGribnacks > 1000.0f * m_nEnergy)
+                    if (m_nGribnacks > Refinery_Config.Gribnacks_Per_Level * m_nEnergy)
                     {
                         // When a step overshoots capacity, the surplus is turned back into seconds
                         // and charged against TimeRemaining, so a large time step still starts the
                         // countdown at the right point. Example: tier 2, 10.41666 over capacity
                         // gives 10.41666 / 4.1666666 = 2.5 seconds taken off.
-                        float overflowTime = m_nGribnacks - 1000.0f * m_nEnergy;
+                        float overflowTime = m_nGribnacks - Refinery_Config.Gribnacks_Per_Level * m_nEnergy;
                         overflowTime /= 2.0833333f * m_nEnergy;
                         m_nTimeRemaining -= overflowTime;
                         m_bFull = true;
-                        m_nGribnacks = 1000.0f * m_nEnergy;
+                        m_nGribnacks = Refinery_Config.Gribnacks_Per_Level * m_nEnergy;
                     }
                 }
             }
@@ -1723,7 +1723,7 @@ namespace PaperCraft
                 // filling, since Update caps the amount at capacity.
                 if (m_nEnergy == 0)
                     return 0;
-                return m_nGribnacks / (1000.0f * m_nEnergy);
+                return m_nGribnacks / (Refinery_Config.Gribnacks_Per_Level * m_nEnergy);
             }
         }
     }
