@@ -866,7 +866,7 @@ namespace PaperCraft
             if (PlayerCargoLimit == 0)
                 cargoToDraw = m_tPlayerHealthCurrent.Height;
             else
-                cargoToDraw = m_tPlayerHealthCurrent.Height - (int)(m_tPlayerHealthCurrent.Height * ((float)PlayerCargo / (float)PlayerCargoLimit));
+                cargoToDraw = m_tPlayerHealthCurrent.Height - (int)(m_tPlayerHealthCurrent.Height * ((float)PlayerCargo / PlayerCargoLimit));
             m_vPlayerHealthEmpty = m_vShipInformation + new Vector2(50.0f, m_nShipHeight * 2.8f);
             m_vPlayerHealthCurrent = m_vPlayerHealthEmpty + new Vector2(7.0f, 9.0f);
             m_rPlayerHealthCurrent = new Rectangle(0, 0, m_tPlayerHealthCurrent.Width, healthToDraw);
