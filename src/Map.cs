@@ -244,7 +244,7 @@ namespace PaperCraft
             get { return m_nPlayerBoost; }
             // Stored as a ratio to the first booster level. Example: a value equal to
             // BoosterJetLevel[0] gives 1, which means no boost.
-            set { m_nPlayerBoost = (float)value / (float)Store_Config.BoosterJetLevel[0]; }
+            set { m_nPlayerBoost = value / Store_Config.BoosterJetLevel[0]; }
         }
 
         public bool IsTransitioning
@@ -272,7 +272,7 @@ namespace PaperCraft
         {
             // Reported as a fraction of the configured fade time, so it runs from 0 to 1 while the
             // timer stays inside its clamps.
-            get { return m_nFadeOut / (float)RefineryBattle_Config.FadeOutTime; }
+            get { return m_nFadeOut / RefineryBattle_Config.FadeOutTime; }
             set { m_nFadeOut = value; }
         }
 
@@ -306,7 +306,7 @@ namespace PaperCraft
             m_bBeginBossBattle = false;
 
             // Set the player's boost to default
-            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / (float)Store_Config.BoosterJetLevel[0];
+            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / Store_Config.BoosterJetLevel[0];
 
             // Set the transition to false
             m_bTransition = false;
@@ -324,7 +324,7 @@ namespace PaperCraft
 
             // This is the default rect used to determine how much of the
             // background image should be drawn
-            m_DefaultRect = new Rectangle(0, 0, 1280, 720);
+            m_DefaultRect = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
 
             // Load in the inital position of the player
             Position = Vector2.Zero;
@@ -2145,7 +2145,7 @@ namespace PaperCraft
                     m_tRefineryStages.Add(content.Load<Texture2D>("Backgrounds/EndGame/concrete"));
 
                     // determines how much of the base to draw
-                    int amount = (int)(((float)m_nTotalPlayerCash / (float)Store_Config.BigBoomDevicePrice) * 7.0f);
+                    int amount = (int)(((float)m_nTotalPlayerCash / Store_Config.BigBoomDevicePrice) * End_Game_Config.numDefenseParts);
 
                     if (amount > 0)
                     {
@@ -2320,7 +2320,7 @@ namespace PaperCraft
             m_bBeginBossBattle = false;
 
             // Set the player's boost to default
-            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / (float)Store_Config.BoosterJetLevel[0];
+            m_nPlayerBoost = (float)Store_Config.BoosterJetLevel[0] / Store_Config.BoosterJetLevel[0];
 
             // Set the transition to false
             m_bTransition = false;
@@ -2338,7 +2338,7 @@ namespace PaperCraft
 
             // This is the default rect used to determine how much of the
             // background image should be drawn
-            m_DefaultRect = new Rectangle(0, 0, 1280, 720);
+            m_DefaultRect = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
 
             // Load in the inital position of the player
             Position = Vector2.Zero;
@@ -2679,10 +2679,10 @@ namespace PaperCraft
 
                     // One transition scrolls exactly one 720-pixel screen. The end point then
                     // moves up so the next transition is measured from the new screen.
-                    if (m_vCurrentPos.Y <= m_vEndPos.Y - 720)
+                    if (m_vCurrentPos.Y <= m_vEndPos.Y - ScreenDimensions.BackBufferHeight)
                     {
                         // We need to pop back to the original location
-                        m_vEndPos.Y = m_vEndPos.Y - 720;
+                        m_vEndPos.Y = m_vEndPos.Y - ScreenDimensions.BackBufferHeight;
                         m_vCurrentPos.Y = m_vEndPos.Y;
                         m_bTransition = false;
                     }
@@ -2807,8 +2807,8 @@ namespace PaperCraft
             {
                 for (int j = 0; j < ROWS; j++)
                 {
-                    draw.X = Position.X + i * (int)256;
-                    draw.Y = Position.Y + j * (int)256;
+                    draw.X = Position.X + i * 256;
+                    draw.Y = Position.Y + j * 256;
 
                     // Every cell must be filled before Draw runs. A null cell here would throw, so
                     // the grid is always refilled right after it is cleared.
@@ -2869,10 +2869,10 @@ namespace PaperCraft
                 // down by posY, and the top posY rows show the bottom of the new stage.
                 int posY = (int)(m_vEndPos.Y - m_vCurrentPos.Y);
 
-                Rectangle newPos = new Rectangle(0,  posY, 1280, 720 - posY);
-                Rectangle oldPos = new Rectangle(0,  0, 1280, 720 - posY);
-                Rectangle oldScreen = new Rectangle(0, 0, 1280, 720 - (720 - posY));
-                Rectangle amount = new Rectangle(0, 720 - posY, 1280, posY);
+                Rectangle newPos = new Rectangle(0,  posY, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - posY);
+                Rectangle oldPos = new Rectangle(0,  0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - posY);
+                Rectangle oldScreen = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight - (ScreenDimensions.BackBufferHeight - posY));
+                Rectangle amount = new Rectangle(0, ScreenDimensions.BackBufferHeight - posY, ScreenDimensions.BackBufferWidth, posY);
 
                 spriteBatch.Draw(m_tRefineryStages[m_nPhase - 1],
                     newPos, oldPos, Color.White);
@@ -2885,7 +2885,7 @@ namespace PaperCraft
                 {
                     // Base pieces move with the incoming stage. Starting 720 above, they are fully
                     // in place when posY reaches 720.
-                    Vector2 temp = new Vector2(0, posY - 720);
+                    Vector2 temp = new Vector2(0, posY - ScreenDimensions.BackBufferHeight);
                     for (int i = 0; i < m_tBaseStuff.Count; i++)
                     {
                         spriteBatch.Draw(m_tBaseStuff[i], m_vBaseStuff[i] + temp, Color.White);
