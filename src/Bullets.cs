@@ -57,8 +57,8 @@ namespace PaperCraft
         {
             m_Content = cm;
 
-            m_PlayerBullet = m_Content.Load<Texture2D>("Bullets/bullet");
-            m_EnemyBullet = m_Content.Load<Texture2D>("Bullets/EnemyBullet");
+            m_PlayerBullet = m_Content.Load<Texture2D>(Bullet_Config.PlayerBullet);
+            m_EnemyBullet = m_Content.Load<Texture2D>(Bullet_Config.EnemyBullet);
             // Both origin axes use the height, so the bullet is treated as square. Texture props
             // follow the same rule.
             m_vPlayerOrigin = new Vector2((float)m_PlayerBullet.Height / 2,
@@ -112,7 +112,7 @@ namespace PaperCraft
             if (!gamePaused)
             {
                 // Perform a little pulsing on the enemy bullets
-                m_nBounce = (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * 11) / 2.0f + 0.5f;
+                m_nBounce = (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * Bullet_Config.EnemyBulletFadeSpeed) / 2.0f + 0.5f;
                 m_nBulletColor = Color.Lerp(Bullet_Config.EnemyBulletColor, Bullet_Config.EnemyBulletColor2, m_nBounce);
             }
 
@@ -143,14 +143,14 @@ namespace PaperCraft
             DetermineDirection(player, mouse, offset, bulletSpeed);
             // Player bullets advance frames every 0.1 s; enemy bullets animate twice as fast at
             // 0.05 s.
-            Animation tex = new Animation(m_PlayerBullet, 0.1f, true);
+            Animation tex = new Animation(m_PlayerBullet, Bullet_Config.PlayerBulletRotationSpeed, true);
             m_lPlayerBullets.Add(new Bullet(player, m_vMoveSpeed, m_vPlayerTextureProps, color,
                                     m_nBulletAngle, m_vDirection, bulletDamage, playerPos, tex, m_iFireTime));
         }
         public void AddEnemyBullet(Vector2 enemy, Vector2 player, int offset, Color color, float bulletSpeed, int bulletDamage)
         {
             DetermineDirection(enemy, player, offset, bulletSpeed);
-            Animation tex = new Animation(m_EnemyBullet, 0.05f, true);
+            Animation tex = new Animation(m_EnemyBullet, Bullet_Config.EnemyBulletRotationSpeed, true);
             // Enemy bullets get -1 as their player position, since they belong to no player.
             m_lEnemyBullets.Add(new Bullet(enemy, m_vMoveSpeed, m_vEnemyTextureProps, color,
                                            m_nBulletAngle, m_vDirection, bulletDamage, -1, tex, m_iFireTime));
