@@ -110,8 +110,8 @@ namespace PaperCraft
             m_BoundingCircle.Center = m_vPosition;
 
             // Off the screen?
-            if (m_vPosition.X < m_vDimensions.X * -1 || m_vPosition.X > m_vDimensions.X + 1280 ||
-               m_vPosition.Y < m_vDimensions.Y * -1 || m_vPosition.Y > m_vDimensions.Y + 720)
+            if (m_vPosition.X < m_vDimensions.X * -1 || m_vPosition.X > m_vDimensions.X + ScreenDimensions.BackBufferWidth ||
+               m_vPosition.Y < m_vDimensions.Y * -1 || m_vPosition.Y > m_vDimensions.Y + ScreenDimensions.BackBufferHeight)
                 m_bOffScreen = true;
         }
     }
