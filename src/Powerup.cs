@@ -29,14 +29,14 @@ namespace PaperCraft
         {
             // Base speed. AddPowerup scales it by 0.1 times a random factor, giving a speed of
             // roughly 12 to 28 units per second.
-            m_nSpeedMomentum = 20.0f;
+            m_nSpeedMomentum = Powerup_Config.PowerupSpeed;
         }
 
         public void LoadContent(ref ContentManager cm)
         {
             m_Content = cm;
 
-            m_TextureMomentum = m_Content.Load<Texture2D>("PowerUps/a_momentum");
+            m_TextureMomentum = m_Content.Load<Texture2D>(Powerup_Config.Texture_Momentum);
             m_vTexturePropsMomentum = new Vector2(m_TextureMomentum.Width, m_TextureMomentum.Height);
         }
 
@@ -124,7 +124,7 @@ namespace PaperCraft
 
             // Converts a random whole number of degrees to radians. For example, 90 gives pi/2, a
             // heading straight down on screen.
-            double angle = (double)staticMembers.Random(360) / (double)180 * Math.PI;
+            double angle = (double)staticMembers.Random(360) / 180 * Math.PI;
             m_AnimPlayer = new AnimationPlayer();
             m_AnimPlayer.PlayAnimation(anim);
             animate = anim;
@@ -143,8 +143,8 @@ namespace PaperCraft
 
             // The sprite counts as off screen once it is more than one frame size beyond any edge.
             // Being off screen is permanent, because nothing clears the flag.
-            if (m_vPosition.X < m_vDimensions.X * -1 || m_vPosition.X > m_vDimensions.X + 1280 ||
-                m_vPosition.Y < m_vDimensions.Y * -1 || m_vPosition.Y > m_vDimensions.Y + 720)
+            if (m_vPosition.X < m_vDimensions.X * -1 || m_vPosition.X > m_vDimensions.X + ScreenDimensions.BackBufferWidth ||
+                m_vPosition.Y < m_vDimensions.Y * -1 || m_vPosition.Y > m_vDimensions.Y + ScreenDimensions.BackBufferHeight)
             {
                 m_bOffScreen = true;
             }
@@ -161,7 +161,7 @@ namespace PaperCraft
             color.B = (byte)(255 - Powerup_Config.shimmerLevel + staticMembers.Random(Powerup_Config.shimmerLevel));
             color.A = (byte)(255 - Powerup_Config.shimmerLevel + staticMembers.Random(Powerup_Config.shimmerLevel));
             // Alpha is forced back to fully opaque, so only the colour channels shimmer.
-            color.A = (byte)255;
+            color.A = 255;
 
             // The draw position is jittered each frame by up to jiggleLevel in x and y. The stored
             // position is not changed.
