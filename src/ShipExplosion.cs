@@ -134,15 +134,15 @@ namespace PaperCraft
             {
                 m_lAnimExplosions.Add(new Animation(m_lExplosions[i], 0.1f, true));
             }
-            m_tArc = cm.Load<Texture2D>("Sprites/EnemyShip4/EnemyShip4");
-            m_tBattleship = cm.Load<Texture2D>("Sprites/Battleship");
-            m_tBowler = cm.Load<Texture2D>("Sprites/EnemyShip2/EnemyShip2");
-            m_tBowler2 = cm.Load<Texture2D>("Sprites/EnemyShip5/EnemyShip5");
-            m_tCarrier = cm.Load<Texture2D>("Sprites/Carrier");
+            m_tArc = cm.Load<Texture2D>(Enemy_ArcFliers_Config.Animation_Ship);
+            m_tBattleship = cm.Load<Texture2D>(Enemy_Battleship_Config.Animation_Ship);
+            m_tBowler = cm.Load<Texture2D>(Enemy_Bowler_Config.Animation_Ship);
+            m_tBowler2 = cm.Load<Texture2D>(Enemy_Bowler2_Config.Animation_Ship);
+            m_tCarrier = cm.Load<Texture2D>(Enemy_Carrier_Config.Animation_Ship);
 
-            m_tHulk = cm.Load<Texture2D>("Sprites/EnemyShip3/Ship");
+            m_tHulk = cm.Load<Texture2D>(Enemy_Hulk_Config.Animation_Ship);
             m_tCannon = cm.Load<Texture2D>(RefineryBattle_Config.SmallBase);
-            m_tVampire = cm.Load<Texture2D>("Sprites/Vampire/Vampire");
+            m_tVampire = cm.Load<Texture2D>(Enemy_Vampire_Config.Animation_Ship);
 
             defaultAnimation = new Animation(m_tArc, 0.1f, true);
         }
