@@ -440,21 +440,21 @@ namespace PaperCraft
             else
                 StartPending = OffSet;
 
-            if (temp <= 1280)
+            if (temp <= ScreenDimensions.BackBufferWidth)
             {
                 pos.X = temp;
                 pos.Y = -1 * (StartPending);
             }
             else if (temp <= 2000)
             {
-                pos.X = 1280 + (StartPending);
-                pos.Y = temp - 1280;
+                pos.X = ScreenDimensions.BackBufferWidth + (StartPending);
+                pos.Y = temp - ScreenDimensions.BackBufferWidth;
             }
             else if (temp <= 3280)
             {
                 temp = temp - 2000;
                 pos.X = temp;
-                pos.Y = 720 + (StartPending);
+                pos.Y = ScreenDimensions.BackBufferHeight + (StartPending);
             }
             else
             {
