@@ -32,8 +32,8 @@ namespace PaperCraft
 
             m_fTimeTillNextShot = 1.5f; 
             m_fMaxMovementSpeed = 160.0f;
-            bulletDamage = 1;
-            bulletSpeed = 200;
+            bulletDamage = Enemy_Hulk_Config.BulletDamage;
+            bulletSpeed = Enemy_Hulk_Config.BulletSpeed;
 
             shipColor = new Microsoft.Xna.Framework.Color(Enemy_Hulk_Config.rValue, Enemy_Hulk_Config.gValue, Enemy_Hulk_Config.bValue);
             m_turretConfig = TurretConfig.CircleSpray;
@@ -57,11 +57,11 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iHealth = 40;
-            m_iPointValue = 63;
-            m_fFireRate = 1f;
-            bulletColor = bulletColor = new Microsoft.Xna.Framework.Color(0.61960787f, 0.29411766f, 0.05882353f);
-            m_iNumberOfTurrets = 1;
+            m_iHealth = Enemy_Hulk_Config.Health;
+            m_iPointValue = Enemy_Hulk_Config.PointValue;
+            m_fFireRate = Enemy_Hulk_Config.FireRate;
+            bulletColor = new Microsoft.Xna.Framework.Color(0.61960787f, 0.29411766f, 0.05882353f);
+            m_iNumberOfTurrets = Enemy_Hulk_Config.NumberOfTurrets;
         }
 
         public override void Update(GameTime gameTime, float dir)
@@ -70,7 +70,7 @@ namespace PaperCraft
 
             // Stops for good once fully inside a 2-widths margin of the 1280x720 screen;
             // m_vDirection is zeroed, so it never moves again.
-            if (position.X > m_vDimensions.X * 2 && position.X < 1280 - m_vDimensions.X * 2 && position.Y > m_vDimensions.Y * 2 && position.Y < 720 - m_vDimensions.Y * 2)
+            if (position.X > m_vDimensions.X * 2 && position.X < ScreenDimensions.BackBufferWidth - m_vDimensions.X * 2 && position.Y > m_vDimensions.Y * 2 && position.Y < ScreenDimensions.BackBufferHeight - m_vDimensions.Y * 2)
             {
                 m_vDirection = Vector2.Zero;
             }
