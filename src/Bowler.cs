@@ -44,8 +44,8 @@ namespace PaperCraft
             m_fTimeTillNextShot = 0.5f; 
             m_fMaxMovementSpeed = 160.0f;
             m_turretConfig = TurretConfig.Default;
-            bulletDamage = 1;
-            bulletSpeed = 256;
+            bulletDamage = Enemy_Bowler_Config.BulletDamage;
+            bulletSpeed = Enemy_Bowler_Config.BulletSpeed;
 
             shipColor = new Microsoft.Xna.Framework.Color(Enemy_Bowler_Config.rValue, Enemy_Bowler_Config.gValue, Enemy_Bowler_Config.bValue);
          
@@ -68,11 +68,11 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iHealth = 3;
-            m_iPointValue = 52;
-            m_fFireRate = 2.0f;
+            m_iHealth = Enemy_Bowler_Config.Health;
+            m_iPointValue = Enemy_Bowler_Config.PointValue;
+            m_fFireRate = Enemy_Bowler_Config.FireRate;
             bulletColor = new Microsoft.Xna.Framework.Color(0.61960787f, 0.29411766f, 0.05882353f);
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_Bowler_Config.NumberOfTurrets;
         }
 
         public override void Update(GameTime gameTime, float dir)
@@ -99,8 +99,8 @@ namespace PaperCraft
             // arbitrary get outside of the screen X Y
 
             if (m_bMidPoint)
-                if ((position.X < 0 - m_vDimensions.Y) || (position.X > 1280 + m_vDimensions.Y) ||
-                    (position.Y < 0 - m_vDimensions.Y) || (position.Y > 720 + m_vDimensions.Y))
+                if ((position.X < 0 - m_vDimensions.Y) || (position.X > ScreenDimensions.BackBufferWidth + m_vDimensions.Y) ||
+                    (position.Y < 0 - m_vDimensions.Y) || (position.Y > ScreenDimensions.BackBufferHeight + m_vDimensions.Y))
                 {
                     // Flagged invalid as well as dead so an off-screen exit can be told apart from
                     // a kill.
