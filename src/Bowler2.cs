@@ -39,8 +39,8 @@ namespace PaperCraft
             m_fTimeTillNextShot = 3f;
             m_fMaxMovementSpeed = 160.0f;
             m_turretConfig = TurretConfig.Default;
-            bulletDamage = 1;
-            bulletSpeed = 256;
+            bulletDamage = Enemy_Bowler2_Config.BulletDamage;
+            bulletSpeed = Enemy_Bowler2_Config.BulletSpeed;
 
             shipColor = new Microsoft.Xna.Framework.Color(Enemy_Bowler2_Config.rValue, Enemy_Bowler2_Config.gValue, Enemy_Bowler2_Config.bValue);
             m_cPrimaryCD = new Circle(Vector2.Zero, 57.875f, new Vector2(2.375f, 7.375f));
@@ -60,11 +60,11 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iHealth = 1;
-            m_iPointValue = 47;
-            m_fFireRate = 4f;
+            m_iHealth = Enemy_Bowler2_Config.Health;
+            m_iPointValue = Enemy_Bowler2_Config.PointValue;
+            m_fFireRate = Enemy_Bowler2_Config.FireRate;
             bulletColor = new Microsoft.Xna.Framework.Color(Enemy_Bowler2_Config.rValueBullet, Enemy_Bowler2_Config.gValueBullet, Enemy_Bowler2_Config.bValueBullet);
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_Bowler2_Config.NumberOfTurrets;
         }
 
         public override void Update(GameTime gameTime, float dir)
@@ -101,8 +101,8 @@ namespace PaperCraft
             // arbitrary get outside of the screen X Y
 
             if (m_bMidPoint)
-                if ((position.X < 0 - m_vDimensions.Y) || (position.X > 1280 + m_vDimensions.Y) ||
-                    (position.Y < 0 - m_vDimensions.Y) || (position.Y > 720 + m_vDimensions.Y))
+                if ((position.X < 0 - m_vDimensions.Y) || (position.X > ScreenDimensions.BackBufferWidth + m_vDimensions.Y) ||
+                    (position.Y < 0 - m_vDimensions.Y) || (position.Y > ScreenDimensions.BackBufferHeight + m_vDimensions.Y))
                 {
                     m_bInvalidShip = true;
                     Dead = true;
