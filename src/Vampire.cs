@@ -50,9 +50,7 @@ namespace PaperCraft
             player = p;
 
             // Starts on a random whole-degree heading, 0 to 359.
-            int num = staticMembers.Random(360);
-
-            Direction = MathHelper.ToRadians(num);
+            Direction = MathHelper.ToRadians(staticMembers.Random(360));
 
             // settings
             LoadSettings();
@@ -63,8 +61,8 @@ namespace PaperCraft
             m_fTimeTillNextShot = 3f;
             m_fMaxMovementSpeed = 400.0f;
             m_turretConfig = TurretConfig.Beam;
-            bulletDamage = 1;
-            bulletSpeed = 256;
+            bulletDamage = Enemy_Vampire_Config.BulletDamage;
+            bulletSpeed = Enemy_Vampire_Config.BulletSpeed;
 
             shipColor = new Microsoft.Xna.Framework.Color(Enemy_Vampire_Config.rValue, Enemy_Vampire_Config.gValue, Enemy_Vampire_Config.bValue);
             m_cPrimaryCD = new Circle(Vector2.Zero, 57.875f, new Vector2(2.375f, 7.375f));
@@ -84,11 +82,11 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iHealth = 1;
-            m_iPointValue = 47;
-            m_fFireRate = 4f;
+            m_iHealth = Enemy_Vampire_Config.Health;
+            m_iPointValue = Enemy_Vampire_Config.PointValue;
+            m_fFireRate = Enemy_Vampire_Config.FireRate;
             bulletColor = new Microsoft.Xna.Framework.Color(Enemy_Vampire_Config.rValueBullet, Enemy_Vampire_Config.gValueBullet, Enemy_Vampire_Config.bValueBullet);
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_Vampire_Config.NumberOfTurrets;
         }
 
         public override void Update(GameTime gameTime, float dir)
@@ -102,10 +100,10 @@ namespace PaperCraft
                 CheckCannon = 0;
 
             // Beam animation scroll runs at 550 units per second and wraps every 278.
-            BeamCannonPosition += delta * 550;
+            BeamCannonPosition += delta * Enemy_Vampire_Config.CannonSpeed;
 
-            if (BeamCannonPosition > 278)
-                BeamCannonPosition -= 278;
+            if (BeamCannonPosition > Enemy_Vampire_Config.CannonTextureWidth)
+                BeamCannonPosition -= Enemy_Vampire_Config.CannonTextureWidth;
 
             var absDir = 0.0f;
             var FoundAngle = 0.0f;
@@ -141,17 +139,17 @@ namespace PaperCraft
                 {
                     // turn left
                     if (FoundAngle - absDir < ((float)Math.PI * 2 - FoundAngle + absDir))
-                        Direction -= delta* (float)Math.PI;
+                        Direction -= delta* Enemy_Vampire_Config.TurnSpeed;
                     else
-                        Direction += delta * (float)Math.PI;
+                        Direction += delta * Enemy_Vampire_Config.TurnSpeed;
                 }
                 else
                 {
                     //turn right
                     if (absDir - FoundAngle < ((float)Math.PI * 2 - absDir + FoundAngle))
-                        Direction += delta * (float)Math.PI;
+                        Direction += delta * Enemy_Vampire_Config.TurnSpeed;
                     else
-                        Direction -= delta * (float)Math.PI;
+                        Direction -= delta * Enemy_Vampire_Config.TurnSpeed;
                 }
             }
             else
