@@ -51,16 +51,16 @@ namespace PaperCraft
             //number of seconds before it shoots again
             m_fTimeTillNextShot = 3.0f;
 
-            m_fMaxMovementSpeed = 160f;
+            m_fMaxMovementSpeed = Enemy_ArcFliers_Config.MaxMovementSpeed;
 
             //set the turret mode
             m_turretConfig = TurretConfig.Default;
 
             //damage bullet does 
-            bulletDamage = 1;
+            bulletDamage = Enemy_ArcFliers_Config.BulletDamage;
 
             //speed of the bullet
-            bulletSpeed = 256.0f;
+            bulletSpeed = Enemy_ArcFliers_Config.BulletSpeed;
 
             shipColor = new Color( Enemy_ArcFliers_Config.rValue, Enemy_ArcFliers_Config.gValue, Enemy_ArcFliers_Config.bValue );
 
@@ -84,9 +84,9 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iHealth = 1;
-            m_iPointValue = 82;
-            m_fFireRate = 4f;
+            m_iHealth = Enemy_ArcFliers_Config.Health;
+            m_iPointValue = Enemy_ArcFliers_Config.PointValue;
+            m_fFireRate = Enemy_ArcFliers_Config.FireRate;
 
             //color of the bullet.
             bulletColor = new Color( Enemy_ArcFliers_Config.rValueBullet,
@@ -94,7 +94,7 @@ namespace PaperCraft
                 Enemy_ArcFliers_Config.bValueBullet );
 
             //number of turrets the enemy has
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_ArcFliers_Config.NumberOfTurrets;
         }
 
         public override void Update( GameTime gameTime, float dir )
@@ -102,20 +102,20 @@ namespace PaperCraft
             float Elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Angular speed is 160 * 0.003 = 0.48 radians per second, so a full circle takes about
             // 13 seconds.
-            m_nCurrentAngle += Elapsed * m_fMaxMovementSpeed * .003f;
+            m_nCurrentAngle += Elapsed * m_fMaxMovementSpeed * Enemy_ArcFliers_Config.ConversionModifier;
             if( m_nCurrentAngle > 2.0 * Math.PI )
             {
                 m_nCurrentAngle -= 2.0 * Math.PI;
             }
 
             // The margin uses the texture height on both axes, not the width.
-            if( !Midpoint && ( position.X > 0 - m_vDimensions.Y && position.X < 1280 + m_vDimensions.Y &&
-                position.Y > 0 - m_vDimensions.Y && position.Y < 720 + m_vDimensions.Y ) )
+            if( !Midpoint && ( position.X > 0 - m_vDimensions.Y && position.X < ScreenDimensions.BackBufferWidth + m_vDimensions.Y &&
+                position.Y > 0 - m_vDimensions.Y && position.Y < ScreenDimensions.BackBufferHeight + m_vDimensions.Y ) )
             {
                 Midpoint = true;
             }
-            else if( Midpoint && ( position.X < 0 - m_vDimensions.Y || position.X > 1280 + m_vDimensions.Y ||
-                position.Y < 0 - m_vDimensions.Y || position.Y > 720 + m_vDimensions.Y ) )
+            else if( Midpoint && ( position.X < 0 - m_vDimensions.Y || position.X > ScreenDimensions.BackBufferWidth + m_vDimensions.Y ||
+                position.Y < 0 - m_vDimensions.Y || position.Y > ScreenDimensions.BackBufferHeight + m_vDimensions.Y ) )
             {
                 // Marked invalid as well as dead because it flew off screen rather than being shot
                 // down.
@@ -140,7 +140,7 @@ namespace PaperCraft
             position.X = m_vCenter.X + (float)Math.Cos( m_nCurrentAngle ) * m_nRadius;
             position.Y = m_vCenter.Y + (float)Math.Sin( m_nCurrentAngle ) * m_nRadius;
 
-            while( position.X > 0 && position.X < 1280 && position.Y > 0 && position.Y < 720 )
+            while( position.X > 0 && position.X < ScreenDimensions.BackBufferWidth && position.Y > 0 && position.Y < ScreenDimensions.BackBufferHeight )
             {
                 m_nCurrentAngle = staticMembers.Random( 100 ) / 100.0 * Math.PI * 2.0;
                 position.X = m_vCenter.X + (float)Math.Cos( m_nCurrentAngle ) * m_nRadius;
