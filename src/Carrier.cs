@@ -32,7 +32,7 @@ namespace PaperCraft
                 (int)m_vDimensions.Y );
 
             //health of the enemy
-            m_iHealth = 100 + ( 200 * numPlayers );
+            m_iHealth = Enemy_Carrier_Config.BaseHealth + ( Enemy_Carrier_Config.BonusHealth * numPlayers );
             m_SpawnType = SpawnType.WAVE;
 
             //number of seconds before it shoots again
@@ -42,10 +42,10 @@ namespace PaperCraft
             m_fMaxMovementSpeed = 160f;
 
             //damage bullet does 
-            bulletDamage = 1;
+            bulletDamage = Enemy_Carrier_Config.BulletDamage;
 
             //speed of the bullet
-            bulletSpeed = 200.0f;
+            bulletSpeed = Enemy_Carrier_Config.BulletSpeed;
 
             shipColor = new Color( Enemy_Carrier_Config.rValue, Enemy_Carrier_Config.gValue, Enemy_Carrier_Config.bValue );
 
@@ -71,16 +71,16 @@ namespace PaperCraft
         private void LoadSettings( float difficulty )
         {
             //points receieved from killing this enemy.
-            m_iPointValue = 63;
+            m_iPointValue = Enemy_Carrier_Config.PointValue;
 
             //number of seconds before it shoots again
-            m_fFireRate = 1f / difficulty;
+            m_fFireRate = Enemy_Carrier_Config.FireRate / difficulty;
 
             //color of the bullet.
-            bulletColor = bulletColor = new Color( .61960787f, .29411766f, .05882353f );
+            bulletColor = new Color( .61960787f, .29411766f, .05882353f );
 
             //number of turrets the enemy has
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_Carrier_Config.NumberOfTurrets;
         }
 
         public override void Update( GameTime gameTime, float dir )
@@ -90,9 +90,9 @@ namespace PaperCraft
 
             // The extra push only happens within one texture size of an edge.
             if( position.X <= m_vDimensions.X ||
-                position.X >= 1280f - m_vDimensions.X ||
+                position.X >= ScreenDimensions.BackBufferWidth - m_vDimensions.X ||
                 position.Y <= m_vDimensions.Y ||
-                position.Y >= 720f - m_vDimensions.Y )
+                position.Y >= ScreenDimensions.BackBufferHeight - m_vDimensions.Y )
             {
                 // Casting to int cuts each part of the direction to -1, 0 or 1, so a diagonal such
                 // as 0.7 becomes 0. Y is inverted here.
