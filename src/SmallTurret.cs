@@ -12,7 +12,7 @@ namespace PaperCraft
         private int m_vEndPos;
         private float m_nDirection;
         private float m_nDelay;
-        private int ShotsBeforeDelay = 3;
+        private int ShotsBeforeDelay = Enemy_SmallTurret_Config.ShotsPerAttack;
         public int shotsFired;
 
         public bool CanFire
@@ -52,7 +52,7 @@ namespace PaperCraft
 
             // Health scales by 1.8 per extra player. Example: 2 players give 40*1.8 = 72, and 3
             // give 129.6, truncated to 129.
-            m_iHealth = (int) (40 * Math.Pow(1.8f, numPlayers - 1));
+            m_iHealth = (int) (Enemy_SmallTurret_Config.Health * Math.Pow(Enemy_SmallTurret_Config.healthPlayerScale, numPlayers - 1));
 
             // settings
             LoadSettings();
@@ -68,8 +68,8 @@ namespace PaperCraft
             m_fTimeTillNextShot = 0.5f;
             m_fMaxMovementSpeed = 160.0f;
             m_turretConfig = TurretConfig.SingleShot;
-            bulletDamage = 1;
-            bulletSpeed = 256;
+            bulletDamage = Enemy_SmallTurret_Config.BulletDamage;
+            bulletSpeed = Enemy_SmallTurret_Config.BulletSpeed;
 
             m_Offset = TextureProps / 2;
             shipColor = new Microsoft.Xna.Framework.Color(90, 90, 90);
@@ -94,10 +94,10 @@ namespace PaperCraft
         // use load values
         private void LoadSettings()
         {
-            m_iPointValue = 76;
-            m_fFireRate = 0.2f;
+            m_iPointValue = Enemy_SmallTurret_Config.PointValue;
+            m_fFireRate = Enemy_SmallTurret_Config.FireRate;
             bulletColor = new Microsoft.Xna.Framework.Color(0.61960787f, 0.29411766f, 0.05882353f);
-            m_iNumberOfTurrets = 1;
+            m_iNumberOfTurrets = Enemy_SmallTurret_Config.NumberOfTurrets;
         }
 
         public override void Update(GameTime gameTime, Vector2 playerPosition, float dir)
@@ -123,7 +123,7 @@ namespace PaperCraft
             // Strictly greater, so 4 shots go out before the 1 second pause.
             if (shotsFired > ShotsBeforeDelay)
             {
-                m_nDelay = 1f;
+                m_nDelay = Enemy_SmallTurret_Config.TimeBetweenAttacks;
                 shotsFired = 0;
             }
 
@@ -152,17 +152,17 @@ namespace PaperCraft
             {
                 // turn left
                 if (FoundAngle - absDir < ((float)Math.PI * 2 - FoundAngle + absDir))
-                    m_nDirection -= elapsedTime * ((float)Math.PI / 2);
+                    m_nDirection -= elapsedTime * Enemy_SmallTurret_Config.TurnSpeed;
                 else
-                    m_nDirection += elapsedTime * ((float)Math.PI / 2);
+                    m_nDirection += elapsedTime * Enemy_SmallTurret_Config.TurnSpeed;
             }
             else
             {
                 //turn right
                 if (absDir - FoundAngle < ((float)Math.PI * 2 - absDir + FoundAngle))
-                    m_nDirection += elapsedTime * ((float)Math.PI / 2);
+                    m_nDirection += elapsedTime * Enemy_SmallTurret_Config.TurnSpeed;
                 else
-                    m_nDirection -= elapsedTime * ((float)Math.PI / 2);
+                    m_nDirection -= elapsedTime * Enemy_SmallTurret_Config.TurnSpeed;
             }
 
             // Only the lower bound is wrapped; upward drift is not limited.
