@@ -23,7 +23,7 @@ namespace PaperCraft
         /// <summary>
         /// Replaced in LoadSettings by 8 shots for each turret.
         /// </summary>
-        int ShotsBeforeDelay = 8;
+        int ShotsBeforeDelay = Enemy_Battleship_Config.ShotsPerAttack;
         public int shotsFired;
 
         public float BeamCannonPosition;
@@ -106,7 +106,7 @@ namespace PaperCraft
             BeamCannonPosition = 0f;
 
             //health of the enemy
-            m_iHealth = 100 + ( 200 * numPlayers );
+            m_iHealth = Enemy_Battleship_Config.BaseHealth + ( Enemy_Battleship_Config.BonusHealth * numPlayers );
             LoadSettings();
 
             //rect for the texture.
@@ -118,16 +118,16 @@ namespace PaperCraft
             m_fTimeTillNextShot = 3.0f;
 
             //how fast this ship moves
-            m_fMaxMovementSpeed = 160f;
+            m_fMaxMovementSpeed = Enemy_Battleship_Config.MaxMovementSpeed;
 
             //set the turret mode
             m_turretConfig = TurretConfig.Type2;
 
             //damage bullet does 
-            bulletDamage = 1;
+            bulletDamage = Enemy_Battleship_Config.BulletDamage;
 
             //speed of the bullet
-            bulletSpeed = 400.0f;
+            bulletSpeed = Enemy_Battleship_Config.BulletSpeed;
 
             shipColor = new Color( Enemy_Battleship_Config.rValue, Enemy_Battleship_Config.gValue, Enemy_Battleship_Config.bValue );
 
@@ -150,13 +150,13 @@ namespace PaperCraft
 
         private void LoadSettings()
         {
-            m_iPointValue = 125;
-            m_fFireRate = .2f;
+            m_iPointValue = Enemy_Battleship_Config.PointValue;
+            m_fFireRate = Enemy_Battleship_Config.FireRate;
             bulletColor = new Color( .61960787f, .29411766f, .05882353f );
 
-            m_iNumberOfTurrets = 6;
+            m_iNumberOfTurrets = Enemy_Battleship_Config.NumberOfTurrets;
             // 8 * 6 = 48 shots before the pause in ASSAULT.
-            ShotsBeforeDelay = 8 * m_iNumberOfTurrets;
+            ShotsBeforeDelay = Enemy_Battleship_Config.ShotsPerAttack * m_iNumberOfTurrets;
         }
 
         public override void Update( GameTime gameTime, float dir )
@@ -180,7 +180,7 @@ namespace PaperCraft
                                         State = AttackState.MOVETOCENTER;
                                         // The centre target is offset by half the texture height
                                         // on both axes, matching a top-left position.
-                                        playerPosition = new Vector2( ( 1280f / 2f ) - m_vDimensions.Y / 2f, ( 720f / 2f ) - m_vDimensions.Y / 2f );
+                                        playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
                                         m_iShipAngle = V2ToAngle( playerPosition - position );
                                         m_vDirection.X = (float)Math.Cos( m_iShipAngle );
                                         m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
@@ -206,7 +206,7 @@ namespace PaperCraft
                                     if( m_OtherBS == null )
                                     {
                                         State = AttackState.MOVETOCENTER;
-                                        playerPosition = new Vector2( ( 1280f / 2f ) - m_vDimensions.Y / 2f, ( 720f / 2f ) - m_vDimensions.Y / 2f );
+                                        playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
                                         m_iShipAngle = V2ToAngle( playerPosition - position );
                                         m_vDirection.X = (float)Math.Cos( m_iShipAngle );
                                         m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
@@ -230,7 +230,7 @@ namespace PaperCraft
                                     if( m_OtherBS == null )
                                     {
                                         State = AttackState.MOVETOCENTER;
-                                        playerPosition = new Vector2( ( 1280f / 2f ) - m_vDimensions.Y / 2f, ( 720f / 2f ) - m_vDimensions.Y / 2f );
+                                        playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
                                         m_iShipAngle = V2ToAngle( playerPosition - position );
                                         m_vDirection.X = (float)Math.Cos( m_iShipAngle );
                                         m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
@@ -254,7 +254,7 @@ namespace PaperCraft
                                     if( m_OtherBS == null )
                                     {
                                         State = AttackState.MOVETOCENTER;
-                                        playerPosition = new Vector2( ( 1280f / 2f ) - m_vDimensions.Y / 2f, ( 720f / 2f ) - m_vDimensions.Y / 2f );
+                                        playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
                                         m_iShipAngle = V2ToAngle( playerPosition - position );
                                         m_vDirection.X = (float)Math.Cos( m_iShipAngle );
                                         m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
@@ -266,7 +266,7 @@ namespace PaperCraft
                                     {
                                         SetRotatingDirection();
                                         State = AttackState.ROTATE;
-                                        distance = 720 - position.Y + m_vDimensions.Y;
+                                        distance = ScreenDimensions.BackBufferHeight - position.Y + m_vDimensions.Y;
                                         m_turretConfig = TurretConfig.Beam;
                                         ConfigureTurrets();
                                     }
@@ -288,10 +288,10 @@ namespace PaperCraft
 
                         // Moves where the beam hits at 550 per second and wraps at 842, so the hit
                         // point keeps running along the beam.
-                        BeamCannonPosition += (Elapsed * 550f);
-                        if( BeamCannonPosition > 842f )
+                        BeamCannonPosition += (Elapsed * Enemy_Battleship_Config.CannonSpeed);
+                        if( BeamCannonPosition > Enemy_Battleship_Config.CannonTextureWidth )
                         {
-                            BeamCannonPosition -= 842f;
+                            BeamCannonPosition -= Enemy_Battleship_Config.CannonTextureWidth;
                         }
 
                         // Checked every frame, so the partner dying switches this ship to the
@@ -300,7 +300,7 @@ namespace PaperCraft
                         {
                             #region Nulls
                             State = AttackState.MOVETOCENTER;
-                            playerPosition = new Vector2( ( 1280f / 2f ) - m_vDimensions.Y / 2f, ( 720f / 2f ) - m_vDimensions.Y / 2f );
+                            playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
                             m_iShipAngle = V2ToAngle( playerPosition - position );
                             m_vDirection.X = (float)Math.Cos( m_iShipAngle );
                             m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
@@ -320,13 +320,13 @@ namespace PaperCraft
                                     // Margins of 64 and 36 are a tenth of the screen's half-width
                                     // and half-height. Reaching the far end of a side turns the
                                     // ship clockwise onto the next side.
-                                    if( position.X > 1280 - 64 - m_vDimensions.Y )
+                                    if( position.X > ScreenDimensions.BackBufferWidth - 64 - m_vDimensions.Y )
                                     {
                                         NextSide();
                                     }
                                     break;
                                 case Side.RIGHT:
-                                    if( position.Y > 720 - 36 - m_vDimensions.Y )
+                                    if( position.Y > ScreenDimensions.BackBufferHeight - 36 - m_vDimensions.Y )
                                     {
                                         NextSide();
                                     }
@@ -363,7 +363,7 @@ namespace PaperCraft
                             // Zero direction keeps the ship still for the rest of the assault.
                             m_vDirection = Vector2.Zero;
                             m_turretConfig = TurretConfig.MultiShot;
-                            m_iNumberOfTurrets = 6;
+                            m_iNumberOfTurrets = Enemy_Battleship_Config.NumberOfTurrets;
 
                             ConfigureTurrets();
                         }
@@ -386,7 +386,7 @@ namespace PaperCraft
                         // the limit before the 0.3 s pause.
                         if( shotsFired > ShotsBeforeDelay )
                         {
-                            m_nDelay = .3f;
+                            m_nDelay = Enemy_Battleship_Config.TimeBetweenAttacks;
                             shotsFired = 0;
                             ConfigureTurrets();
                         }
@@ -454,17 +454,17 @@ namespace PaperCraft
                     side = Side.TOP;
                     break;
                 case 1:
-                    position = new Vector2( 1280, 0 - m_vDimensions.Y );
+                    position = new Vector2( ScreenDimensions.BackBufferWidth, 0 - m_vDimensions.Y );
                     m_vDirection = new Vector2( -1, 1 );
                     side = Side.RIGHT;
                     break;
                 case 2:
-                    position = new Vector2( 1280, 720 );
+                    position = new Vector2( ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight );
                     m_vDirection = new Vector2( -1, -1 );
                     side = Side.BOTTOM;
                     break;
                 case 3:
-                    position = new Vector2( 0 - m_vDimensions.Y, 720 );
+                    position = new Vector2( 0 - m_vDimensions.Y, ScreenDimensions.BackBufferHeight );
                     m_vDirection = new Vector2( 1, -1 );
                     side = Side.LEFT;
                     break;
