@@ -96,7 +96,7 @@ namespace PaperCraft
             PlayerTarget = null;
             Position = position;
             PlayerMissile = true;
-            Speed = 600;
+            Speed = Missile_Config.PlayerMissileSpeed;
             m_Color = color;
             Timer = 0;
 
@@ -121,8 +121,8 @@ namespace PaperCraft
                 // Spin runs even before the spawn check, so an unspawned missile still turns.
                 // sizeModifier starts at 0 and grows 3 per second, so the fast spin of -9 rad/s
                 // lasts about 0.23 s (0.7 / 3) before dropping to -4 rad/s.
-                this.Rotation += elapsed*-9;
-                sizeModifier += elapsed*3;
+                this.Rotation += elapsed*Missile_Config.CrosshairRotationSpeedFast;
+                sizeModifier += elapsed*Missile_Config.CrosshairLockSpeed;
 
                 // Clamp so the else branch takes over next frame and sizeModifier never exceeds
                 // 0.7.
@@ -131,7 +131,7 @@ namespace PaperCraft
             }
             else
             {
-                this.Rotation += elapsed*-4;
+                this.Rotation += elapsed*Missile_Config.CrosshairRotationSpeedSlow;
             }
                               
 
@@ -144,8 +144,8 @@ namespace PaperCraft
             {
                 // The 1280x720 area is widened by one missile size on each side, so the missile is
                 // fully out of view before it is flagged.
-                if (Position.X < m_vDimensions.X * -1 || Position.X > m_vDimensions.X + 1280 ||
-                    Position.Y < m_vDimensions.Y * -1 || Position.Y > m_vDimensions.Y + 720)
+                if (Position.X < m_vDimensions.X * -1 || Position.X > m_vDimensions.X + ScreenDimensions.BackBufferWidth ||
+                    Position.Y < m_vDimensions.Y * -1 || Position.Y > m_vDimensions.Y + ScreenDimensions.BackBufferHeight)
                 {
                     m_bOffScreen = true;
                     return;
@@ -187,16 +187,16 @@ namespace PaperCraft
                         // opposite to Direction, shrinking the mapped gap means subtracting from
                         // Direction.
                         if (AngleToTarget - CurrentAngle < ((float)(Constant.DOUBLEPI) - AngleToTarget + CurrentAngle))
-                            Direction -= elapsed * (float)(Constant.HALFPI * 3.0f);
+                            Direction -= elapsed * Missile_Config.TurnSpeed;
                         else
-                            Direction += elapsed * (float)(Constant.HALFPI * 3.0f);
+                            Direction += elapsed * Missile_Config.TurnSpeed;
                     }
                     else
                     {
                         if (CurrentAngle - AngleToTarget < ((float)(Constant.DOUBLEPI) - CurrentAngle + AngleToTarget))
-                            Direction += elapsed * (float)(Constant.HALFPI * 3.0f);
+                            Direction += elapsed * Missile_Config.TurnSpeed;
                         else
-                            Direction -= elapsed * (float)(Constant.HALFPI * 3.0f);
+                            Direction -= elapsed * Missile_Config.TurnSpeed;
                     }
                 }
                 else
