@@ -63,14 +63,14 @@ namespace PaperCraft
             m_Content = cm;
 
             // Load
-            m_Texture = m_Content.Load<Texture2D>("Bullets/Missile");
+            m_Texture = m_Content.Load<Texture2D>(Missile_Config.Texture);
             m_tMissileLock = m_Content.Load<Texture2D>("Overlays/MissileLock");
 
             // Load missile origin
             m_vOrigin = new Vector2((float)m_Texture.Width / 2,
                                       (float)m_Texture.Height / 2);
             // Load missile texture props
-            m_vTextureProps = new Vector2((float)m_Texture.Width, (float)m_Texture.Height);
+            m_vTextureProps = new Vector2(m_Texture.Width, m_Texture.Height);
 
             // Load missile lock indicator
             m_vMissileLock = new Vector2((float)(m_tMissileLock.Width / 2), (float)(m_tMissileLock.Height / 2));
@@ -137,7 +137,7 @@ namespace PaperCraft
             foreach (Missile mis in m_lPlayerMissiles)
             {
                 spriteBatch.Draw(m_Texture, mis.Position, null, mis.MissileColor,
-                    mis.Direction + (float)MathHelper.PiOver2, m_vOrigin,
+                    mis.Direction + MathHelper.PiOver2, m_vOrigin,
                     1.0f, SpriteEffects.None, 0);
             }
 
