@@ -173,11 +173,11 @@ namespace PaperCraft
             // The boost must be set before these lines, because each timer is divided by it. With
             // the base level, the respawn timer is 3 seconds, the extra-enemy delay is 2 seconds
             // and the wave delay is 3.5 seconds.
-            m_nRespawnTimer = 3f/m_nPlayerBoost;
-            m_nCurTime = 3f/m_nPlayerBoost;
+            m_nRespawnTimer = Phases_Config.ConstRespawnTimer/m_nPlayerBoost;
+            m_nCurTime = Phases_Config.ConstRespawnTimer/m_nPlayerBoost;
 
-            m_nDelayConst = 2f/m_nPlayerBoost;
-            m_nDelayWave = 3.5f/m_nPlayerBoost;
+            m_nDelayConst = Phases_Config.ConstDelay/m_nPlayerBoost;
+            m_nDelayWave = Phases_Config.WaveDelay/m_nPlayerBoost;
         }
 
         /// <summary>
@@ -217,14 +217,14 @@ namespace PaperCraft
                 m_Content = content;
             }
 
-            m_tShip_Battleship = m_Content.Load<Texture2D>("Sprites/Battleship");
-            m_tShip_Bowler = m_Content.Load<Texture2D>("Sprites/EnemyShip2/EnemyShip2");
-            m_tShip_Bowler2 = m_Content.Load<Texture2D>("Sprites/EnemyShip5/EnemyShip5");
-            m_tShip_ArcFlier = m_Content.Load<Texture2D>("Sprites/EnemyShip4/EnemyShip4");
-            m_tShip_Hulk = m_Content.Load<Texture2D>("Sprites/EnemyShip3/Ship");
-            m_tShip_Vampire = m_Content.Load<Texture2D>("Sprites/Vampire/Vampire");
-            m_tShip_Carrier = m_Content.Load<Texture2D>("Sprites/Carrier");
-            m_tStructure_SmallCannon = m_Content.Load<Texture2D>("RefineryBattle/TurretWithCannon");
+            m_tShip_Battleship = m_Content.Load<Texture2D>(Enemy_Battleship_Config.Animation_Ship);
+            m_tShip_Bowler = m_Content.Load<Texture2D>(Enemy_Bowler_Config.Animation_Ship);
+            m_tShip_Bowler2 = m_Content.Load<Texture2D>(Enemy_Bowler2_Config.Animation_Ship);
+            m_tShip_ArcFlier = m_Content.Load<Texture2D>(Enemy_ArcFliers_Config.Animation_Ship);
+            m_tShip_Hulk = m_Content.Load<Texture2D>(Enemy_Hulk_Config.Animation_Ship);
+            m_tShip_Vampire = m_Content.Load<Texture2D>(Enemy_Vampire_Config.Animation_Ship);
+            m_tShip_Carrier = m_Content.Load<Texture2D>(Enemy_Carrier_Config.Animation_Ship);
+            m_tStructure_SmallCannon = m_Content.Load<Texture2D>(Enemy_SmallTurret_Config.Texture_SmallTurret);
             m_tHitBox = m_Content.Load<Texture2D>("Overlays/whiteDot");
             m_tBattleshipBeamCannon = m_Content.Load<Texture2D>("Bullets/redBeam");
             m_tVampireBeamCannon = m_Content.Load<Texture2D>("Bullets/vampBeam");
@@ -262,9 +262,9 @@ namespace PaperCraft
         /// </summary>
         public void ResetDelay()
         {
-            m_nDelayConst = 2f/m_nPlayerBoost;
-            m_nDelayWave = 3.5f/m_nPlayerBoost;
-            m_nCurTime = 3f/m_nPlayerBoost;
+            m_nDelayConst = Phases_Config.ConstDelay/m_nPlayerBoost;
+            m_nDelayWave = Phases_Config.WaveDelay/m_nPlayerBoost;
+            m_nCurTime = Phases_Config.ConstRespawnTimer/m_nPlayerBoost;
         }
 
         /// <summary>
@@ -284,9 +284,9 @@ namespace PaperCraft
         /// </summary>
         public void EndGameUpdate(GameTime gameTime)
         {
-            float tracker = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             
-            m_nDelayConst -= tracker;
+            m_nDelayConst -= elapsed;
             if (m_nDelayConst <= 0f)
             {
                 m_nDelayConst = 0f;
@@ -294,7 +294,7 @@ namespace PaperCraft
 
             // Unlike Update, this timer also runs during the initial delay. So the first roll
             // happens as soon as the delay reaches 0.
-            m_nCurTime += tracker;
+            m_nCurTime += elapsed;
 
             if (m_nDelayConst == 0f)
             {
@@ -313,7 +313,7 @@ namespace PaperCraft
             for (int i = 0; i < m_lEnemyQueue.Count; i++)
             {
                 QueuedEnemy temp = m_lEnemyQueue[i];
-                temp.Time -= tracker;
+                temp.Time -= elapsed;
                 if (temp.enemyType == EnemyType.BATTLESHIP && temp.Time <= 0)
                 {
                     couter++;
@@ -477,7 +477,7 @@ namespace PaperCraft
         //Updates the spawning system
         public void Update(GameTime gameTime, Vector2 playerPos, float dir, float distanceTraveled)
         {
-            float tracker = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             m_nRotation = dir;
 
@@ -499,7 +499,7 @@ namespace PaperCraft
             for (int i = 0; i < m_lEnemyQueue.Count; i++)
             {
                 QueuedEnemy temp = m_lEnemyQueue[i];
-                temp.Time -= tracker;
+                temp.Time -= elapsed;
                 if (temp.enemyType == EnemyType.BATTLESHIP && temp.Time <= 0)
                 {
                     couter++;
@@ -690,8 +690,8 @@ namespace PaperCraft
                 return;
             }
 
-            m_nDelayConst -= tracker;
-            m_nDelayWave -= tracker;
+            m_nDelayConst -= elapsed;
+            m_nDelayWave -= elapsed;
 
             // The delays are clamped to exactly 0, so the == 0f tests below become true and stay
             // true once a delay runs out.
@@ -724,7 +724,7 @@ namespace PaperCraft
                 // m_nRespawnTimer was already divided by the boost in the constructor, and it is
                 // divided again here. The effective interval is therefore 3 / boost². Example:
                 // boost 2 gives 3 / 2 / 2 = 0.75 seconds between extra-enemy rolls.
-                m_nCurTime += tracker;
+                m_nCurTime += elapsed;
                 if (m_nCurTime >= m_nRespawnTimer/m_nPlayerBoost)
                 {
                     // No extra enemies are added while a boss battle with refinery ID 0 is active.
@@ -789,7 +789,7 @@ namespace PaperCraft
 
                         vector2BCannon.X = 0f;
 
-                        float realAngle = (float)Math.Atan2((double)modTemp.FiringDirection.Y, (double)modTemp.FiringDirection.X);
+                        float realAngle = (float)Math.Atan2(modTemp.FiringDirection.Y, modTemp.FiringDirection.X);
                         Vector2 realDir = modTemp.FiringDirection;
                         realDir.Normalize();
 
@@ -799,11 +799,11 @@ namespace PaperCraft
                         // the head length before it is truncated to whole pixels.
                         if (modTemp.GetSide == Side.BOTTOM || modTemp.GetSide == Side.TOP)
                         {
-                            extra = (float)Math.Cos((double)realAngle);
+                            extra = (float)Math.Cos(realAngle);
                         }
 
                         else
-                            extra = (float)Math.Sin((double)realAngle);
+                            extra = (float)Math.Sin(realAngle);
 
                         int cannonPos = (int)(modTemp.BeamCannonPosition + extra);
 
@@ -878,7 +878,7 @@ namespace PaperCraft
 
                         vector2MiniBCannon.X = 0f;
 
-                        float angle = (float)Math.Atan2((double)modTemp.FiringDirection.Y, (double)modTemp.FiringDirection.X);
+                        float angle = (float)Math.Atan2(modTemp.FiringDirection.Y, modTemp.FiringDirection.X);
                         Vector2 dir = modTemp.FiringDirection;
                         dir.Normalize();
 
@@ -1528,7 +1528,7 @@ namespace PaperCraft
                 // Only structures whose Y lies in this phase's 720-pixel band are kept. The band
                 // runs from (count - phase) * 720 to (count - phase + 1) * 720, with both ends
                 // included. Example: count 4 and phase 1 keep Y from 2160 to 2880.
-                if (tempPos.Y < (m_nPhaseCount-phase)*720 || tempPos.Y > (m_nPhaseCount-(phase-1))*720)
+                if (tempPos.Y < (m_nPhaseCount-phase)*ScreenDimensions.BackBufferHeight || tempPos.Y > (m_nPhaseCount-(phase-1))*ScreenDimensions.BackBufferHeight)
                     continue;
 
                 RefineryStuctures type = (RefineryStuctures)array[i + 2];
@@ -1538,15 +1538,15 @@ namespace PaperCraft
                 {
                     case RefineryStuctures.SMALLCANNON:
                         {
-                            dimensions = new Vector2((float)tex.Width, (float)tex.Height);
+                            dimensions = new Vector2(tex.Width, tex.Height);
                             // Subtracting the band's lower-screen edge, (count - phase + 1) * 720,
                             // gives a Y between -720 and 0, which starts the turret one screen
                             // above the view. Example: Y 2500 with count 4 and phase 1 gives 2500
                             // - 2880 = -380.
-                            Vector2 vector2Pos = new Vector2(tempPos.X, tempPos.Y - (m_nPhaseCount - (phase-1)) * 720);
+                            Vector2 vector2Pos = new Vector2(tempPos.X, tempPos.Y - (m_nPhaseCount - (phase-1)) * ScreenDimensions.BackBufferHeight);
                             // The second argument is the turret's offset inside the band. Example:
                             // 2500 - 2160 = 340.
-                            SmallTurret temp = new SmallTurret(vector2Pos, (int)tempPos.Y-((m_nPhaseCount-phase)*720), dimensions,numPlayers);
+                            SmallTurret temp = new SmallTurret(vector2Pos, (int)tempPos.Y-((m_nPhaseCount-phase)*ScreenDimensions.BackBufferHeight), dimensions,numPlayers);
                             m_lEnemies.Add(temp);
                             // Each turret raises m_nStructureCount. The end-of-level and
                             // boss-defeated checks wait for DecreaseStructureCount to bring it
