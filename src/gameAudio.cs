@@ -41,12 +41,12 @@ namespace PaperCraft
 
         public void LoadTitleMusic()
         {
-            m_SongTitle = content.Load<Song>("Music/Papercraft Intro 2");
+            m_SongTitle = content.Load<Song>(gameAudio_Config.Song_Title);
         }
 
         public void LoadCreditsMusic()
         {
-            m_SongCredits = content.Load<Song>("Music/Credits");
+            m_SongCredits = content.Load<Song>(gameAudio_Config.Song_Credits);
         }
 
         /// <summary>
@@ -58,15 +58,15 @@ namespace PaperCraft
         {
             m_levelSongs.Clear();
             m_bossSongs.Clear();
-            m_levelSongs.Add( content.Load<Song>( "Music/Papercraft music 1" ) );
-            m_levelSongs.Add( content.Load<Song>( "Music/Papercraft music 2" ) );
-            m_levelSongs.Add( content.Load<Song>( "Music/Papercraft music 3" ) );
-            m_SongEndEncounter = content.Load<Song>("Music/Papercraft end encounter");
+            m_levelSongs.Add( content.Load<Song>( gameAudio_Config.Song_BackGround1 ) );
+            m_levelSongs.Add( content.Load<Song>( gameAudio_Config.Song_BackGround2 ) );
+            m_levelSongs.Add( content.Load<Song>( gameAudio_Config.Song_BackGround3 ) );
+            m_SongEndEncounter = content.Load<Song>(gameAudio_Config.Song_EndEncounter);
         }
 
         public void LoadBaseMusic()
         {
-            m_SongBase = content.Load<Song>("Music/Base");
+            m_SongBase = content.Load<Song>(gameAudio_Config.Song_Base);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace PaperCraft
                             // Random(3) must yield 0 to 2 to index the three songs from
                             // LoadGameMusic. If LoadGameMusic was not called, the list is empty
                             // and the index throws, which is caught below.
-                            MediaPlayer.Play(m_levelSongs[staticMembers.Random(3)]);
+                            MediaPlayer.Play(m_levelSongs[staticMembers.Random(gameAudio_Config.NumberBackgroundSongs)]);
                         }
                         break;
                     // Nothing plays for this type. The boss song list is never filled.
@@ -252,61 +252,61 @@ namespace PaperCraft
         public void LoadPlayerSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>( "Sounds/Player/FireBullet1" );
+            SoundEffect soundEffect = content.Load<SoundEffect>( gameAudio_Config.SFX_PLAYER_FIREBULLET );
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_FIREBULLET;
             m_SoundEffects.Add( snd );
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>( "Sounds/Player/FireMissile" );
+            soundEffect = content.Load<SoundEffect>( gameAudio_Config.SFX_PLAYER_FIREMISSILE );
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_FIREMISSILE;
             m_SoundEffects.Add( snd );
 
             // The looping missile sound is held as its own instance so that PlayLoopingSound can
             // pause and resume it. It is not part of the one-shot list.
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/MissileFlying");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_MISSILEFLYING);
             SEI_Missiles = soundEffect.CreateInstance();
             SEI_Missiles.IsLooped = true;
 
             // This loop instance is separate from the ENEMY_VAMPIRE one-shot entry that
             // LoadEnemyOtherSounds adds. PlayLoopingSound uses only this instance.
-            soundEffect = content.Load<SoundEffect>("Sounds/EnemyOther/Vampire");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_VAMPIRE);
             SEI_Vampire = soundEffect.CreateInstance();
             SEI_Vampire.IsLooped = true;
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/MissileLock");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_MISSILELOCK);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_MISSILELOCK;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/HullHit");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_HULLHIT);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_HULLHIT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/ShieldHit");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SHIELDHIT);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SHIELDHIT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/ShieldDown");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SHIELDDOWN);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SHIELDDOWN;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/ShieldRecharge");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SHIELDRECHARGE);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SHIELDRECHARGE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Player/Death");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_DEATH;
             m_SoundEffects.Add(snd);
@@ -320,25 +320,25 @@ namespace PaperCraft
         public void LoadEnemyBowlerSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathSmall");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_BOWLER_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BOWLER_DEATH;
             m_SoundEffects.Add( snd );
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>( "Sounds/Enemies/HullSmall" );
+            soundEffect = content.Load<SoundEffect>( gameAudio_Config.SFX_ENEMY_BOWLER_HULL );
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BOWLER_HULL;
             m_SoundEffects.Add( snd );
 
             snd = new SndEffect();
-           soundEffect = content.Load<SoundEffect>( "Sounds/Enemies/FireMissile" );
+           soundEffect = content.Load<SoundEffect>( gameAudio_Config.SFX_ENEMY_BOWLER_MISSILE );
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BOWLER_MISSILE;
             m_SoundEffects.Add( snd );
 
             snd = new SndEffect();
-             soundEffect = content.Load<SoundEffect>( "Sounds/Enemies/Shield" );
+             soundEffect = content.Load<SoundEffect>( gameAudio_Config.SFX_ENEMY_BOWLER_SHIELD );
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BOWLER_SHIELD;
             m_SoundEffects.Add( snd );
@@ -347,25 +347,25 @@ namespace PaperCraft
         public void LoadEnemyArcSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathSmall");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ARC_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ARC_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/HullSmall");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ARC_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ARC_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ARC_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ARC_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ARC_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ARC_SHIELD;
             m_SoundEffects.Add(snd);
@@ -374,25 +374,25 @@ namespace PaperCraft
         public void LoadEnemyAngelSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathMedium");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ANGEL_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ANGEL_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/HullMedium");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ANGEL_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ANGEL_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ANGEL_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ANGEL_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_ANGEL_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_ANGEL_SHIELD;
             m_SoundEffects.Add(snd);
@@ -401,25 +401,25 @@ namespace PaperCraft
         public void LoadEnemyDuckSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathMedium");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DUCK_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DUCK_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/HullMedium");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DUCK_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DUCK_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DUCK_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DUCK_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DUCK_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DUCK_SHIELD;
             m_SoundEffects.Add(snd);
@@ -428,19 +428,19 @@ namespace PaperCraft
         public void LoadEnemyDrillSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathMedium");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DRILL_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DRILL_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Drill/Hull");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DRILL_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DRILL_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Drill/Alarm");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DRILL_ALARM);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DRILL_ALARM;
             m_SoundEffects.Add(snd);
@@ -449,25 +449,25 @@ namespace PaperCraft
         public void LoadEnemyHulkSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathMedium");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_HULK_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_HULK_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/HullMedium");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_HULK_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_HULK_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_HULK_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_HULK_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_HULK_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_HULK_SHIELD;
             m_SoundEffects.Add(snd);
@@ -476,25 +476,25 @@ namespace PaperCraft
         public void LoadEnemyBattleShipSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Enemies/DeathLarge");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_BATTLESHIP_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BATTLESHIP_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/HullLarge");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_BATTLESHIP_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BATTLESHIP_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_BATTLESHIP_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BATTLESHIP_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_BATTLESHIP_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_BATTLESHIP_SHIELD;
             m_SoundEffects.Add(snd);
@@ -503,31 +503,31 @@ namespace PaperCraft
         public void LoadEnemyCargoSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Cargo/Death");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_CARGO_DEATH);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_CARGO_DEATH;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Cargo/Hull");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_CARGO_HULL);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_CARGO_HULL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_CARGO_MISSILE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_CARGO_MISSILE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Enemies/Shield");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_CARGO_SHIELD);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_CARGO_SHIELD;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Cargo/Chime");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_CARGO_CHIME);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_CARGO_CHIME;
             m_SoundEffects.Add(snd);
@@ -536,25 +536,25 @@ namespace PaperCraft
         public void LoadEnemyOtherSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/EnemyOther/Drone_Buzz");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_DRONE_BUZZ);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_DRONE_BUZZ;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/EnemyOther/Vampire");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_VAMPIRE);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_VAMPIRE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/EnemyOther/Kamakazi");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_KAMAKAZI);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_KAMAKAZI;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/EnemyOther/Scrambler");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_ENEMY_SCRAMBLER);
             snd.Sound = soundEffect;
             snd.Type = audioType.ENEMY_SCRAMBLER;
             m_SoundEffects.Add(snd);
@@ -563,19 +563,19 @@ namespace PaperCraft
         public void LoadOtherLevelSounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Other/TacTriangleCharge");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_TAC_TRIANGLE_CHARGE);
             snd.Sound = soundEffect;
             snd.Type = audioType.TAC_TRIANGLE_CHARGE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Other/PowerupMomentum");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_POWERUP_MOMENTUM);
             snd.Sound = soundEffect;
             snd.Type = audioType.POWERUP_MOMENTUM;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Other/MissileReload");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_MISSILE_RELOAD);
             snd.Sound = soundEffect;
             snd.Type = audioType.MISSILE_RELOAD;
             m_SoundEffects.Add(snd);
@@ -584,49 +584,49 @@ namespace PaperCraft
         public void LoadRefinerySounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/Refinery/ShieldHit");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_SHIELD_HIT);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_SHIELD_HIT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/ShieldDestroyed");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_SHIELD_DESTROYED);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_SHIELD_DESTROYED;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/StructureHit");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_STRUCTURE_HIT);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_STRUCTURE_HIT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/StructureDestroyed");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_STRUCTURE_DESTROYED);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_STRUCTURE_DESTROYED;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/FireMissile");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_MISSILE_SHOT);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_MISSILE_SHOT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/FireBullet");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_BULLET_SHOT);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_BULLET_SHOT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/BeamShot");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_BEAM_SHOT);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_BEAM_SHOT;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/Refinery/RadarDown");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_REFINERY_RADAR_DOWN);
             snd.Sound = soundEffect;
             snd.Type = audioType.REFINERY_RADAR_DOWN;
             m_SoundEffects.Add(snd);
@@ -638,30 +638,30 @@ namespace PaperCraft
         /// </summary>
         public void LoadPlayerSkillSounds()
         {
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/PlayerSkills/BigBeamWeapon");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SKILL_BIG_BEAM_WEAPON);
             SEI_Beam = soundEffect.CreateInstance();
             SEI_Beam.IsLooped = true;
 
             SndEffect snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/PlayerSkills/BigBeamWeaponStart");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SKILL_BEAM_START);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SKILL_BEAM_START;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/PlayerSkills/BigBeamWeaponActivate");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SKILL_BEAM_ACTIVATE);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SKILL_BEAM_ACTIVATE;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/PlayerSkills/BigBomb");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SKILL_BIG_BOMB);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SKILL_BIG_BOMB;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/PlayerSkills/Crazy88Activate");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_PLAYER_SKILL_CRAZY88_ACTIVATE);
             snd.Sound = soundEffect;
             snd.Type = audioType.PLAYER_SKILL_CRAZY_88_ACTIVATE;
             m_SoundEffects.Add(snd);
@@ -670,37 +670,37 @@ namespace PaperCraft
         public void LoadUISounds()
         {
             SndEffect snd = new SndEffect();
-            SoundEffect soundEffect = content.Load<SoundEffect>("Sounds/UI/Up");
+            SoundEffect soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_MENU_UP);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_MENU_UP;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/UI/Down");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_MENU_DOWN);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_MENU_DOWN;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/UI/Start");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_MENU_START);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_MENU_START;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/UI/Confirm");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_MENU_CONFIRM);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_MENU_CONFIRM;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/UI/Cancel");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_MENU_CANCEL);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_MENU_CANCEL;
             m_SoundEffects.Add(snd);
 
             snd = new SndEffect();
-            soundEffect = content.Load<SoundEffect>("Sounds/UI/Boof");
+            soundEffect = content.Load<SoundEffect>(gameAudio_Config.SFX_UI_BONUS);
             snd.Sound = soundEffect;
             snd.Type = audioType.UI_BONUS;
             m_SoundEffects.Add(snd);
