@@ -75,19 +75,19 @@ namespace PaperCraft
         /// </summary>
         public static int NumberOfMomentumPUs(EnemyType type)
         {
-            int num = 0;
+            int count = 0;
             switch (type)
             {
                 case EnemyType.ANGEL:
                     if (Random(100) == 1)
                     {
-                        return 10;
+                        return Enemy_Drops_Config.Angel_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.Angel_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 10)
+                        if (Random(100) <= Enemy_Drops_Config.Angel_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
@@ -95,15 +95,15 @@ namespace PaperCraft
                 case EnemyType.BATTLESHIP:
                     if (Random(100) == 1)
                     {
-                        return 20;
+                        return Enemy_Drops_Config.Battleship_Momentum_Bonus;
                     }
                     // With 40 tries at 31 in 100 the average is about 12, and it can reach 40, so
                     // the normal roll can exceed the jackpot of 20.
-                    for (int i = 0; i < 40; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.Battleship_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 30)
+                        if (Random(100) <= Enemy_Drops_Config.Battleship_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
@@ -111,70 +111,70 @@ namespace PaperCraft
                 case EnemyType.VAMPIRE:
                     if (Random(100) == 1)
                     {
-                        return 3;
+                        return Enemy_Drops_Config.Bowler2_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 1; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.Bowler2_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 50)
+                        if (Random(100) <= Enemy_Drops_Config.Bowler2_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
                 case EnemyType.BOWLER:
                     if (Random(100) == 1)
                     {
-                        return 3;
+                        return Enemy_Drops_Config.Bowler_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 10; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.Bowler_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 30)
+                        if (Random(100) <= Enemy_Drops_Config.Bowler_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
                 case EnemyType.HULK:
                     if (Random(100) == 1)
                     {
-                        return 8;
+                        return Enemy_Drops_Config.Hulk_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 20; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.Hulk_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 30)
+                        if (Random(100) <= Enemy_Drops_Config.Hulk_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
                 case EnemyType.ARC:
                     if (Random(100) == 1)
                     {
-                        return 6;
+                        return Enemy_Drops_Config.ArcFlier_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 10; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.ArcFlier_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 30)
+                        if (Random(100) <= Enemy_Drops_Config.ArcFlier_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
                 case EnemyType.REF_SMALL_CANNON:
                     if (Random(100) == 1)
                     {
-                        return 8;
+                        return Enemy_Drops_Config.SmallTurret_Momentum_Bonus;
                     }
-                    for (int i = 0; i < 20; i++)
+                    for (int i = 0; i < Enemy_Drops_Config.SmallTurret_Momentum_Max; i++)
                     {
-                        if (Random(100) <= 30)
+                        if (Random(100) <= Enemy_Drops_Config.SmallTurret_Momentum_Drop_Percent)
                         {
-                            num++;
+                            count++;
                         }
                     }
                     break;
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// Rotates the vector from startPos to endPos by dir radians and returns it as an offset
