@@ -101,7 +101,7 @@ namespace PaperCraft
         // Skills
         // Beam Cannon
         public float CannonTimeRemaining = 0;
-        public float beamCannonCoolDown = 10;
+        public float beamCannonCoolDown = Skill_Config.BeamCannonCooldown;
         public bool FireCannon = false;
         public float NextCannonCheck = 0;
         public float CannonBaseLine = 0;
@@ -111,14 +111,14 @@ namespace PaperCraft
         // Crazy88
         private float m_nCrazy88;
         public int MissileWaves = 0;
-        public float crazy88CoolDown = 10;
-        private float missileCurrentTime = 1;
+        public float crazy88CoolDown = Skill_Config.Crazy88Cooldown;
+        private float missileCurrentTime = Skill_Config.DelayBetweenCrazy88Missiles;
         public bool FireWave = false;
         public bool Crazy88Activated = false;
 
         // MOAB
         private float m_nMOAB;
-        public float BombCooldown = 10;
+        public float BombCooldown = Skill_Config.BombCooldown;
         public bool FireBomb = false;
         public float curRadius = 0;
         public float timeAtMaxRadius = 0;
@@ -175,7 +175,7 @@ namespace PaperCraft
         /// <summary>
         /// Time to recharge 1 missile
         /// </summary>
-        public float MissileRecharge = 10;
+        public float MissileRecharge = Player_Config.MissileRechargeRate;
         /// <summary>
         /// Timer to add +1 missile
         /// </summary>
@@ -183,11 +183,11 @@ namespace PaperCraft
         /// <summary>
         /// Time between form missile 
         /// </summary>
-        public float DelayPerMissile = 0.3f;
+        public float DelayPerMissile = Player_Config.MissileDelay;
         /// <summary>
         /// Delay for missile queue check
         /// </summary>
-        public float DelayPerCheck = 0.1f;
+        public float DelayPerCheck = Player_Config.MissileCheckRate;
         /// <summary>
         /// Missile que to be created
         /// </summary>
@@ -308,7 +308,7 @@ namespace PaperCraft
                 m_iHealth = value;
                 // The percentage is computed from whatever MaxHealth is at this moment, so
                 // MaxHealth should be set before Health.
-                m_HealthPercentage = (float)m_iHealth / (float)m_iMaxHealth;
+                m_HealthPercentage = m_iHealth / m_iMaxHealth;
 
                 // Any value of zero or below marks the player dead, and a positive value brings
                 // the player back to life.
@@ -341,7 +341,7 @@ namespace PaperCraft
             { 
                 m_iShield = value;
                 // The same ordering applies here: MaxShield must be set before Shield.
-                m_nShieldPercentage = (float)m_iShield / (float)m_iMaxShield;
+                m_nShieldPercentage = m_iShield / m_iMaxShield;
             }
         }
 
@@ -499,7 +499,7 @@ namespace PaperCraft
                 m_nBeamCannon = value;
                 // The beam check interval is inversely proportional to the beam level: level 2
                 // gives 0.1 seconds. A level of 0 divides by zero and gives infinity.
-                CannonBaseLine = 0.2f / m_nBeamCannon;
+                CannonBaseLine = Skill_Config.CheckBaseline / m_nBeamCannon;
             }
         }
 
@@ -678,16 +678,16 @@ namespace PaperCraft
             m_nImpulse = MovementSpeed;
             m_nMissionTechPoints = 0;
             MissileWaves = 0;
-            crazy88CoolDown = 10;
-            missileCurrentTime = 1;
+            crazy88CoolDown = Skill_Config.Crazy88Cooldown;
+            missileCurrentTime = Skill_Config.DelayBetweenCrazy88Missiles;
             FireWave = false;
             Crazy88Activated = false;
             CannonTimeRemaining = 0;
-            beamCannonCoolDown = 10;
+            beamCannonCoolDown = Skill_Config.BeamCannonCooldown;
             BeamCannonPosition = 0;
             FireCannon = false;
             CannonActivated = false;
-            BombCooldown = 10;
+            BombCooldown = Skill_Config.BombCooldown;
             curRadius = 0;
             FireBomb = false;
             bombAngle = 0;
@@ -720,17 +720,17 @@ namespace PaperCraft
         {
             // These defaults run before the constructor body, which reads the turret count and
             // fire rate from them.
-            m_fFireRate = 0.15f;
-            m_iNumberOfTurrets = 1;
-            bulletColor = new Color(0.99f, 0.99f, 0.5f);
+            m_fFireRate = Player_Config.FireRate;
+            m_iNumberOfTurrets = Player_Config.NumberOfTurrets;
+            bulletColor = new Color(Player_Config.rValueBullet, Player_Config.gValueBullet, Player_Config.bValueBullet);
             m_ShipColor = Color.Cornsilk;
-            m_nBulletSpeed = 1024;
-            m_nBulletDamage = 2;
-            m_iMaxHealth = 10;
-            m_iMaxShield = 5;
-            m_nRechargeSpeedFiring = 0.05f;
-            m_nRechargeSpeedNormal = 0.2f;
-            MovementSpeed = 10000;
+            m_nBulletSpeed = Player_Config.BulletSpeed;
+            m_nBulletDamage = Player_Config.BulletDamage;
+            m_iMaxHealth = Player_Config.StartHealth;
+            m_iMaxShield = Player_Config.StartShield;
+            m_nRechargeSpeedFiring = Player_Config.RechargeSpeedFiring;
+            m_nRechargeSpeedNormal = Player_Config.RechargeSpeedNormal;
+            MovementSpeed = Player_Config.MovementSpeed;
         }
 
 
@@ -738,7 +738,7 @@ namespace PaperCraft
         {
             // Load textures
             content = new ContentManager(services, "Content");
-            player_idle = Content.Load<Texture2D>("Sprites/Player/Idle");
+            player_idle = Content.Load<Texture2D>(Player_Config.Idle2D);
             // Integer division here floors the half size for odd texture dimensions.
             m_Offset = new Vector2(player_idle.Width / 2, player_idle.Height / 2);
         }
@@ -768,14 +768,14 @@ namespace PaperCraft
             MovementY = 0;
 
             MissileWaves = 0;
-            crazy88CoolDown = 10;
-            missileCurrentTime = 1;
+            crazy88CoolDown = Skill_Config.Crazy88Cooldown;
+            missileCurrentTime = Skill_Config.DelayBetweenCrazy88Missiles;
             FireWave = false;
             CannonTimeRemaining = 0;
-            beamCannonCoolDown = 10;
+            beamCannonCoolDown = Skill_Config.BeamCannonCooldown;
             BeamCannonPosition = 0;
             FireCannon = false;
-            BombCooldown = 10;
+            BombCooldown = Skill_Config.BombCooldown;
             FireBomb = false;
             curRadius = 0;
         }
@@ -783,15 +783,15 @@ namespace PaperCraft
         public void EndOfLevel()
         {
             MissileWaves = 0;
-            crazy88CoolDown = 10;
-            missileCurrentTime = 1;
+            crazy88CoolDown = Skill_Config.Crazy88Cooldown;
+            missileCurrentTime = Skill_Config.DelayBetweenCrazy88Missiles;
             FireWave = false;
             Crazy88Activated = false;
             CannonTimeRemaining = 0;
-            beamCannonCoolDown = 10;
+            beamCannonCoolDown = Skill_Config.BeamCannonCooldown;
             BeamCannonPosition = 0;
             FireCannon = false;
-            BombCooldown = 10;
+            BombCooldown = Skill_Config.BombCooldown;
             FireBomb = false;
             curRadius = 0;
 
@@ -847,36 +847,36 @@ namespace PaperCraft
             UpdateShield(gameTime);
             
             // Call or increment the necessary times for skill powerups.
-            if (missileCurrentTime != 1)
+            if (missileCurrentTime != Skill_Config.DelayBetweenCrazy88Missiles)
             {
                 missileCurrentTime += dt;
-                if (missileCurrentTime > 1)
+                if (missileCurrentTime > Skill_Config.DelayBetweenCrazy88Missiles)
                 {
-                    missileCurrentTime = 1;
+                    missileCurrentTime = Skill_Config.DelayBetweenCrazy88Missiles;
                 }
             }
-            if (DelayPerMissile != 0.3f)
+            if (DelayPerMissile != Player_Config.MissileDelay)
             {
                 DelayPerMissile += dt;
-                if (DelayPerMissile > 0.3f)
+                if (DelayPerMissile > Player_Config.MissileDelay)
                 {
-                    DelayPerMissile = 0.3f;
+                    DelayPerMissile = Player_Config.MissileDelay;
                 }
             }
-            if (crazy88CoolDown != 10)
+            if (crazy88CoolDown != Skill_Config.Crazy88Cooldown)
             {
                 crazy88CoolDown += dt;
-                if (crazy88CoolDown > 10)
+                if (crazy88CoolDown > Skill_Config.Crazy88Cooldown)
                 {
-                    crazy88CoolDown = 10;
+                    crazy88CoolDown = Skill_Config.Crazy88Cooldown;
                 }
             }
-            if (beamCannonCoolDown != 10)
+            if (beamCannonCoolDown != Skill_Config.BeamCannonCooldown)
             {
                 beamCannonCoolDown += dt;
-                if (beamCannonCoolDown > 10)
+                if (beamCannonCoolDown > Skill_Config.BeamCannonCooldown)
                 {
-                    beamCannonCoolDown = 10;
+                    beamCannonCoolDown = Skill_Config.BeamCannonCooldown;
                 }
             }
             if (BeamCannon > 0 && NextCannonCheck != CannonBaseLine)
@@ -887,23 +887,23 @@ namespace PaperCraft
                     NextCannonCheck = CannonBaseLine;
                 }
             }
-            if (BombCooldown != 10)
+            if (BombCooldown != Skill_Config.BombCooldown)
             {
                 BombCooldown += dt;
-                if (BombCooldown > 10)
+                if (BombCooldown > Skill_Config.BombCooldown)
                 {
-                    BombCooldown = 10;
+                    BombCooldown = Skill_Config.BombCooldown;
                 }
             }
             // The bomb ring spins one full turn per second, grows to a radius of 0.5, holds there
             // for 0.5 seconds, then shrinks. It ends once the radius drops below zero.
             if (FireBomb)
             {
-                bombAngle += (float)dt * ((float)Math.PI * 2);
-                if (curRadius == .5f)
+                bombAngle += dt * Skill_Config.spinrate;
+                if (curRadius == Skill_Config.TimeToMaxRadius)
                 {
                     timeAtMaxRadius += dt;
-                    if (timeAtMaxRadius >= .5f)
+                    if (timeAtMaxRadius >= Skill_Config.HoldAtMaxRadius)
                     {
                         dir = -1;
                         curRadius += dt * dir;
@@ -912,9 +912,9 @@ namespace PaperCraft
                 else
                 {
                     curRadius += dt * dir;
-                    if (curRadius >= .5f)
+                    if (curRadius >= Skill_Config.TimeToMaxRadius)
                     {
-                        curRadius = .5f;
+                        curRadius = Skill_Config.TimeToMaxRadius;
                         timeAtMaxRadius = 0;
                     }
                     else if (curRadius < 0)
@@ -926,7 +926,7 @@ namespace PaperCraft
             }
 
             // If missiles are recharging
-            MissileRecharge = 10.0f / m_iMaxMissiles;
+            MissileRecharge = Player_Config.MissileRechargeRate / m_iMaxMissiles;
             // Queued missiles count toward capacity, so recharge stops while missiles are in
             // flight.
             if (MissileQueue.Count + AvailableMissiles < m_iMaxMissiles)
@@ -968,7 +968,7 @@ namespace PaperCraft
             }
 
             // Momentum System to reward player for constant firing
-            m_fTempMomentum += (float)Math.Pow(1.015f, (double)m_nMomentum) * dt / 150f * m_nMomentum;
+            m_fTempMomentum += (float)Math.Pow(Player_Config.MomentumDrain, m_nMomentum) * dt / Player_Config.MomentumDivisor * m_nMomentum;
             // Only whole points are taken off momentum; the fractional remainder stays in
             // m_fTempMomentum for later frames.
             if (m_fTempMomentum > 1)
@@ -1049,33 +1049,33 @@ namespace PaperCraft
                 // A skill costs 15 momentum, minus 2 for each tactical computer level (level 3
                 // costs 9). It also needs a full cooldown of exactly 10, an upgrade level above
                 // zero, and a fresh press of the button.
-                if (gamePadState.Buttons.Y == ButtonState.Pressed && beamCannonCoolDown == 10 && Momentum >= 15 - m_nTacLevel * 2 && m_nBeamCannon > 0 && !PreviouslyPressedY)
+                if (gamePadState.Buttons.Y == ButtonState.Pressed && beamCannonCoolDown == Skill_Config.BeamCannonCooldown && Momentum >= Skill_Config.BeamCannonCost - m_nTacLevel * Skill_Config.TacComputerReduces && m_nBeamCannon > 0 && !PreviouslyPressedY)
                 {
-                    CannonTimeRemaining += 5;
+                    CannonTimeRemaining += Skill_Config.BeamCannonTime;
                     // The Momentum setter is bypassed here. The check above keeps the result at
                     // zero or more.
-                    m_nMomentum -= 15 - m_nTacLevel * 2;
+                    m_nMomentum -= Skill_Config.BeamCannonCost - m_nTacLevel * Skill_Config.TacComputerReduces;
                     beamCannonCoolDown = 0;
                     CannonActivated = true;
 
                 }
-                if (gamePadState.Buttons.B == ButtonState.Pressed && BombCooldown == 10 && Momentum >= 15 - m_nTacLevel * 2 && m_nMOAB > 0 && !PreviouslyPressedB)
+                if (gamePadState.Buttons.B == ButtonState.Pressed && BombCooldown == Skill_Config.BombCooldown && Momentum >= Skill_Config.BombCost - m_nTacLevel * Skill_Config.TacComputerReduces && m_nMOAB > 0 && !PreviouslyPressedB)
                 {
-                    m_nMomentum -= 15 - m_nTacLevel * 2;
+                    m_nMomentum -= Skill_Config.BombCost - m_nTacLevel * Skill_Config.TacComputerReduces;
                     BombCooldown = 0;
                     FireBomb = true;
                     curRadius = 0;
                     bombAngle = 0;
                     dir = 1;
                 }
-                if (gamePadState.Buttons.X == ButtonState.Pressed && crazy88CoolDown == 10 && Momentum >= 15 - m_nTacLevel * 2 && m_nCrazy88 > 0 && !PreviouslyPressedX)
+                if (gamePadState.Buttons.X == ButtonState.Pressed && crazy88CoolDown == Skill_Config.Crazy88Cooldown && Momentum >= Skill_Config.Crazy88Cost - m_nTacLevel * Skill_Config.TacComputerReduces && m_nCrazy88 > 0 && !PreviouslyPressedX)
                 {
                     // The number of missile waves is the Crazy88 upgrade value truncated to an
                     // int, so a value of 2.7 gives 2 waves.
                     MissileWaves = (int)m_nCrazy88;
                     FireWave = true;
                     crazy88CoolDown = 0;
-                    m_nMomentum -= 15 - m_nTacLevel * 2;
+                    m_nMomentum -= Skill_Config.Crazy88Cost - m_nTacLevel * Skill_Config.TacComputerReduces;
                     Crazy88Activated = true;
                 }
             }
@@ -1138,10 +1138,10 @@ namespace PaperCraft
 
                         // The beam texture offset scrolls at 550 units per second and wraps every
                         // 842, so it always stays in the range 0 to 842.
-                        BeamCannonPosition += dt * 550;
-                        if (BeamCannonPosition > 842)
+                        BeamCannonPosition += dt * Skill_Config.CannonSpeed;
+                        if (BeamCannonPosition > Skill_Config.CannonTextureWidth)
                         {
-                            BeamCannonPosition -= 842;
+                            BeamCannonPosition -= Skill_Config.CannonTextureWidth;
                         }
                         // Beam time only runs down while the right stick is aiming, so aiming
                         // elsewhere pauses the beam instead of wasting it.
@@ -1285,12 +1285,12 @@ namespace PaperCraft
             Position = new Vector2((float)Math.Round(Position.X), (float)Math.Round(Position.Y));
 
             // Can't move horizontal on-screen.
-            if (Position.X >= 0 && Position.X + player_idle.Height <= 1280)
+            if (Position.X >= 0 && Position.X + player_idle.Height <= ScreenDimensions.BackBufferWidth)
             {
                 velocity.X = 0;
             }
             // Can't move vertical on-screen.
-            if (Position.Y >= 0 && Position.Y + player_idle.Height <= 720)
+            if (Position.Y >= 0 && Position.Y + player_idle.Height <= ScreenDimensions.BackBufferHeight)
             {
                 velocity.Y = 0;
             }
@@ -1368,7 +1368,7 @@ namespace PaperCraft
                 m_bPlayerHit = false;
                 // Any hit holds shield recharge off for 2 seconds, counted from the most recent
                 // hit.
-                m_nStablizeTimer = 2f; 
+                m_nStablizeTimer = Player_Config.StabilizeTime; 
             }
             else
             {
@@ -1431,7 +1431,7 @@ namespace PaperCraft
         {
             isAlive = false;
             // A death costs 200000 mission score, so MissionScore can go negative.
-            MissionScore -= 200000;
+            MissionScore -= Death_Config.PointsLostOnDeath;
             TotalDeaths++;
             // Dying clears skill timers and active effects in the same way as finishing a level.
             EndOfLevel();
@@ -1506,11 +1506,11 @@ namespace PaperCraft
                                 // at +16, index 3 at -24 and index 4 at +32.
                                 if (i % 2 == 0)
                                 {
-                                    m_Turrets[i].OffSet = i * 8;
+                                    m_Turrets[i].OffSet = i * Player_Config.AngleBetweenTurrets;
                                 }
                                 else
                                 {
-                                    m_Turrets[i].OffSet = (-1) * i * 8;
+                                    m_Turrets[i].OffSet = (-1) * i * Player_Config.AngleBetweenTurrets;
                                 }
                             }
                         }
