@@ -229,15 +229,15 @@ namespace PaperCraft
             switch (i)
             {
                 case 0:
-                    return new Vector2(300, 200);
+                    return new Vector2(Level_Config.Start1X, Level_Config.Start1Y);
                 case 1:
-                    return new Vector2(1000, 200);
+                    return new Vector2(Level_Config.Start2X, Level_Config.Start2Y);
                 case 2:
-                    return new Vector2(300, 600);
+                    return new Vector2(Level_Config.Start3X, Level_Config.Start3Y);
                 case 3:
-                    return new Vector2(1000, 600);
+                    return new Vector2(Level_Config.Start4X, Level_Config.Start4Y);
                 default:
-                    return new Vector2(300, 200);
+                    return new Vector2(Level_Config.StartX, Level_Config.StartY);
             }
         }
     }
