@@ -136,16 +136,16 @@ namespace PaperCraft {
             foreach( Player player in players.PlayerList ) {
                 switch( player.Index ) {
                     case PlayerIndex.One:
-		                player.Position = new Vector2(300, 200);
+		                player.Position = new Vector2(Level_Config.Start1X, Level_Config.Start1Y);
                         break;
                     case PlayerIndex.Two:
-                        player.Position = new Vector2(1000, 200);
+                        player.Position = new Vector2(Level_Config.Start2X, Level_Config.Start2Y);
                         break;
                     case PlayerIndex.Three:
-                        player.Position = new Vector2(300, 600);
+                        player.Position = new Vector2(Level_Config.Start3X, Level_Config.Start3Y);
                         break;
                     case PlayerIndex.Four:
-                        player.Position = new Vector2(1000, 600);
+                        player.Position = new Vector2(Level_Config.Start4X, Level_Config.Start4Y);
                         break;
                 }
             }
@@ -389,7 +389,7 @@ namespace PaperCraft {
                     // Enemies whose position lies outside the 1280 by 720 screen area are skipped,
                     // so a missile lock can only land on an enemy at least partly in view. The
                     // left and top tests allow half the enemy's size past the edge.
-                    if (enemy.Position.X + enemy.Dimensions.X / 2 < 0 || enemy.Position.X > 1280 || enemy.Position.Y + enemy.Dimensions.Y / 2 < 0 || enemy.Position.Y > 720) {
+                    if (enemy.Position.X + enemy.Dimensions.X / 2 < 0 || enemy.Position.X > ScreenDimensions.BackBufferWidth || enemy.Position.Y + enemy.Dimensions.Y / 2 < 0 || enemy.Position.Y > ScreenDimensions.BackBufferHeight) {
                         continue;
                     }
                     // obtain vector from centre of sphere to test point[step 1]
@@ -486,7 +486,7 @@ namespace PaperCraft {
                 return;
 
             //  Specify the bomb size from power level
-            float scale = (player.curRadius / 0.5f) * (75.0f + (25.0f * player.MOAB));
+            float scale = (player.curRadius / Skill_Config.TimeToMaxRadius) * (Skill_Config.BombRadius + (Skill_Config.BombBonusRadiusPerLevel * player.MOAB));
             Circle circle = new Circle(player.PrimaryCD.Center, scale);
             // Damage is MOAB truncated to an int, so a MOAB below 1 gives a blast that deals no
             // damage but still counts hits.
@@ -567,7 +567,7 @@ namespace PaperCraft {
             if (player.FireWave) {
                 // A wave only fires once MissileCurrentTime has reached exactly 1.0, which resets
                 // it to 0 here.
-                if (player.MissileCurrentTime == 1.0f) {
+                if (player.MissileCurrentTime == Skill_Config.DelayBetweenCrazy88Missiles) {
                     // With no enemies, the wave is not spent; it waits for targets.
                     if (m_Phase.Enemies.Count == 0) return;
 
@@ -583,7 +583,7 @@ namespace PaperCraft {
                     float temp = 25.0f;
                     // Each wave launches six missiles, each turned π/6 further than the last,
                     // which makes a full half-turn fan starting at Direction.
-                    for (int i = 0; i < 6; ++i) {
+                    for (int i = 0; i < Skill_Config.Crazy88MissileCount; ++i) {
                         // Random(Count) picks the target index, any enemy of the wave.
                         int random = staticMembers.Random(m_Phase.Enemies.Count);
                         m_Missiles.AddPlayerMissile(player.Position + m_vPlayer, m_Phase.Enemies[random], rotationOffset, player.ShipColor, index);
@@ -613,7 +613,7 @@ namespace PaperCraft {
 
             for (int j = 0; j < m_Phase.Enemies.Count; ++j) {
                 Enemy enemy = m_Phase.Enemies[j];
-                if (enemy.Position.X + enemy.Dimensions.X / 2 < 0f || enemy.Position.X > 1280f || enemy.Position.Y + enemy.Dimensions.Y / 2 < 0f || enemy.Position.Y > 720f)
+                if (enemy.Position.X + enemy.Dimensions.X / 2 < 0f || enemy.Position.X > ScreenDimensions.BackBufferWidth || enemy.Position.Y + enemy.Dimensions.Y / 2 < 0f || enemy.Position.Y > ScreenDimensions.BackBufferHeight)
                 {
                     continue;
                 }
@@ -654,8 +654,8 @@ namespace PaperCraft {
                 if (lengthsquared <= radiussqrd) {
                     // Each beam tick deals a fixed 2 damage to every in-view enemy the beam line
                     // touches. It is not limited to the first hit, since the loop does not break.
-                    int bulletDamage = 2;
-                    enemy.Health -= bulletDamage;
+                    int beamDamage = Skill_Config.BeamDamageBase;
+                    enemy.Health -= beamDamage;
                     ++player.ShotsHit;
 
                     if (enemy.Health <= 0) {
@@ -664,7 +664,7 @@ namespace PaperCraft {
                         // through the local reference.
                         m_Phase.Enemies.RemoveAt(j--);
 
-                        int damageDealt = bulletDamage + enemy.Health;
+                        int damageDealt = beamDamage + enemy.Health;
                         player.DamageDealt += damageDealt;
                         ++player.EnemiesKilled;
                         player.MissionScore += (damageDealt * ScoreModifier(enemy.enemyType));
@@ -687,9 +687,9 @@ namespace PaperCraft {
                             m_Powerups.AddPowerup(enemy.CenterPosition);
                         }
                     } else {
-                        player.DamageDealt += bulletDamage;
-                        player.MissionScore += (bulletDamage * ScoreModifier(enemy.enemyType));
-                        m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.PrimaryCD.Radius, bulletDamage, enemy.ShipColor);
+                        player.DamageDealt += beamDamage;
+                        player.MissionScore += (beamDamage * ScoreModifier(enemy.enemyType));
+                        m_ShipExplosion.Explosion(enemy.PrimaryCD.Center, enemy.PrimaryCD.Radius, beamDamage, enemy.ShipColor);
                         PlaySound(enemy.enemyType, enemySoundType.HULL);
                     }
                 }
@@ -966,7 +966,7 @@ namespace PaperCraft {
                                 player.Health -= bulletDamage;
 
                                 m_Audio.PlaySound(audioType.PLAYER_HULLHIT);
-                                player.Vibrate = 0.2f;
+                                player.Vibrate = Player_Config.VibrationOnHit;
                                 // The motor on the side the bullet came from rumbles, left for
                                 // hits from the left.
                                 if (bullet.BoundingCircle.Center.X <= player.PrimaryCD.Center.X) {
@@ -1059,7 +1059,7 @@ namespace PaperCraft {
                                             player.Health -= bulletDamage;
 
                                             m_Audio.PlaySound(audioType.PLAYER_HULLHIT);
-                                            player.Vibrate = 0.2f;
+                                            player.Vibrate = Player_Config.VibrationOnHit;
                                             GamePad.SetVibration(player.Index, 0.5f, 0.5f);
 
                                             if (player.Health <= 0) {
@@ -1102,7 +1102,7 @@ namespace PaperCraft {
                                                 player.Health -= bulletDamage;
 
                                                 m_Audio.PlaySound(audioType.PLAYER_HULLHIT);
-                                                player.Vibrate = 0.2f;
+                                                player.Vibrate = Player_Config.VibrationOnHit;
                                                 GamePad.SetVibration(player.Index, 0.5f, 0.5f);
 
                                                 if (player.Health <= 0) {
