@@ -1487,17 +1487,17 @@ namespace PaperCraft {
         private int ScoreModifier(EnemyType type) {
             switch (type) {
                 case EnemyType.ARC:
-                    return 82;
+                    return Enemy_ArcFliers_Config.PointValue;
                 case EnemyType.BATTLESHIP:
-                    return 125;
+                    return Enemy_Battleship_Config.PointValue;
                 case EnemyType.BOWLER:
-                    return 52;
+                    return Enemy_Bowler_Config.PointValue;
                 case EnemyType.BOWLER2:
-                    return 47;
+                    return Enemy_Bowler2_Config.PointValue;
                 case EnemyType.HULK:
-                    return 63;
+                    return Enemy_Hulk_Config.PointValue;
                 case EnemyType.REF_SMALL_CANNON:
-                    return 76;
+                    return Enemy_SmallTurret_Config.PointValue;
                 default:
                     return 1;
             }
