@@ -135,19 +135,19 @@ namespace PaperCraft
             m_tMiniTac = m_Content.Load<Texture2D>("Overlays/MiniTac");
             m_tMiniTacCrossHair = m_Content.Load<Texture2D>("Overlays/MiniTacCross");
             m_tPlayerAnimation = m_Content.Load<Texture2D>("Sprites/Player/ship");
-            m_tPlayer1 = m_Content.Load<Texture2D>("Sprites/Player/Idle");
+            m_tPlayer1 = m_Content.Load<Texture2D>(Player_Config.Idle2D);
             m_tMissileCrosshair = m_Content.Load<Texture2D>("Overlays/MissileCrosshair");
             m_tMissileLock = m_Content.Load<Texture2D>("Overlays/MissileLock");
-            m_tBeamCannon = m_Content.Load<Texture2D>("Skills/blueBeam");
+            m_tBeamCannon = m_Content.Load<Texture2D>(Skill_Config.CannonTexture);
 
-            m_tBigBomb = m_Content.Load<Texture2D>("Skills/Decimator");
+            m_tBigBomb = m_Content.Load<Texture2D>(Skill_Config.BombTexture);
 
-            m_tMissileIcon = m_Content.Load<Texture2D>("Overlays/MissileIcon");
-            m_tBeamIcon = m_Content.Load<Texture2D>("Overlays/BeamIcon");
-            m_tBombIcon = m_Content.Load<Texture2D>("Overlays/BombIcon");
-            m_tCrazy88Icon = m_Content.Load<Texture2D>("Overlays/Crazy88Icon");
-            shieldFull = m_Content.Load<Texture2D>("Overlays/ShieldSlim");
-            momentumFull = m_Content.Load<Texture2D>("Overlays/MomentumSlim");
+            m_tMissileIcon = m_Content.Load<Texture2D>(Hud_Config.MissileIcon);
+            m_tBeamIcon = m_Content.Load<Texture2D>(Hud_Config.BeamIcon);
+            m_tBombIcon = m_Content.Load<Texture2D>(Hud_Config.BombIcon);
+            m_tCrazy88Icon = m_Content.Load<Texture2D>(Hud_Config.Crazy88Icon);
+            shieldFull = m_Content.Load<Texture2D>(Hud_Config.Player_Shield);
+            momentumFull = m_Content.Load<Texture2D>(Hud_Config.Player_Momentum);
             momentumBlocks = m_Content.Load<Texture2D>("Overlays/momentumBlocks");
             missilesEmpty = m_Content.Load<Texture2D>("Overlays/emptyMissiles");
             missilesFull = m_Content.Load<Texture2D>("Overlays/fullMissiles");
@@ -190,7 +190,7 @@ namespace PaperCraft
             hullPercentParameter = hullEffect.Parameters["percent"];
             playerColorParameter = hullEffect.Parameters["playerColor"];
             timeParameter = hullEffect.Parameters["time"];
-            myTime = (float)0.0f;
+            myTime = 0.0f;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace PaperCraft
 
             #region dir comp
             float computed;
-            float temp2;
+            float movementAngle;
             int index;
             int complimentaryindex;
             Rectangle source;
@@ -278,8 +278,8 @@ namespace PaperCraft
                     playerColorParameter.SetValue(player.ShipColor.ToVector4());
                 }
                     timeParameter.SetValue(myTime);
-                    temp2 = (float)Math.Atan2(player.MovementY, player.MovementX);
-                    computed = temp2 - NewDir(dir);
+                    movementAngle = (float)Math.Atan2(player.MovementY, player.MovementX);
+                    computed = movementAngle - NewDir(dir);
 
                     // Buckets the movement angle relative to the view into steps of π/10,
                     // truncating toward zero. For example, 0.35 rad / 0.314 gives 1.11, so index 1
@@ -428,7 +428,7 @@ namespace PaperCraft
                     // The blast radius scales with curRadius and the MOAB level. For example, a
                     // curRadius of 0.25 with MOAB 1 gives 0.5 × 100 = 50, so the sprite is drawn
                     // 100 px wide around the ship centre.
-                    radius = (float)player.curRadius / 0.5f * (75f + 25f * player.MOAB);
+                    radius = player.curRadius / Skill_Config.TimeToMaxRadius * (Skill_Config.BombRadius + Skill_Config.BombBonusRadiusPerLevel * player.MOAB);
 
                     m_rBombLoc.X = (int)player.PrimaryCD.Center.X;
                     m_rBombLoc.Y = (int)player.PrimaryCD.Center.Y;
@@ -522,10 +522,10 @@ namespace PaperCraft
                 // The momentum gauge fills in half-block steps of 1/16 per full threshold reached.
                 // The threshold is 15 - 2 × TacLevel. For example, Momentum 30 at TacLevel 0 gives
                 // floor(2) × 0.5 / 16 = 0.0625.
-                mom = (float)(Math.Floor((float)player.Momentum / (float)(15 - (player.TacLevel * 2))) * .5 / (float)16);
+                mom = (float)(Math.Floor((float)player.Momentum / (15 - (player.TacLevel * 2))) * .5 / 16);
 
-                frontColor = GetColor((int)Math.Ceiling((float)mom));
-                backColor = GetColor((int)Math.Floor((float)mom));
+                frontColor = GetColor((int)Math.Ceiling(mom));
+                backColor = GetColor((int)Math.Floor(mom));
                 
                 percentParameter.SetValue(mom);
                 backParameter.SetValue(Color.Transparent.ToVector4());
@@ -557,11 +557,11 @@ namespace PaperCraft
                     // A skill counts as ready only when momentum exceeds the same threshold, 15 -
                     // 2 × TacLevel. In that case the icon fills white over gray in proportion to
                     // cooldown / 10. Otherwise it is drawn fully gray.
-                    if (player.Momentum > (15 - player.TacLevel * 2))
+                    if (player.Momentum > (Skill_Config.BombCost - player.TacLevel * Skill_Config.TacComputerReduces))
                     {
                         frontParameter.SetValue(Color.White.ToVector4());
                         backParameter.SetValue(Color.Gray.ToVector4());
-                        percentParameter.SetValue(player.BombCooldown / 10);
+                        percentParameter.SetValue(player.BombCooldown / Skill_Config.BombCooldown);
                     }
                     else
                     {
@@ -575,11 +575,11 @@ namespace PaperCraft
                 }
                 if (player.BeamCannon > 0)
                 {
-                    if (player.Momentum > (15 - player.TacLevel * 2))
+                    if (player.Momentum > (Skill_Config.BeamCannonCost - player.TacLevel * Skill_Config.TacComputerReduces))
                     {
                         frontParameter.SetValue(Color.White.ToVector4());
                         backParameter.SetValue(Color.Gray.ToVector4());
-                        percentParameter.SetValue(player.beamCannonCoolDown / 10);
+                        percentParameter.SetValue(player.beamCannonCoolDown / Skill_Config.BeamCannonCooldown);
                     }
                     else
                     {
@@ -591,11 +591,11 @@ namespace PaperCraft
                 }
                 if (player.Crazy88 > 0)
                 {
-                    if (player.Momentum > (15 - player.TacLevel * 2))
+                    if (player.Momentum > (Skill_Config.Crazy88Cost - player.TacLevel * Skill_Config.TacComputerReduces))
                     {
                         frontParameter.SetValue(Color.White.ToVector4());
                         backParameter.SetValue(Color.Gray.ToVector4());
-                        percentParameter.SetValue(player.crazy88CoolDown / 10);
+                        percentParameter.SetValue(player.crazy88CoolDown / Skill_Config.Crazy88Cooldown);
                     }
                     else
                     {
@@ -660,12 +660,12 @@ namespace PaperCraft
                 spriteBatch.DrawString(m_fMissile, player.GamerTag.ToString(), m_vName + new Vector2(1, 1), Color.Black);
                 spriteBatch.DrawString(m_fMissile, player.GamerTag.ToString(), m_vName, player.ShipColor);
 
-                long temp = player.MissionScore + player.Score;
+                long totalScore = player.MissionScore + player.Score;
 
                 // The score is always zero-padded to nine digits, for example 1234 is shown as
                 // 000001234.
-                spriteBatch.DrawString(m_fMissile, temp.ToString("000000000"), m_vScore + new Vector2(1, 1), Color.Black);
-                spriteBatch.DrawString(m_fMissile, temp.ToString("000000000"), m_vScore, Color.Gold);
+                spriteBatch.DrawString(m_fMissile, totalScore.ToString("000000000"), m_vScore + new Vector2(1, 1), Color.Black);
+                spriteBatch.DrawString(m_fMissile, totalScore.ToString("000000000"), m_vScore, Color.Gold);
                 #endregion
             }
         }
@@ -678,68 +678,68 @@ namespace PaperCraft
             switch (index)
             {
                 case PlayerIndex.One:
-                    m_vName.X = (948 - 739);
-                    m_vName.Y = 48;
-                    m_vScore.X = (988 - 833);
-                    m_vScore.Y = 78;
-                    m_vMissile.X = 140;
-                    m_vMissile.Y = 121;
-                    m_vMissileText.X = 148;
-                    m_vMissileText.Y = 106;
-                    m_vBeamIcon.X = (1062 - 860);
-                    m_vBeamIcon.Y = 90;
-                    m_vCrazy88Icon.X = (1025 - 860);
-                    m_vCrazy88Icon.Y = 101;
-                    m_vBombIcon.X = (1100 - 860);
-                    m_vBombIcon.Y = 101;
+                    m_vName.X = Hud_Config.P1NameX;
+                    m_vName.Y = Hud_Config.P1NameY;
+                    m_vScore.X = Hud_Config.P1ScoreX;
+                    m_vScore.Y = Hud_Config.P1ScoreY;
+                    m_vMissile.X = Hud_Config.P1MissileIconX;
+                    m_vMissile.Y = Hud_Config.P1MissileIconY;
+                    m_vMissileText.X = Hud_Config.P1MissileNumX;
+                    m_vMissileText.Y = Hud_Config.P1MissileNumY;
+                    m_vBeamIcon.X = Hud_Config.P1BeamX;
+                    m_vBeamIcon.Y = Hud_Config.P1BeamY;
+                    m_vCrazy88Icon.X = Hud_Config.P1Crazy88X;
+                    m_vCrazy88Icon.Y = Hud_Config.P1Crazy88Y;
+                    m_vBombIcon.X = Hud_Config.P1BombX;
+                    m_vBombIcon.Y = Hud_Config.P1BombY;
                     break;
                 case PlayerIndex.Two:
-                    m_vName.X = 496;
-                    m_vName.Y = 48;
-                    m_vScore.X = 442;
-                    m_vScore.Y = 78;
-                    m_vMissile.X = 427;
-                    m_vMissile.Y = 121;
-                    m_vMissileText.X = 435;
-                    m_vMissileText.Y = 106;
-                    m_vBeamIcon.X = 489;
-                    m_vBeamIcon.Y = 90;
-                    m_vCrazy88Icon.X = 452;
-                    m_vCrazy88Icon.Y = 101;
-                    m_vBombIcon.X = 527;
-                    m_vBombIcon.Y = 101;
+                    m_vName.X = Hud_Config.P2NameX;
+                    m_vName.Y = Hud_Config.P2NameY;
+                    m_vScore.X = Hud_Config.P2ScoreX;
+                    m_vScore.Y = Hud_Config.P2ScoreY;
+                    m_vMissile.X = Hud_Config.P2MissileIconX;
+                    m_vMissile.Y = Hud_Config.P2MissileIconY;
+                    m_vMissileText.X = Hud_Config.P2MissileNumX;
+                    m_vMissileText.Y = Hud_Config.P2MissileNumY;
+                    m_vBeamIcon.X = Hud_Config.P2BeamX;
+                    m_vBeamIcon.Y = Hud_Config.P2BeamY;
+                    m_vCrazy88Icon.X = Hud_Config.P2Crazy88X;
+                    m_vCrazy88Icon.Y = Hud_Config.P2Crazy88Y;
+                    m_vBombIcon.X = Hud_Config.P2BombX;
+                    m_vBombIcon.Y = Hud_Config.P2BombY;
                     break;
                 case PlayerIndex.Three:
-                    m_vName.X = 782;
-                    m_vName.Y = 48;
-                    m_vScore.X = 728;
-                    m_vScore.Y = 78;
-                    m_vMissile.X = 713;
-                    m_vMissile.Y = 121;
-                    m_vMissileText.X = 721;
-                    m_vMissileText.Y = 106;
-                    m_vBeamIcon.X = 775;
-                    m_vBeamIcon.Y = 90;
-                    m_vCrazy88Icon.X = 738;
-                    m_vCrazy88Icon.Y = 101;
-                    m_vBombIcon.X = 813;
-                    m_vBombIcon.Y = 101;
+                    m_vName.X = Hud_Config.P3NameX;
+                    m_vName.Y = Hud_Config.P3NameY;
+                    m_vScore.X = Hud_Config.P3ScoreX;
+                    m_vScore.Y = Hud_Config.P3ScoreY;
+                    m_vMissile.X = Hud_Config.P3MissileIconX;
+                    m_vMissile.Y = Hud_Config.P3MissileIconY;
+                    m_vMissileText.X = Hud_Config.P3MissileNumX;
+                    m_vMissileText.Y = Hud_Config.P3MissileNumY;
+                    m_vBeamIcon.X = Hud_Config.P3BeamX;
+                    m_vBeamIcon.Y = Hud_Config.P3BeamY;
+                    m_vCrazy88Icon.X = Hud_Config.P3Crazy88X;
+                    m_vCrazy88Icon.Y = Hud_Config.P3Crazy88Y;
+                    m_vBombIcon.X = Hud_Config.P3BombX;
+                    m_vBombIcon.Y = Hud_Config.P3BombY;
                     break;
                 case PlayerIndex.Four:
-                    m_vName.X = 1069;
-                    m_vName.Y = 48;
-                    m_vScore.X = 1015;
-                    m_vScore.Y = 78;
-                    m_vMissile.X = 1000;
-                    m_vMissile.Y = 121;
-                    m_vMissileText.X = 1008;
-                    m_vMissileText.Y = 106;
-                    m_vBeamIcon.X = 1062;
-                    m_vBeamIcon.Y = 90;
-                    m_vCrazy88Icon.X = 1025;
-                    m_vCrazy88Icon.Y = 101;
-                    m_vBombIcon.X = 1100;
-                    m_vBombIcon.Y = 101;
+                    m_vName.X = Hud_Config.P4NameX;
+                    m_vName.Y = Hud_Config.P4NameY;
+                    m_vScore.X = Hud_Config.P4ScoreX;
+                    m_vScore.Y = Hud_Config.P4ScoreY;
+                    m_vMissile.X = Hud_Config.P4MissileIconX;
+                    m_vMissile.Y = Hud_Config.P4MissileIconY;
+                    m_vMissileText.X = Hud_Config.P4MissileNumX;
+                    m_vMissileText.Y = Hud_Config.P4MissileNumY;
+                    m_vBeamIcon.X = Hud_Config.P4BeamX;
+                    m_vBeamIcon.Y = Hud_Config.P4BeamY;
+                    m_vCrazy88Icon.X = Hud_Config.P4Crazy88X;
+                    m_vCrazy88Icon.Y = Hud_Config.P4Crazy88Y;
+                    m_vBombIcon.X = Hud_Config.P4BombX;
+                    m_vBombIcon.Y = Hud_Config.P4BombY;
                     break;
 
             }
