@@ -144,8 +144,8 @@ namespace PaperCraft
             graphics = new GraphicsDeviceManager(this);
 
             //preferred back buffer values
-            graphics.PreferredBackBufferWidth = 1280;
-            graphics.PreferredBackBufferHeight = 720;
+            graphics.PreferredBackBufferWidth = ScreenDimensions.BackBufferWidth;
+            graphics.PreferredBackBufferHeight = ScreenDimensions.BackBufferHeight;
 
             //Screen transition variables
             m_MainMenu = MainMenuOptions.START;
@@ -276,7 +276,7 @@ namespace PaperCraft
                     #region Load Menus
                     logo = Content.Load<Texture2D>("Backgrounds/Logo/realLogo");
                     backTile = Content.Load<Texture2D>("Backgrounds/Logo/backTile");
-                    mainmenubg = Content.Load<Texture2D>("Backgrounds/MainMenu/TitleBack");
+                    mainmenubg = Content.Load<Texture2D>(Main_Menu_Config.title);
                     Cover = Content.Load<Texture2D>("Backgrounds/MainMenu/Cover");
                     StartGameHi = Content.Load<Texture2D>("Backgrounds/MainMenu/StartGameHi");
                     HighScoresHi = Content.Load<Texture2D>("Backgrounds/MainMenu/HighScoresHi");
@@ -340,9 +340,9 @@ namespace PaperCraft
                     baseApproach = Content.Load<Texture2D>("Dialog/ApproachingBase");
                     refineryApproach = Content.Load<Texture2D>("Dialog/ApproachingRefinery");
 
-                    m_tDiedOverlay = Content.Load<Texture2D>("Dialog/ohshit");
-                    m_tDiedRetry = Content.Load<Texture2D>("Dialog/DeathAgain");
-                    m_tDiedQuit = Content.Load<Texture2D>("Dialog/DeathQuit");
+                    m_tDiedOverlay = Content.Load<Texture2D>(OnDeath_Config.MainImage);
+                    m_tDiedRetry = Content.Load<Texture2D>(OnDeath_Config.RetryLevel);
+                    m_tDiedQuit = Content.Load<Texture2D>(OnDeath_Config.ReturnToBase);
 
                     tacTriangle.LoadContent(Services);
                     tacTriangle.Disable();                                                              //For Tutorial Screen
@@ -701,7 +701,7 @@ namespace PaperCraft
                                     location.Gribnacks = 0;
                                     // The refinery's countdown restarts at 480 after it is
                                     // visited.
-                                    location.TimeRemaining = 480f;
+                                    location.TimeRemaining = Refinery_Config.EnemyCaptureTime;
                                     location.CurrentLocation = true;
                                     m_Players.PlayerList[0].UseFuel(m_Map.TotalDistance);
                                     // Only the first visit to a location with non-zero energy
@@ -2069,18 +2069,18 @@ namespace PaperCraft
                     {
                         if (gamer.PlayerIndex == player.Index && gamer.Gamertag != null)
                         {
-                            string temp = gamer.Gamertag;
-                            for (int i = 0; i < temp.Length; i++)
+                            string gamerTag = gamer.Gamertag;
+                            for (int i = 0; i < gamerTag.Length; i++)
                             {
                                 // Only characters from '!' to 'z' are kept. Replace swaps every
                                 // occurrence of an offending character, space included, for '^'.
                                 // For example, "Ab c~" becomes "Ab^c^".
-                                if (temp[i] < 33 || temp[i] > 122)
+                                if (gamerTag[i] < 33 || gamerTag[i] > 122)
                                 {
-                                    temp = temp.Replace(temp[i], '^');
+                                    gamerTag = gamerTag.Replace(gamerTag[i], '^');
                                 }
                             }
-                            player.GamerTag = temp;
+                            player.GamerTag = gamerTag;
                             set = true;
                             break;
                         }
@@ -2108,17 +2108,17 @@ namespace PaperCraft
             {
                 if (gamer.PlayerIndex == index && gamer.Gamertag != null)
                 {
-                    string temp = gamer.Gamertag;
-                    for (int i = 0; i < temp.Length; i++)
+                    string gamerTag = gamer.Gamertag;
+                    for (int i = 0; i < gamerTag.Length; i++)
                     {
-                        if (temp[i] < 33 || temp[i] > 122)
+                        if (gamerTag[i] < 33 || gamerTag[i] > 122)
                         {
-                            temp = temp.Replace(temp[i], '^');
+                            gamerTag = gamerTag.Replace(gamerTag[i], '^');
                         }
                     }
                     // The tag goes to the last player in the list, so this must run right after
                     // AddPlayer.
-                    m_Players.PlayerList[m_Players.PlayerList.Count - 1].GamerTag = temp;
+                    m_Players.PlayerList[m_Players.PlayerList.Count - 1].GamerTag = gamerTag;
                     set = true;
                 }
             }
@@ -2523,9 +2523,9 @@ namespace PaperCraft
         private void DrawLogo(GameTime gameTime)
         {
             //Draw background tiles 
-            for (int x = 0; x < 1280; x += backTile.Width)
+            for (int x = 0; x < ScreenDimensions.BackBufferWidth; x += backTile.Width)
             {
-                for (int y = 0; y < 720; y += backTile.Height)
+                for (int y = 0; y < ScreenDimensions.BackBufferHeight; y += backTile.Height)
                 {
                     spriteBatch.Draw(backTile, new Vector2(x, y), Color.White);
                 }
@@ -2557,7 +2557,7 @@ namespace PaperCraft
                 alpha = (t - wait - fadeIn) / fadeOut;
 
 
-            Rectangle Boundaries = new Rectangle(0, 0, 1280, 720);
+            Rectangle Boundaries = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
             spriteBatch.Draw(blackOverlay, Boundaries, new Color(0.0f, 0.0f, 0.0f, alpha));
         }
 
@@ -2635,12 +2635,12 @@ namespace PaperCraft
 
             // These assets are loaded through Content every frame. ContentManager returns its
             // cached copy after the first load.
-            SpriteFont Font = Content.Load<SpriteFont>("Fonts/StoreDetailHeader");
+            SpriteFont Font = Content.Load<SpriteFont>(Player_Select_Config.playerNameFont);
             Vector2 Zero = new Vector2(0, 0);
 
-            Texture2D PlayerBoxBackground = Content.Load<Texture2D>("Backgrounds/Player Selection/playerSelectBackground");
-            Texture2D PlayerBox = Content.Load<Texture2D>("Backgrounds/Player Selection/playerIcon");
-            Texture2D PlayerCrown = Content.Load<Texture2D>("Backgrounds/Player Selection/playerSelectCrown");
+            Texture2D PlayerBoxBackground = Content.Load<Texture2D>(Player_Select_Config.background);
+            Texture2D PlayerBox = Content.Load<Texture2D>(Player_Select_Config.playerIcon);
+            Texture2D PlayerCrown = Content.Load<Texture2D>(Player_Select_Config.crown);
             
             spriteBatch.Draw(PlayerBoxBackground, Zero, Color.White);
 
@@ -2650,7 +2650,7 @@ namespace PaperCraft
                 {
                     case PlayerIndex.One:
 
-                        SelectCenter = new Vector2(128, 172);
+                        SelectCenter = new Vector2(Player_Select_Config.p1IconX, Player_Select_Config.p1IconY);
                         spriteBatch.Draw(PlayerBox, SelectCenter, m_Players.PlayerList[i].ShipColor);
 
                         // m_Ready[i] belongs to PlayerList[i], the same pairing used in
@@ -2661,20 +2661,20 @@ namespace PaperCraft
                             spriteBatch.Draw(m_tReady, v, Color.White);
                         }
 
-                        Vector2 vUserName = new Vector2(224, 388);
+                        Vector2 vUserName = new Vector2(Player_Select_Config.p1NameX, Player_Select_Config.p1NameY);
                         vUserName.X -= Font.MeasureString(m_Players.PlayerList[i].GamerTag).X / 2f; // Nasty kludge because SpriteFont doesn't support draw strings centered on a point
                         spriteBatch.DrawString(Font, m_Players.PlayerList[i].GamerTag, vUserName, Color.White);
 
                         // The crown marks the leader, who is list index 0, whatever pad they use.
                         if (i == 0)
                         {
-                            spriteBatch.Draw(PlayerCrown, new Vector2(164, 87), Color.White);
+                            spriteBatch.Draw(PlayerCrown, new Vector2(Player_Select_Config.p1CrownX, Player_Select_Config.p1CrownY), Color.White);
                         }
 
                         break;
                     case PlayerIndex.Two:
 
-                        SelectCenter = new Vector2(405, 172);
+                        SelectCenter = new Vector2(Player_Select_Config.p2IconX, Player_Select_Config.p2IconY);
                         spriteBatch.Draw(PlayerBox, SelectCenter, m_Players.PlayerList[i].ShipColor);
 
                         if (m_Ready[i])
@@ -2683,18 +2683,18 @@ namespace PaperCraft
                             spriteBatch.Draw(m_tReady, v, Color.White);
                         }
 
-                        Vector2 vUserName1 = new Vector2(501, 388);
+                        Vector2 vUserName1 = new Vector2(Player_Select_Config.p2NameX, Player_Select_Config.p2NameY);
                         vUserName1.X -= Font.MeasureString(m_Players.PlayerList[i].GamerTag).X / 2f; // Nasty kludge because SpriteFont doesn't support draw strings centered on a point
                         spriteBatch.DrawString(Font, m_Players.PlayerList[i].GamerTag, vUserName1, Color.White);
 
                         if (i == 0)
                         {
-                            spriteBatch.Draw(PlayerCrown, new Vector2(441, 87), Color.White);
+                            spriteBatch.Draw(PlayerCrown, new Vector2(Player_Select_Config.p2CrownX, Player_Select_Config.p2CrownY), Color.White);
                         }
                         break;
                     case PlayerIndex.Three:
 
-                        SelectCenter = new Vector2(682, 172);
+                        SelectCenter = new Vector2(Player_Select_Config.p3IconX, Player_Select_Config.p3IconY);
                         spriteBatch.Draw(PlayerBox, SelectCenter, m_Players.PlayerList[i].ShipColor);
 
                         if (m_Ready[i])
@@ -2703,18 +2703,18 @@ namespace PaperCraft
                             spriteBatch.Draw(m_tReady, v, Color.White);
                         }
 
-                        Vector2 vUserName2 = new Vector2(778, 388);
+                        Vector2 vUserName2 = new Vector2(Player_Select_Config.p3NameX, Player_Select_Config.p3NameY);
                         vUserName2.X -= Font.MeasureString(m_Players.PlayerList[i].GamerTag).X / 2f; // Nasty kludge because SpriteFont doesn't support draw strings centered on a point
                         spriteBatch.DrawString(Font, m_Players.PlayerList[i].GamerTag, vUserName2, Color.White);
 
                         if (i == 0)
                         {
-                            spriteBatch.Draw(PlayerCrown, new Vector2(718, 87), Color.White);
+                            spriteBatch.Draw(PlayerCrown, new Vector2(Player_Select_Config.p3CrownX, Player_Select_Config.p3CrownY), Color.White);
                         }
                         break;
                     case PlayerIndex.Four:
 
-                        SelectCenter = new Vector2(959, 172);
+                        SelectCenter = new Vector2(Player_Select_Config.p4IconX, Player_Select_Config.p4IconY);
                         spriteBatch.Draw(PlayerBox, SelectCenter, m_Players.PlayerList[i].ShipColor);
 
                         if (m_Ready[i])
@@ -2723,13 +2723,13 @@ namespace PaperCraft
                             spriteBatch.Draw(m_tReady, v, Color.White);
                         }
 
-                        Vector2 vUserName3 = new Vector2(1055, 388);
+                        Vector2 vUserName3 = new Vector2(Player_Select_Config.p4NameX, Player_Select_Config.p4NameY);
                         vUserName3.X -= Font.MeasureString(m_Players.PlayerList[i].GamerTag).X / 2f; // Nasty kludge because SpriteFont doesn't support draw strings centered on a point
                         spriteBatch.DrawString(Font, m_Players.PlayerList[i].GamerTag, vUserName3, Color.White);
 
                         if (i == 0)
                         {
-                            spriteBatch.Draw(PlayerCrown, new Vector2(995, 87), Color.White);
+                            spriteBatch.Draw(PlayerCrown, new Vector2(Player_Select_Config.p4CrownX, Player_Select_Config.p4CrownY), Color.White);
                         }
                         break;
                     default: break;
@@ -2762,7 +2762,7 @@ namespace PaperCraft
             // selected destination has Energy 0.
             if (m_Map.FadeOut != 0)
             {
-                Rectangle Boundaries = new Rectangle(0, 0, 1280, 720);
+                Rectangle Boundaries = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
                 spriteBatch.Draw(blackOverlay, Boundaries, new Color(0.0f, 0.0f, 0.0f, m_Map.FadeOut));
                 bool location = false;
 
@@ -2835,7 +2835,7 @@ namespace PaperCraft
             m_Refineries.PlayerCargoLimit = m_Players.PlayerList[0].CargoLimit;
             m_Refineries.CargoPenalty = level.DeathSequence.CargoPenalty;
             m_Refineries.PlayerFuel = m_Players.PlayerList[0].Fuel;
-            m_Refineries.PlayerHealthPercentage = (double)m_Players.PlayerList[0].Health / (double)m_Players.PlayerList[0].MaxHealth;
+            m_Refineries.PlayerHealthPercentage = (double)m_Players.PlayerList[0].Health / m_Players.PlayerList[0].MaxHealth;
             m_Refineries.EnemyCountdown = (int)m_Enemy.Timer;
             GribnacksStolen = m_Refineries.UpdateLocations(time);
             m_Refineries.SetPlayerVectors();
