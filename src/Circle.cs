@@ -89,7 +89,7 @@ namespace PaperCraft
         /// <returns>If bounded circles intersect or not.</returns>
         public bool Intersects( Circle circle )
         {
-            double tempDistance = Math.Pow( (double)( circle.Center.X - Center.X ), 2 ) + Math.Pow( (double)( circle.Center.Y - Center.Y ), 2 );
+            double tempDistance = Math.Pow( circle.Center.X - Center.X, 2 ) + Math.Pow( circle.Center.Y - Center.Y, 2 );
             // Touching circles count as a hit, because the test uses <=. For example, radii 3 and
             // 4 with centers 7 apart give 49 <= 49.
             if ( tempDistance <= Math.Pow( Radius + circle.Radius, 2 ) )
@@ -111,7 +111,7 @@ namespace PaperCraft
             for ( int index = 0; index < Circles.Count; index++ )
             {
                 Circle circle = Circles[ index ];
-                double tempDistance = Math.Pow( (double)( circle.Center.X - Center.X ), 2 ) + Math.Pow( (double)( circle.Center.Y - Center.Y ), 2 );
+                double tempDistance = Math.Pow( circle.Center.X - Center.X, 2 ) + Math.Pow( circle.Center.Y - Center.Y, 2 );
                 if ( tempDistance <= Math.Pow( Radius + circle.Radius, 2 ) )
                 {
                     circle.CollisionFound = true;
