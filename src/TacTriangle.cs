@@ -60,7 +60,7 @@ namespace PaperCraft
             m_vTacCrosshairOffset = new Vector2(m_TacTriangleCursor.Width / 2, m_TacTriangleCursor.Height / 2);
 
             m_TacStatFont = m_ContentManager.Load<SpriteFont>("Fonts/TacTriangle");
-            m_GamerTagFont = m_ContentManager.Load<SpriteFont>("Fonts/StoreDetailHeader");
+            m_GamerTagFont = m_ContentManager.Load<SpriteFont>(Tac_Triangle_Config.GamerTagFont);
           
             // Rate-of-fire change per MW while a ship still has a single turret, so one full
             // TurretsPerMW of attack power spans the whole ROF range.
