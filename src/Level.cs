@@ -453,10 +453,10 @@ namespace PaperCraft {
                 if (player.MissileQueue.Count <= 0)
                     return true;
 
-                float temp = Direction - (float)(Math.PI / 2);
+                float launchAngle = Direction - (float)(Math.PI / 2);
                 for (int i = 0; i < player.MissileQueue.Count; ++i) {
                     Missile target = player.MissileQueue[i];
-                    m_Missiles.AddPlayerMissile(player.Position + m_vPlayer, target.EnemyTarget, temp, player.ShipColor, index);
+                    m_Missiles.AddPlayerMissile(player.Position + m_vPlayer, target.EnemyTarget, launchAngle, player.ShipColor, index);
                     m_Missiles.PlayerMissiles[m_Missiles.PlayerMissiles.Count - 1].sizeModifier = target.sizeModifier;
                     m_Missiles.PlayerMissiles[m_Missiles.PlayerMissiles.Count - 1].Rotation = target.Rotation;
 
@@ -469,7 +469,7 @@ namespace PaperCraft {
                     // a quarter turn behind Direction.
                     rotationModifier += (float)(Math.PI / 4.0f);
                     direction *= -1;
-                    temp += rotationModifier;
+                    launchAngle += rotationModifier;
 
                     player.ShotsFired++;
                 }
