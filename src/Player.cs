@@ -1464,7 +1464,7 @@ namespace PaperCraft
                 m_iShield = m_iMaxShield;
             }
             m_fFireRate = m_TacAttributes.RateOfFire;
-            m_iNumberOfTurrets = (int)(m_TacAttributes.Turrets);
+            m_iNumberOfTurrets = m_TacAttributes.Turrets;
             m_iMaxMissiles = (int)(m_TacAttributes.MissleCapacity);
             // If we previously had more missiles than we should, set it to the max
             AvailableMissiles = (int)MathHelper.Min(AvailableMissiles, m_iMaxMissiles);
