@@ -49,11 +49,11 @@ namespace PaperCraft
             m_vVelocity = Vector2.Zero;
             // Random(360) gives a whole-degree angle, converted to radians, so every icon moves at
             // 60 units per second in a random direction.
-            double rad = ((float)(staticMembers.Random(360))/180.0f)*Math.PI;
+            double rad = (staticMembers.Random(360)/180.0f)*Math.PI;
 
             m_vDimensions = dimensions;
-            m_vVelocity.X = (float)Math.Cos(rad) * 60.0f;
-            m_vVelocity.Y = (float)Math.Sin(rad) * 60.0f;
+            m_vVelocity.X = (float)Math.Cos(rad) * Death_Config.ButtonMovementSpeed;
+            m_vVelocity.Y = (float)Math.Sin(rad) * Death_Config.ButtonMovementSpeed;
             // The circle is sized from the height only, so icons are treated as square.
             BoundingCircle = new Circle(Position + new Vector2(m_vDimensions.Y / 2.0f, m_vDimensions.Y / 2.0f), m_vDimensions.Y / 2.0f);
         }
