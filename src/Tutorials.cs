@@ -55,24 +55,24 @@ namespace PaperCraft
                 m_vShipTutorial.Clear();
             }
 
-            startContinue = cm.Load<Texture2D>("Dialog/startContinue");
+            startContinue = cm.Load<Texture2D>(Pause_Menu_Config.startContinue);
 
             // Each texture list and its position list must stay the same length and order, because
             // Draw reads both with the same index.
-            m_MapTutorial.Add(cm.Load<Texture2D>("Dialog/Tutorials/mapTut1"));
+            m_MapTutorial.Add(cm.Load<Texture2D>(Tutorial_Config.MapTutorial1));
             m_vMapTutorial.Add(Pause_Menu_Config.MapStart);
 
-            m_ShipTutorial.Add(cm.Load<Texture2D>("Dialog/Tutorials/h2pController"));
-            m_ShipTutorial.Add(cm.Load<Texture2D>("Dialog/Tutorials/h2pHUD"));
+            m_ShipTutorial.Add(cm.Load<Texture2D>(Tutorial_Config.ShipTutorial1));
+            m_ShipTutorial.Add(cm.Load<Texture2D>(Tutorial_Config.ShipTutorial2));
             m_vShipTutorial.Add(Pause_Menu_Config.ControllerStart);
             m_vShipTutorial.Add(Pause_Menu_Config.HUDStart);
 
-            m_StoreTutorial.Add(cm.Load<Texture2D>("Dialog/Tutorials/StoreTut1"));
+            m_StoreTutorial.Add(cm.Load<Texture2D>(Tutorial_Config.StoreTutorial2));
             m_vStoreTutorial.Add(Pause_Menu_Config.StoreStart);
             // Trial mode adds a warning page at the end of the store tutorial.
             if (trial)
             {
-                m_StoreTutorial.Add(cm.Load<Texture2D>("Dialog/Tutorials/TrialWarning"));
+                m_StoreTutorial.Add(cm.Load<Texture2D>(Tutorial_Config.StoreTutorial3));
                 // This offset is far past the page corner, so the continue prompt for the trial
                 // page lands away from the page itself.
                 m_vStoreTutorial.Add(new Vector2(1000,1000));
