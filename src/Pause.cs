@@ -165,14 +165,14 @@ namespace PaperCraft
             if (Content == null)
                 Content = new ContentManager(services, "Content");
 
-            m_tMainBackground = Content.Load<Texture2D>("Dialog/PauseMenu/PauseBack");
-            m_tOverview = Content.Load<Texture2D>("Dialog/Tutorials/h2pOverview");
-            m_tController = Content.Load<Texture2D>("Dialog/Tutorials/h2pController");
-            m_tStore = Content.Load<Texture2D>("Dialog/Tutorials/StoreTut1");
-            m_tMap = Content.Load<Texture2D>("Dialog/Tutorials/mapTut1");
-            m_tHUD = Content.Load<Texture2D>("Dialog/Tutorials/h2pHUD");
+            m_tMainBackground = Content.Load<Texture2D>(Pause_Menu_Config.background);
+            m_tOverview = Content.Load<Texture2D>(Tutorial_Config.StoreTutorial1);
+            m_tController = Content.Load<Texture2D>(Tutorial_Config.ShipTutorial1);
+            m_tStore = Content.Load<Texture2D>(Tutorial_Config.StoreTutorial2);
+            m_tMap = Content.Load<Texture2D>(Tutorial_Config.MapTutorial1);
+            m_tHUD = Content.Load<Texture2D>(Tutorial_Config.ShipTutorial2);
 
-            m_tBackButton = Content.Load<Texture2D>("Dialog/bBack");
+            m_tBackButton = Content.Load<Texture2D>(Pause_Menu_Config.bBack);
             // Each texture is centred on a 1280x720 screen whose centre is (640, 360). For
             // example, an 800x600 image is placed at (240, 60). The halving is integer division,
             // so odd sizes round toward the left and top.
@@ -184,7 +184,7 @@ namespace PaperCraft
             m_vHUD = new Vector2(640 - (m_tHUD.Width / 2), 360 - (m_tHUD.Height / 2));
 
             // load the heads up display font face
-            m_HudFont = Content.Load<SpriteFont>("Fonts/Hud");
+            m_HudFont = Content.Load<SpriteFont>(Pause_Menu_Config.font);
 
             // The line height of "Options" is the row spacing for every menu list. This assumes
             // all entries in the font are the same height.
