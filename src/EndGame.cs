@@ -123,12 +123,12 @@ namespace PaperCraft
             m_tTurret = m_Content.Load<Texture2D>("Backgrounds/EndGame/turret");
             m_tTurretBack = m_Content.Load<Texture2D>("Backgrounds/EndGame/turret-back");
             m_tBlackOverlay = m_Content.Load<Texture2D>("Overlays/BlackDot");
-            m_tBeamCannon = m_Content.Load<Texture2D>("Skills/blueBeam");
+            m_tBeamCannon = m_Content.Load<Texture2D>(Skill_Config.CannonTexture);
             m_tSuccess = m_Content.Load<Texture2D>("Backgrounds/EndGame/success");
             m_tFailure = m_Content.Load<Texture2D>("Backgrounds/EndGame/failure");
 
             m_vOrigin = new Vector2(156, 196);
-            Screen = new Rectangle(0, 0, 1280, 720);
+            Screen = new Rectangle(0, 0, ScreenDimensions.BackBufferWidth, ScreenDimensions.BackBufferHeight);
             // The turret rectangle is drawn with origin m_vOrigin, so Turret.X/Y is the rotation
             // pivot on screen, not a corner.
             Turret = new Rectangle((int)End_Game_Config.turret_center.X - 40, (int)End_Game_Config.turret_center.Y + 15, m_tTurret.Width, m_tTurret.Height);
@@ -269,8 +269,8 @@ namespace PaperCraft
                 for( int j = 0; j < m_Phases.Enemies.Count; j++ ) {
                     Enemy enemy = m_Phases.Enemies[j];
                     if(
-                       ( enemy.Position.X + (enemy.Dimensions.X / 2) ) >= 0 && ( enemy.Position.X )  <= 1280 &&
-                       ( enemy.Position.Y + (enemy.Dimensions.Y / 2) ) >= 0 && ( enemy.Position.Y )  <= 720 
+                       ( enemy.Position.X + (enemy.Dimensions.X / 2) ) >= 0 && ( enemy.Position.X )  <= ScreenDimensions.BackBufferWidth &&
+                       ( enemy.Position.Y + (enemy.Dimensions.Y / 2) ) >= 0 && ( enemy.Position.Y )  <= ScreenDimensions.BackBufferHeight 
                        ) {
                         startEdge = enemy.PrimaryCD.Center;
                         startEdge -= start;
