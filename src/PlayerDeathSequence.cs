@@ -48,7 +48,7 @@ namespace PaperCraft
         /// Icons spawned per death for each player slot; it grows by one after every outcome until
         /// ResetButtonCounts.
         /// </summary>
-        int[] m_SpawnNumber = new int[] { 1, 1, 1, 1 };
+        int[] m_SpawnNumber = new int[] { Level_Config.StartingNumberOfButtons, Level_Config.StartingNumberOfButtons, Level_Config.StartingNumberOfButtons, Level_Config.StartingNumberOfButtons };
         Players m_Players;
         gameAudio m_Audio;
 
@@ -165,7 +165,7 @@ namespace PaperCraft
                     m_lTimers[i] += elapsed;
                 }
                 // The time limit scales with player count, e.g. 40 seconds with four players.
-                if (m_lTimers[i] >= 10.0f * m_Players.PlayerList.Count)
+                if (m_lTimers[i] >= Level_Config.TotalSecondsAllowed * m_Players.PlayerList.Count)
                 {
                     // Checked even for inactive slots, but their timers are kept at zero, so the
                     // check never fires for them.
@@ -245,14 +245,14 @@ namespace PaperCraft
                                     // failure.
                                     if (b.PressedB || b.PressedX || b.PressedY)
                                     {
-                                        player.MissionScore -= 10000;
+                                        player.MissionScore += Points_Config.IncorrectButtonPress;
                                         Failed(m_lCurrentDB[i].DeathIndex);
                                         break;
                                     }
                                     if (b.PressedA)
                                     {
                                         m_Audio.PlaySound(audioType.UI_MENU_CONFIRM);
-                                        player.MissionScore += 5000;
+                                        player.MissionScore += Points_Config.CorrectButtonPress;
                                         m_lCurrentDB[i].PressedCorrectly = 1;
 
                                         bool completed = true;
@@ -278,14 +278,14 @@ namespace PaperCraft
                                 case ButtonOptions.B:
                                     if (b.PressedA || b.PressedX || b.PressedY)
                                     {
-                                        player.MissionScore -= 10000;
+                                        player.MissionScore += Points_Config.IncorrectButtonPress;
                                         Failed(m_lCurrentDB[i].DeathIndex);
                                         break;
                                     }
                                     if (b.PressedB)
                                     {
                                         m_Audio.PlaySound(audioType.UI_MENU_CONFIRM);
-                                        player.MissionScore += 5000;
+                                        player.MissionScore += Points_Config.CorrectButtonPress;
                                         m_lCurrentDB[i].PressedCorrectly = 1;
 
                                         bool completed = true;
@@ -309,14 +309,14 @@ namespace PaperCraft
                                 case ButtonOptions.X:
                                     if (b.PressedA || b.PressedB || b.PressedY)
                                     {
-                                        player.MissionScore -= 10000;
+                                        player.MissionScore += Points_Config.IncorrectButtonPress;
                                         Failed(m_lCurrentDB[i].DeathIndex);
                                         break;
                                     }
                                     if (b.PressedX)
                                     {
                                         m_Audio.PlaySound(audioType.UI_MENU_CONFIRM);
-                                        player.MissionScore += 5000;
+                                        player.MissionScore += Points_Config.CorrectButtonPress;
                                         m_lCurrentDB[i].PressedCorrectly = 1;
 
                                         bool completed = true;
@@ -340,14 +340,14 @@ namespace PaperCraft
                                 case ButtonOptions.Y:
                                     if (b.PressedA || b.PressedB || b.PressedX)
                                     {
-                                        player.MissionScore -= 10000;
+                                        player.MissionScore += Points_Config.IncorrectButtonPress;
                                         Failed(m_lCurrentDB[i].DeathIndex);
                                         break;
                                     }
                                     if (b.PressedY)
                                     {
                                         m_Audio.PlaySound(audioType.UI_MENU_CONFIRM);
-                                        player.MissionScore += 5000;
+                                        player.MissionScore += Points_Config.CorrectButtonPress;
                                         m_lCurrentDB[i].PressedCorrectly = 1;
 
                                         bool completed = true;
@@ -393,14 +393,14 @@ namespace PaperCraft
                     m_lCurrentDB[i] = null;
                     m_lActive[i] = false;
                     m_SpawnNumber[i] += 1;
-                    p.Momentum = (int)(p.Momentum * (m_lTimers[i] / 10.0f));
+                    p.Momentum = (int)(p.Momentum * (m_lTimers[i] / Level_Config.TotalSecondsAllowed));
                     m_lTimers[i] = 0.0f;
 
                     for (int DbIndex = 0; DbIndex < m_DeathButtons.Count; DbIndex++)
                     {
                         // Walking back one index after RemoveAt keeps the next item from being
                         // skipped.
-                        if ((int)m_DeathButtons[DbIndex].DeathIndex == (int)p.Index)
+                        if (m_DeathButtons[DbIndex].DeathIndex == p.Index)
                         {
                             m_DeathButtons.RemoveAt(DbIndex);
                             DbIndex--;
@@ -431,7 +431,7 @@ namespace PaperCraft
                     m_SpawnNumber[i] += 1;
                     for (int DbIndex = 0; DbIndex < m_DeathButtons.Count; DbIndex++)
                     {
-                        if ((int)m_DeathButtons[DbIndex].DeathIndex == (int)p.Index)
+                        if (m_DeathButtons[DbIndex].DeathIndex == p.Index)
                         {
                             m_DeathButtons.RemoveAt(DbIndex);
                             DbIndex--;
@@ -442,7 +442,7 @@ namespace PaperCraft
             }
 
             // The cargo penalty is shared by all players and is lowered once per failure.
-            CargoPenalty -= 0.05f;
+            CargoPenalty -= Level_Config.PenaltyForFailingRevival;
             for (int i = 0; i < m_lCurrentDB.Length; i++)
             {
                 m_lCurrentDB[i] = null;
@@ -526,7 +526,7 @@ namespace PaperCraft
                         if (m_Players.PlayerList[i].Index == db.DeathIndex)
                         {
                             // Shader fill runs from 1 down to 0 over the scaled time limit.
-                            percentParameter.SetValue(1.0f - m_lTimers[i]/(10.0f * m_Players.PlayerList.Count));
+                            percentParameter.SetValue(1.0f - m_lTimers[i]/(Level_Config.TotalSecondsAllowed * m_Players.PlayerList.Count));
                             db.AnimPlayer.Draw(gameTime, spriteBatch, db.Position, SpriteEffects.None, 0.0f, db.ButtonColor, gamePaused);
                             break;
                         }
@@ -545,7 +545,7 @@ namespace PaperCraft
                     location.X = p.PrimaryCD.Center.X - m_tA.Width/2;
                     location.Y = p.PrimaryCD.Center.Y - m_tA.Height/2;
 
-                    percentParameter.SetValue((1.0f - (m_lTimers[i])/(10.0f * m_Players.PlayerList.Count)));
+                    percentParameter.SetValue((1.0f - (m_lTimers[i])/(Level_Config.TotalSecondsAllowed * m_Players.PlayerList.Count)));
 
                     switch (m_lCurrentDB[i].Button)
                     {
@@ -573,7 +573,7 @@ namespace PaperCraft
         public void ResetButtonCounts()
         {
             for (int i = 0; i < 4; i++)
-                m_SpawnNumber[i] = 1;
+                m_SpawnNumber[i] = Level_Config.StartingNumberOfButtons;
         }
     }
 }
