@@ -240,7 +240,7 @@ namespace PaperCraft
                     // Rows start 95 px below the top of the background and are 40 px apart. Each
                     // column is centred on a fixed x offset: name 203, kills 360, deaths 453,
                     // damage 586, score 777.
-                    vScoreText = new Vector2(m_vBackground.X, m_vBackground.Y + 95);
+                    vScoreText = new Vector2(m_vBackground.X, m_vBackground.Y + High_Scores_Config.FirstRowY);
 
                     // At most ten rows are shown, even if the list holds more. An empty list draws
                     // only the background and the title.
@@ -252,36 +252,36 @@ namespace PaperCraft
                         scoreWidth = m_Font.MeasureString(scoreText).X;
                         // Centres the text on its column. A 60 px wide name has its left edge at
                         // 203 - 30 = 173 from the background's left.
-                        vScoreText.X = m_vBackground.X + 203 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.NameCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Kills.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 360 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.KillsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Deaths.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 453 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DeathsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Damage.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 586 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DamageCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Score.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 777 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.ScoreCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
-                        vScoreText.Y += 40;
+                        vScoreText.Y += High_Scores_Config.RowHeight;
                     }
                     
                     break;
                 case NumberOfPlayers.Two:
                     spriteBatch.Draw(m_t2Player, m_vTitle, Color.White);
-                    vScoreText = new Vector2(m_vBackground.X + 203, m_vBackground.Y + 95);
+                    vScoreText = new Vector2(m_vBackground.X + High_Scores_Config.NameCenter, m_vBackground.Y + High_Scores_Config.FirstRowY);
 
                     max = TwoPlayerScores.Count < 10 ? TwoPlayerScores.Count : 10;
                     for (i = 0; i < max; i++)
@@ -289,35 +289,35 @@ namespace PaperCraft
                         PlayerScore score = TwoPlayerScores[i];
                         scoreText = score.Name;
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 203 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.NameCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Kills.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 360 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.KillsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Deaths.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 453 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DeathsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Damage.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 586 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DamageCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Score.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 777 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.ScoreCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
-                        vScoreText.Y += 40;
+                        vScoreText.Y += High_Scores_Config.RowHeight;
                     }
                     break;
                 case NumberOfPlayers.Three:
                     spriteBatch.Draw(m_t3Player, m_vTitle, Color.White);
-                    vScoreText = new Vector2(m_vBackground.X + 203, m_vBackground.Y + 95);
+                    vScoreText = new Vector2(m_vBackground.X + High_Scores_Config.NameCenter, m_vBackground.Y + High_Scores_Config.FirstRowY);
 
                     max = ThreePlayerScores.Count < 10 ? ThreePlayerScores.Count : 10;
                     for (i = 0; i < max; i++)
@@ -325,35 +325,35 @@ namespace PaperCraft
                         PlayerScore score = ThreePlayerScores[i];
                         scoreText = score.Name;
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 203 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.NameCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Kills.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 360 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.KillsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Deaths.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 453 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DeathsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Damage.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 586 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DamageCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Score.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 777 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.ScoreCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
-                        vScoreText.Y += 40;
+                        vScoreText.Y += High_Scores_Config.RowHeight;
                     }
                     break;
                 case NumberOfPlayers.Four:
                     spriteBatch.Draw(m_t4Player, m_vTitle, Color.White);
-                    vScoreText = new Vector2(m_vBackground.X + 203, m_vBackground.Y + 95);
+                    vScoreText = new Vector2(m_vBackground.X + High_Scores_Config.NameCenter, m_vBackground.Y + High_Scores_Config.FirstRowY);
 
                     max = FourPlayerScores.Count < 10 ? FourPlayerScores.Count : 10;
                     for (i = 0; i < max; i++)
@@ -361,30 +361,30 @@ namespace PaperCraft
                         PlayerScore score = FourPlayerScores[i];
                         scoreText = score.Name;
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 203 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.NameCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Kills.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 360 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.KillsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Deaths.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 453 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DeathsCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Damage.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 586 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.DamageCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
                         scoreText = score.Score.ToString();
                         scoreWidth = m_Font.MeasureString(scoreText).X;
-                        vScoreText.X = m_vBackground.X + 777 - (scoreWidth / 2);
+                        vScoreText.X = m_vBackground.X + High_Scores_Config.ScoreCenter - (scoreWidth / 2);
                         spriteBatch.DrawString(m_Font, scoreText, vScoreText, Color.White);
 
-                        vScoreText.Y += 40;
+                        vScoreText.Y += High_Scores_Config.RowHeight;
                     }
                     break;
             }
