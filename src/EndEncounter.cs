@@ -71,8 +71,8 @@ namespace PaperCraft
         /// <summary>
         /// These are indexed [player, row] and sized for at most four players.
         /// </summary>
-        DrawBonus[,] IndividualBonuses = new DrawBonus[4, 7];
-        DrawBonus[,] CompetitiveBonuses = new DrawBonus[4, 8];
+        DrawBonus[,] IndividualBonuses = new DrawBonus[INDIVIDUALCOLUMNS, INDIVIDUALROWS];
+        DrawBonus[,] CompetitiveBonuses = new DrawBonus[COMPETITIVECOLUMNS, COMPETITIVEROWS];
 
         public float Timer
         {
@@ -139,16 +139,16 @@ namespace PaperCraft
         public void Update(GameTime gameTime)
         {
             // This is the elapsed time of this frame in seconds.
-            float timer = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             HandleInput();
 
             if (EndEncounterScreen == EndEncounterScreens.INDIVIDUAL)
             {
                 // The reveal timer caps at 3 seconds and then shows everything.
-                if (m_nTimer < 3.0f)
+                if (m_nTimer < Points_Config.IndividualBonusTotalTime)
                 {
-                    m_nTimer += timer;
+                    m_nTimer += elapsed;
                 }
                 else
                 {
@@ -157,9 +157,9 @@ namespace PaperCraft
             }
             else if (EndEncounterScreen == EndEncounterScreens.COMPETITIVE)
             {
-                if (m_nTimer < 3.0f)
+                if (m_nTimer < Points_Config.CompetitiveBonusTotalTime)
                 {
-                    m_nTimer += timer;
+                    m_nTimer += elapsed;
                 }
                 else
                 {
@@ -266,7 +266,7 @@ namespace PaperCraft
                             m_nTimer = 0;
                             // All individual cells share 3 seconds. With 2 players, each gets
                             // 3/(7*2) ≈ 0.214 s.
-                            m_nTimePerBonus = 3.0f / (INDIVIDUALROWS * Players.Count);
+                            m_nTimePerBonus = Points_Config.IndividualBonusTotalTime / (INDIVIDUALROWS * Players.Count);
                             m_bDisplayAll = false;
                             if (Players.Count > 1)
                             {
@@ -324,7 +324,7 @@ namespace PaperCraft
                                 m_nTimer = 0;
                                 // The competitive reveal is also meant to finish in about 3
                                 // seconds. With 2 players, each slot gets 3/(8*2) ≈ 0.19 s.
-                                m_nTimePerBonus = 3.0f / (COMPETITIVEROWS * Players.Count);
+                                m_nTimePerBonus = Points_Config.CompetitiveBonusTotalTime / (COMPETITIVEROWS * Players.Count);
                                 m_bDisplayAll = false;
                             }
                             else if (!PreviouslyPressedA)
@@ -411,13 +411,13 @@ namespace PaperCraft
                     spriteBatch.DrawString(hudFont, temp,
                         location1 + new Vector2(m_nColumnWidth / 2 - m_nWidth / 2, m_nColumnHeight * 2), Color.White);
                     // Draw Accuracy
-                    int t;
+                    int accuracyPercent;
                     if (play.ShotsFired > 0)
                     {
                         // Accuracy is shown as a truncated whole percent, and 0% is shown when no
                         // shots were fired to avoid dividing by zero.
-                        t = (int)(((float)play.ShotsHit / (float)play.ShotsFired) * 100);
-                        temp = t.ToString() + "%";
+                        accuracyPercent = (int)(((float)play.ShotsHit / play.ShotsFired) * 100);
+                        temp = accuracyPercent.ToString() + "%";
                     }
                     else
                         temp = "0%";
@@ -572,12 +572,12 @@ namespace PaperCraft
             // Default values for 1 player
             switch (numPlayers)
             {
-                case 2: amounts[0] = 1000 * (numPlayers - 1) + BonusRounds * 250; break;
-                case 3: amounts[0] = 1000 * (numPlayers - 1) + BonusRounds * 250 * 2;
-                    amounts[1] = 1000 * (numPlayers - 2) + BonusRounds * 250; break;
-                case 4: amounts[0] = 1000 * (numPlayers - 1) + BonusRounds * 250 * 3;
-                    amounts[1] = 1000 * (numPlayers - 2) + BonusRounds * 250 * 2;
-                    amounts[2] = 1000 * (numPlayers - 3) + BonusRounds * 250; break;
+                case 2: amounts[0] = Points_Config.BaseLineForBonuses * (numPlayers - 1) + BonusRounds * Points_Config.BonusPerRoundSmall; break;
+                case 3: amounts[0] = Points_Config.BaseLineForBonuses * (numPlayers - 1) + BonusRounds * Points_Config.BonusPerRoundMedium;
+                    amounts[1] = Points_Config.BaseLineForBonuses * (numPlayers - 2) + BonusRounds * Points_Config.BonusPerRoundSmall; break;
+                case 4: amounts[0] = Points_Config.BaseLineForBonuses * (numPlayers - 1) + BonusRounds * Points_Config.BonusPerRoundLarge;
+                    amounts[1] = Points_Config.BaseLineForBonuses * (numPlayers - 2) + BonusRounds * Points_Config.BonusPerRoundMedium;
+                    amounts[2] = Points_Config.BaseLineForBonuses * (numPlayers - 3) + BonusRounds * Points_Config.BonusPerRoundSmall; break;
                 default: break;
             }
 
@@ -588,13 +588,13 @@ namespace PaperCraft
 
                 // Calculate Individual Bonuses:
                 if (play.ShotsFired > 0)
-                    b.AccuracyBonus = (int)((float)play.ShotsHit / (float)play.ShotsFired * 10000);
+                    b.AccuracyBonus = (int)((float)play.ShotsHit / play.ShotsFired * Points_Config.MaxAccuracyBonus);
                 if (play.EnemiesKilled > 0)
-                    b.EnemiesKilledBonus = play.EnemiesKilled * 250;
+                    b.EnemiesKilledBonus = play.EnemiesKilled * Points_Config.BonusPerEnemyKilled;
                 // This goes negative once DamageTaken passes 50. The individual screen still adds
                 // and shows nonzero negative values.
-                b.DamageTakenBonus = (50 - play.DamageTaken) * 100;
-                b.MomentumBonus = 125 * play.Momentum;
+                b.DamageTakenBonus = (Points_Config.DamageBaseline - play.DamageTaken) * Points_Config.PointsPerDamage;
+                b.MomentumBonus = Points_Config.PointsPerMomentum * play.Momentum;
 
                 // Calculate Competitive Bonus:
                 // SHOTS FIRED
@@ -638,13 +638,13 @@ namespace PaperCraft
                 // ACCURACY
                 float playerAccuracy = 0, rivalAccuracy = 0;
                 if (play.ShotsFired > 0)
-                    playerAccuracy = (int)((float)play.ShotsHit / (float)play.ShotsFired * 100);
+                    playerAccuracy = (int)((float)play.ShotsHit / play.ShotsFired * 100);
                 foreach (Player p in Players)
                 {
                     if (p != play)
                     {
                         if (p.ShotsFired > 0)
-                            rivalAccuracy = (int)((float)p.ShotsHit / (float)p.ShotsFired * 100);
+                            rivalAccuracy = (int)((float)p.ShotsHit / p.ShotsFired * 100);
                         else
                             rivalAccuracy = 0;
 
@@ -754,7 +754,7 @@ namespace PaperCraft
 
                 // The overall place bonus is worth double a single category. With four players, no
                 // earlier rounds and a clear first place, it gives 3000*2 = 6000.
-                p1.C_MissionBonus = DetermineBonus(amounts, rank, ties) * 2;
+                p1.C_MissionBonus = DetermineBonus(amounts, rank, ties) * Points_Config.MissionBonusMultiplier;
                 p1.ColorMissionScore = DetermineColor(rank);
             }
 
