@@ -6,7 +6,7 @@ using Xunit;
 namespace PaperCraft.Tests
 {
     /// <summary>
-    /// The jobs played at the base: the map, the store and the end of the game.
+    /// What is played at the base: the map, the store and the end of the game.
     /// </summary>
     public class BaseTests
     {

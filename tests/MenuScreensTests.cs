@@ -11,10 +11,10 @@ using Xunit;
 namespace PaperCraft.Tests
 {
     /// <summary>
-    /// The menu jobs played through the real game: main menu exit, pause, options, unlock, high
+    /// The menu screens played through the real game: main menu exit, pause, options, unlock, high
     /// scores, credits and the way back to the main menu.
     /// </summary>
-    public class MenuJobsTests
+    public class MenuScreensTests
     {
         static readonly Vector2 Up = new Vector2(0, 1);
         static readonly Vector2 Down = new Vector2(0, -1);

@@ -13,7 +13,7 @@ using Xunit;
 namespace PaperCraft.Tests
 {
     /// <summary>
-    /// The mission jobs played through the real game: flying, reviving, dying, the results and
+    /// The missions played through the real game: flying, reviving, dying, the results and
     /// the first-time tutorials.
     /// </summary>
     public class MissionTests
