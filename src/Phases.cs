@@ -36,7 +36,7 @@ namespace PaperCraft
         /// Once set, it stays true until reassigned from outside, and every Update clears the enemy
         /// list.
         /// </summary>
-        public bool m_nEndOfLevel;
+        public bool m_bEndOfLevel;
 
         float m_nTotalDistance;                      //How far the player has travelled
         List<float> m_lDistances = new List<float>();//How far for each phase space
@@ -169,7 +169,7 @@ namespace PaperCraft
             Start = 0;
             RefineryLevel = -1;
             End = 0;
-            m_nEndOfLevel = false;
+            m_bEndOfLevel = false;
             // The boost must be set before these lines, because each timer is divided by it. With
             // the base level, the respawn timer is 3 seconds, the extra-enemy delay is 2 seconds
             // and the wave delay is 3.5 seconds.
@@ -672,14 +672,14 @@ namespace PaperCraft
                 }
             }
 
-            // && binds tighter than ||. So once m_nEndOfLevel is true, every later Update clears
+            // && binds tighter than ||. So once m_bEndOfLevel is true, every later Update clears
             // all enemies and returns before any spawning, whatever the boss state. The boss
             // condition needs the last refinery phase reached (m_nPhase == m_nPhaseCount) and no
             // structures left.
-            if (m_bBossActive && m_nPhaseCount == m_nPhase && (m_nStructureCount == 0) || m_nEndOfLevel == true)
+            if (m_bBossActive && m_nPhaseCount == m_nPhase && (m_nStructureCount == 0) || m_bEndOfLevel == true)
             {
                 m_lEnemies.Clear();
-                m_nEndOfLevel = true;
+                m_bEndOfLevel = true;
                 return;
             }
 

@@ -1313,7 +1313,7 @@ namespace PaperCraft
 
                     m_Enemy.Update(gameTime);
 
-                    if (level.Phase.m_nEndOfLevel)
+                    if (level.Phase.m_bEndOfLevel)
                         level.EndOfLevel2();
 
                     if (m_Map.EndOfLevel)
