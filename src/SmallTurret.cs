@@ -9,7 +9,7 @@ namespace PaperCraft
         /// <summary>
         /// An int Y coordinate where the turret stops, despite the vector-style prefix.
         /// </summary>
-        private int m_vEndPos;
+        private int m_nEndPos;
         private float m_nDirection;
         private float m_nDelay;
         private int ShotsBeforeDelay = Enemy_SmallTurret_Config.ShotsPerAttack;
@@ -47,7 +47,7 @@ namespace PaperCraft
             m_bInvalidShip = false;
             m_enemyType = EnemyType.REF_SMALL_CANNON;
             m_ID = staticMembers.GetCounter();
-            m_vEndPos = endPos;
+            m_nEndPos = endPos;
             m_vDimensions = TextureProps;
 
             // Health scales by 1.8 per extra player. Example: 2 players give 40*1.8 = 72, and 3
@@ -110,8 +110,8 @@ namespace PaperCraft
             // a screen above and stops at its end position.
             position.Y += elapsedTime * RefineryBattle_Config.TransitionSpeed * -1;
 
-            if (position.Y >= m_vEndPos)
-                position.Y = m_vEndPos;
+            if (position.Y >= m_nEndPos)
+                position.Y = m_nEndPos;
 
             if (m_nDelay != 0)
             {
