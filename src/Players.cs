@@ -96,7 +96,7 @@ namespace PaperCraft
         TacTriangle m_TacTriangle;
         Vector2 m_vTacTriangle;
         Vector2 m_vTacTriangleCursor;
-        Vector2 m_vTacTrianglCursorDimensions;
+        Vector2 m_vTacTriangleCursorDimensions;
         #endregion
 
         private float m_nHealthPercentage = 0;
@@ -174,7 +174,7 @@ namespace PaperCraft
 
             m_vTacTriangle = Vector2.Zero;
             m_vTacTriangleCursor = Vector2.Zero;
-            m_vTacTrianglCursorDimensions = new Vector2(m_tMiniTacCrossHair.Width / 2, m_tMiniTacCrossHair.Height / 2);
+            m_vTacTriangleCursorDimensions = new Vector2(m_tMiniTacCrossHair.Width / 2, m_tMiniTacCrossHair.Height / 2);
 
             healthMask = m_Content.Load<Texture>("Overlays/coneMask128");
             momentumMask = m_Content.Load<Texture>("Overlays/momentumMask128");
@@ -630,7 +630,7 @@ namespace PaperCraft
                         // is centred by subtracting half the crosshair size.
                         if (tacProfile.PlayerIndex == player.Index)
                         {
-                            m_vTacTriangleCursor = m_vTacTriangle + tacProfile.MiniCrosshairPosition - m_vTacTrianglCursorDimensions;
+                            m_vTacTriangleCursor = m_vTacTriangle + tacProfile.MiniCrosshairPosition - m_vTacTriangleCursorDimensions;
                             spriteBatch.Draw(m_tMiniTacCrossHair, m_vTacTriangleCursor, Color.White);
                         }
                     }
