@@ -43,8 +43,8 @@ namespace PaperCraft
 
         // Bullet angle and bouncing effect
         private float m_nBulletAngle = 0.0f;
-        private Color m_nBulletColor = new Color();
-        private double m_iFireTime;
+        private Color m_BulletColor = new Color();
+        private double m_dFireTime;
 
         private float m_nBounce;
 
@@ -113,14 +113,14 @@ namespace PaperCraft
             {
                 // Perform a little pulsing on the enemy bullets
                 m_nBounce = (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * Bullet_Config.EnemyBulletFadeSpeed) / 2.0f + 0.5f;
-                m_nBulletColor = Color.Lerp(Bullet_Config.EnemyBulletColor, Bullet_Config.EnemyBulletColor2, m_nBounce);
+                m_BulletColor = Color.Lerp(Bullet_Config.EnemyBulletColor, Bullet_Config.EnemyBulletColor2, m_nBounce);
             }
 
            
                 // For every one of our Enemy Bullets
                 foreach (Bullet bul in m_lEnemyBullets)
                 {
-                    bul.m_AnimPlayer.Draw(gameTime, spriteBatch, bul.Position, SpriteEffects.None, 0.0f, m_nBulletColor, gamePaused);
+                    bul.m_AnimPlayer.Draw(gameTime, spriteBatch, bul.Position, SpriteEffects.None, 0.0f, m_BulletColor, gamePaused);
                 }
               
 
@@ -133,7 +133,7 @@ namespace PaperCraft
 
             // The fire time handed to new bullets is the total game time of the most recent Draw,
             // not the moment of the Add call.
-            m_iFireTime = gameTime.TotalGameTime.TotalSeconds;
+            m_dFireTime = gameTime.TotalGameTime.TotalSeconds;
         }
       
         public void AddPlayerBullet(Vector2 player, Vector2 mouse,
@@ -145,7 +145,7 @@ namespace PaperCraft
             // 0.05 s.
             Animation tex = new Animation(m_PlayerBullet, Bullet_Config.PlayerBulletRotationSpeed, true);
             m_lPlayerBullets.Add(new Bullet(player, m_vMoveSpeed, m_vPlayerTextureProps, color,
-                                    m_nBulletAngle, m_vDirection, bulletDamage, playerPos, tex, m_iFireTime));
+                                    m_nBulletAngle, m_vDirection, bulletDamage, playerPos, tex, m_dFireTime));
         }
         public void AddEnemyBullet(Vector2 enemy, Vector2 player, int offset, Color color, float bulletSpeed, int bulletDamage)
         {
@@ -153,7 +153,7 @@ namespace PaperCraft
             Animation tex = new Animation(m_EnemyBullet, Bullet_Config.EnemyBulletRotationSpeed, true);
             // Enemy bullets get -1 as their player position, since they belong to no player.
             m_lEnemyBullets.Add(new Bullet(enemy, m_vMoveSpeed, m_vEnemyTextureProps, color,
-                                           m_nBulletAngle, m_vDirection, bulletDamage, -1, tex, m_iFireTime));
+                                           m_nBulletAngle, m_vDirection, bulletDamage, -1, tex, m_dFireTime));
         }
 
         // Determine the direction of the bullets
