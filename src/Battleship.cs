@@ -181,9 +181,9 @@ namespace PaperCraft
                                         // The centre target is offset by half the texture height
                                         // on both axes, matching a top-left position.
                                         playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
-                                        m_iShipAngle = V2ToAngle( playerPosition - position );
-                                        m_vDirection.X = (float)Math.Cos( m_iShipAngle );
-                                        m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
+                                        m_fShipAngle = V2ToAngle( playerPosition - position );
+                                        m_vDirection.X = (float)Math.Cos( m_fShipAngle );
+                                        m_vDirection.Y = (float)Math.Sin( m_fShipAngle );
                                         targetdistance = Vector2.Distance( position, playerPosition );
                                         distance = 0f;
                                         m_turretConfig = TurretConfig.MultiShot;
@@ -207,9 +207,9 @@ namespace PaperCraft
                                     {
                                         State = AttackState.MOVETOCENTER;
                                         playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
-                                        m_iShipAngle = V2ToAngle( playerPosition - position );
-                                        m_vDirection.X = (float)Math.Cos( m_iShipAngle );
-                                        m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
+                                        m_fShipAngle = V2ToAngle( playerPosition - position );
+                                        m_vDirection.X = (float)Math.Cos( m_fShipAngle );
+                                        m_vDirection.Y = (float)Math.Sin( m_fShipAngle );
                                         targetdistance = Vector2.Distance( position, playerPosition );
                                         distance = 0f;
                                         m_turretConfig = TurretConfig.MultiShot;
@@ -231,9 +231,9 @@ namespace PaperCraft
                                     {
                                         State = AttackState.MOVETOCENTER;
                                         playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
-                                        m_iShipAngle = V2ToAngle( playerPosition - position );
-                                        m_vDirection.X = (float)Math.Cos( m_iShipAngle );
-                                        m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
+                                        m_fShipAngle = V2ToAngle( playerPosition - position );
+                                        m_vDirection.X = (float)Math.Cos( m_fShipAngle );
+                                        m_vDirection.Y = (float)Math.Sin( m_fShipAngle );
                                         targetdistance = Vector2.Distance( position, playerPosition );
                                         distance = 0f;
                                         m_turretConfig = TurretConfig.MultiShot;
@@ -255,9 +255,9 @@ namespace PaperCraft
                                     {
                                         State = AttackState.MOVETOCENTER;
                                         playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
-                                        m_iShipAngle = V2ToAngle( playerPosition - position );
-                                        m_vDirection.X = (float)Math.Cos( m_iShipAngle );
-                                        m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
+                                        m_fShipAngle = V2ToAngle( playerPosition - position );
+                                        m_vDirection.X = (float)Math.Cos( m_fShipAngle );
+                                        m_vDirection.Y = (float)Math.Sin( m_fShipAngle );
                                         targetdistance = Vector2.Distance( position, playerPosition );
                                         distance = 0f;
                                         m_turretConfig = TurretConfig.MultiShot;
@@ -301,9 +301,9 @@ namespace PaperCraft
                             #region Nulls
                             State = AttackState.MOVETOCENTER;
                             playerPosition = new Vector2( ( ScreenDimensions.BackBufferWidth / 2f ) - m_vDimensions.Y / 2f, ( ScreenDimensions.BackBufferHeight / 2f ) - m_vDimensions.Y / 2f );
-                            m_iShipAngle = V2ToAngle( playerPosition - position );
-                            m_vDirection.X = (float)Math.Cos( m_iShipAngle );
-                            m_vDirection.Y = (float)Math.Sin( m_iShipAngle );
+                            m_fShipAngle = V2ToAngle( playerPosition - position );
+                            m_vDirection.X = (float)Math.Cos( m_fShipAngle );
+                            m_vDirection.Y = (float)Math.Sin( m_fShipAngle );
                             targetdistance = Vector2.Distance( position, playerPosition );
                             distance = 0f;
                             // No turrets while moving to the centre; ASSAULT puts all six back.

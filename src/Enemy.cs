@@ -108,10 +108,10 @@ namespace PaperCraft
         protected Vector2 m_Offset;
         #region Virtual class methods
 
-        protected float m_iShipAngle;
+        protected float m_fShipAngle;
         public float ShipAngle
         {
-            get { return m_iShipAngle; }
+            get { return m_fShipAngle; }
         }
 
         protected float m_fMaxMovementSpeed;
@@ -375,30 +375,30 @@ namespace PaperCraft
                 theta = Math.Asin(PerpendicularSide / HypotenuseSide); //Angle Theta
             }
 
-            m_iShipAngle = (float)(theta * 180 / Math.PI);//convert theta to angle
+            m_fShipAngle = (float)(theta * 180 / Math.PI);//convert theta to angle
 
             // Asin only gives 0 to 90 degrees. The quadrant tests below move it to a full-circle
             // heading. For example, a player straight below (dx 0) gives theta 90, which becomes
             // 90 - 90 = 0.
             if (playerPosition.X <= position.X && playerPosition.Y >= position.Y)//QUAD I
             {
-                m_iShipAngle = 90 - m_iShipAngle;
+                m_fShipAngle = 90 - m_fShipAngle;
             }
             else if (playerPosition.X <= position.X && playerPosition.Y <= position.Y)//QUAD II
             {
-                m_iShipAngle = 90 + m_iShipAngle;
+                m_fShipAngle = 90 + m_fShipAngle;
             }
             else if (playerPosition.X >= position.X && playerPosition.Y <= position.Y)
             {
-                m_iShipAngle = 270 - m_iShipAngle;
+                m_fShipAngle = 270 - m_fShipAngle;
             }
             else
             {
-                m_iShipAngle = 270 + m_iShipAngle;
+                m_fShipAngle = 270 + m_fShipAngle;
             }
 
 
-            m_iShipAngle = (float)((m_iShipAngle / 180) * Math.PI);
+            m_fShipAngle = (float)((m_fShipAngle / 180) * Math.PI);
 
 
             // Adds one degree in radians to theta before the speed split.

@@ -89,7 +89,7 @@ namespace PaperCraft
             ConfigureTurrets();
             DetermineDirection();
             // Aim starts at the ship angle from DetermineDirection.
-            m_nDirection = m_iShipAngle;
+            m_nDirection = m_fShipAngle;
         }
         // use load values
         private void LoadSettings()
@@ -171,19 +171,19 @@ namespace PaperCraft
                 m_nDirection += (float)Math.PI * 2;
             }
             // The sprite's zero angle faces up, so pi/2 is removed from the aim angle.
-            m_iShipAngle = m_nDirection - (float)Math.PI / 2;
+            m_fShipAngle = m_nDirection - (float)Math.PI / 2;
 
             var ShipPos = Position;
 
             PrimaryCD.Update(ShipPos);
             // Collision offsets are rebuilt from the unrotated offsets each frame, so rotations do
             // not build up.
-            PrimaryCD.Offset = staticMembers.NewOffSet(ShipPos, PrimaryCD.Origin + PrimaryCD.OldOffset, m_iShipAngle);
+            PrimaryCD.Offset = staticMembers.NewOffSet(ShipPos, PrimaryCD.Origin + PrimaryCD.OldOffset, m_fShipAngle);
             Vector2 tmp;
             foreach (Circle c in SecondaryCD)
             {
                 tmp = c.Origin + c.OldOffset;
-                c.Offset = staticMembers.NewOffSet(ShipPos, tmp, m_iShipAngle);
+                c.Offset = staticMembers.NewOffSet(ShipPos, tmp, m_fShipAngle);
             }
         }
 
@@ -205,7 +205,7 @@ namespace PaperCraft
 
         public override Vector2 GetPosition()
         {
-            double angle = m_iShipAngle + (Math.PI / 2);
+            double angle = m_fShipAngle + (Math.PI / 2);
             Vector2 point = new Vector2(0, 0);
 
             // Sqrt of a square is just half the height: the muzzle sits that far from the centre
