@@ -45,10 +45,10 @@ namespace PaperCraft
         private bool isAlive;
 
         // Health/Shield properties
-        private float m_iHealth;
+        private float m_fHealth;
         private float m_HealthPercentage;
         private int m_iMaxHealth;
-        private float m_iShield;
+        private float m_fShield;
         private int m_iMaxShield;
         private float m_nShieldPercentage;
         private bool m_bPlayerHit;
@@ -217,7 +217,7 @@ namespace PaperCraft
         public bool Recharging = false;
         public int ID;
         private float m_hMovement;
-        private float m_vMovement;
+        private float m_fMovementY;
         public float MovementX;
         public float MovementY;
 
@@ -302,17 +302,17 @@ namespace PaperCraft
 
         public int Health
         {
-            get { return (int)m_iHealth; }
+            get { return (int)m_fHealth; }
             set
             {
-                m_iHealth = value;
+                m_fHealth = value;
                 // The percentage is computed from whatever MaxHealth is at this moment, so
                 // MaxHealth should be set before Health.
-                m_HealthPercentage = m_iHealth / m_iMaxHealth;
+                m_HealthPercentage = m_fHealth / m_iMaxHealth;
 
                 // Any value of zero or below marks the player dead, and a positive value brings
                 // the player back to life.
-                if (m_iHealth <= 0)
+                if (m_fHealth <= 0)
                 {
                     isAlive = false;
                 }
@@ -336,12 +336,12 @@ namespace PaperCraft
 
         public int Shield
         {
-            get { return (int)m_iShield; }
+            get { return (int)m_fShield; }
             set 
             { 
-                m_iShield = value;
+                m_fShield = value;
                 // The same ordering applies here: MaxShield must be set before Shield.
-                m_nShieldPercentage = m_iShield / m_iMaxShield;
+                m_nShieldPercentage = m_fShield / m_iMaxShield;
             }
         }
 
@@ -985,9 +985,9 @@ namespace PaperCraft
             // Stick input is published for this frame and then cleared, so the next ApplyPhysics
             // call has no movement unless GetInput runs again.
             MovementX = m_hMovement;
-            MovementY = m_vMovement;
+            MovementY = m_fMovementY;
             m_hMovement = 0;
-            m_vMovement = 0;
+            m_fMovementY = 0;
         }
 
         /// <summary>
@@ -997,15 +997,15 @@ namespace PaperCraft
         private void UpdateThumbsticks(GamePadState gamePadState)
         {
             m_hMovement = (gamePadState.ThumbSticks.Left.X * MoveStickScale);
-            m_vMovement = (-1.0f * gamePadState.ThumbSticks.Left.Y * MoveStickScale);
+            m_fMovementY = (-1.0f * gamePadState.ThumbSticks.Left.Y * MoveStickScale);
             // This is a 0.3 dead zone on each axis to ignore stick drift.
             if (Math.Abs(m_hMovement) < 0.3f)
             {
                 m_hMovement = 0f;
             }
-            if (Math.Abs(m_vMovement) < 0.3f)
+            if (Math.Abs(m_fMovementY) < 0.3f)
             {
-                m_vMovement = 0f;
+                m_fMovementY = 0f;
             }
         }
 
@@ -1276,7 +1276,7 @@ namespace PaperCraft
 
             // Update Velocity from thumbstick input.
             velocity.X = m_hMovement * Impulse * elapsed;
-            velocity.Y = m_vMovement * Impulse * elapsed;
+            velocity.Y = m_fMovementY * Impulse * elapsed;
 
             // Move ship according to Velocity.
             Position += velocity * elapsed;
@@ -1400,9 +1400,9 @@ namespace PaperCraft
             Recharging = false;
             if (m_nStablizeTimer == 0)
             {
-                if (m_iShield < m_iMaxShield)
+                if (m_fShield < m_iMaxShield)
                 {
-                    if (m_iShield == 0)
+                    if (m_fShield == 0)
                     {
                         Recharging = true;
                     }
@@ -1410,19 +1410,19 @@ namespace PaperCraft
                     {
                         // While firing, the shield regains 5% of its maximum per second; otherwise
                         // it regains 20%. With a max of 5, that is 0.25 or 1 point per second.
-                        m_iShield += m_iMaxShield * m_nRechargeSpeedFiring * dtime;
+                        m_fShield += m_iMaxShield * m_nRechargeSpeedFiring * dtime;
                     }
                     else
                     {
-                        m_iShield += m_iMaxShield * m_nRechargeSpeedNormal * dtime;
+                        m_fShield += m_iMaxShield * m_nRechargeSpeedNormal * dtime;
                     }
-                    if (m_iShield > m_iMaxShield)
+                    if (m_fShield > m_iMaxShield)
                     {
-                        m_iShield = m_iMaxShield;
+                        m_fShield = m_iMaxShield;
                     }
                     // Shield and max are both floats here, so this keeps the fraction (e.g. 2.5 /
                     // 5 = 0.5); the Shield setter divides the same way.
-                    m_nShieldPercentage = m_iShield / m_iMaxShield;
+                    m_nShieldPercentage = m_fShield / m_iMaxShield;
                 }
             }
         }
@@ -1459,9 +1459,9 @@ namespace PaperCraft
             // Lowering the maximum shield clamps the current shield down straight away, so the
             // shield can never exceed its maximum.
             m_iMaxShield = (int)(m_TacAttributes.ShieldMax);
-            if (m_iShield > m_iMaxShield)
+            if (m_fShield > m_iMaxShield)
             {
-                m_iShield = m_iMaxShield;
+                m_fShield = m_iMaxShield;
             }
             m_fFireRate = m_TacAttributes.RateOfFire;
             m_iNumberOfTurrets = m_TacAttributes.Turrets;
