@@ -202,7 +202,7 @@ namespace PaperCraft.Tests
                 Assert.Equal(3, structures.Count);
                 foreach (Enemy structure in structures)
                 {
-                    Fields.Set(structure, "position", new Vector2(structure.Position.X, Fields.Get<int>(structure, "m_vEndPos")));
+                    Fields.Set(structure, "position", new Vector2(structure.Position.X, Fields.Get<int>(structure, "m_nEndPos")));
                     structure.Health = 2;
                 }
 
