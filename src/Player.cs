@@ -1465,7 +1465,7 @@ namespace PaperCraft
             }
             m_fFireRate = m_TacAttributes.RateOfFire;
             m_iNumberOfTurrets = m_TacAttributes.Turrets;
-            m_iMaxMissiles = (int)(m_TacAttributes.MissleCapacity);
+            m_iMaxMissiles = (int)(m_TacAttributes.MissileCapacity);
             // If we previously had more missiles than we should, set it to the max
             AvailableMissiles = (int)MathHelper.Min(AvailableMissiles, m_iMaxMissiles);
 

@@ -257,8 +257,8 @@ namespace PaperCraft
             profile.Attributes.ShieldHP = profile.Attributes.ShieldMax * currentShieldPercentage;
 
             //Next take our attack percentage and calculate Missle Capacity, ROF, and Turrets
-            profile.Attributes.MissleCapacity = Tac_Triangle_Config.MisslesPerMW * profile.AttackPercent * totalMW + 1;
-            profile.Attributes.MissleCapacity = MathHelper.Max(0, profile.Attributes.MissleCapacity);
+            profile.Attributes.MissileCapacity = Tac_Triangle_Config.MissilesPerMW * profile.AttackPercent * totalMW + 1;
+            profile.Attributes.MissileCapacity = MathHelper.Max(0, profile.Attributes.MissileCapacity);
 
             // One turret plus one more per full TurretsPerMW of attack power; e.g. attack power of
             // 2.5 TurretsPerMW gives 3 turrets.
@@ -376,8 +376,8 @@ namespace PaperCraft
                     // colour follows the attack percent's.
                     DrawStat(spriteBatch, newShieldAmount.ToString(), Tac_Triangle_Config.ShieldHPCoordinates[playerIndex], GetStatStatusColor(profile.ShieldPercentDifference));
                     //Display the new number of Missles
-                    int missleDifference = (int)profile.Attributes.MissleCapacity - (int)profile.OriginalAttributes.MissleCapacity;
-                    DrawStat(spriteBatch, ((int)profile.Attributes.MissleCapacity).ToString(), Tac_Triangle_Config.MissilesCoordinates[playerIndex], GetStatStatusColor(missleDifference));
+                    int missileDifference = (int)profile.Attributes.MissileCapacity - (int)profile.OriginalAttributes.MissileCapacity;
+                    DrawStat(spriteBatch, ((int)profile.Attributes.MissileCapacity).ToString(), Tac_Triangle_Config.MissilesCoordinates[playerIndex], GetStatStatusColor(missileDifference));
                     //Display the new ROF and Turret Count Combined as seperate string
                     float RPS = 1 / profile.Attributes.RateOfFire;
                     DrawStat(spriteBatch, RPS.ToString("0.0") + ":" + profile.Attributes.Turrets.ToString("0"), Tac_Triangle_Config.ROFCoordinates[playerIndex], GetStatStatusColor(profile.AttackPercentDifference));

@@ -11,7 +11,7 @@ namespace PaperCraft
         /// Measured in kilowatts: GetImpulseMW returns megawatts.
         /// </summary>
         public float Impulse = 0;
-        public float MissleCapacity = 0;
+        public float MissileCapacity = 0;
         public float RateOfFire = 0;
         public int Turrets = 0;
         public float ShieldMax = 0;
@@ -42,7 +42,7 @@ namespace PaperCraft
                     Impulse = destination.Impulse;
                     ShieldMax = destination.ShieldMax;
                     ShieldHP = destination.ShieldHP;
-                    MissleCapacity = destination.MissleCapacity;
+                    MissileCapacity = destination.MissileCapacity;
                     RateOfFire = destination.RateOfFire;
                     Turrets = destination.Turrets;
 
@@ -54,7 +54,7 @@ namespace PaperCraft
                         Impulse = destination.Impulse;
                         ShieldMax = destination.ShieldMax;
                         ShieldHP = destination.ShieldHP;
-                        MissleCapacity = destination.MissleCapacity;
+                        MissileCapacity = destination.MissileCapacity;
                         RateOfFire = destination.RateOfFire;
                     Turrets = destination.Turrets;
                     SetToMax = true;
@@ -84,7 +84,7 @@ namespace PaperCraft
             TacTriangleAttributes p = (TacTriangleAttributes)obj;
 
             if (this.Impulse != p.Impulse ||
-                this.MissleCapacity != p.MissleCapacity)
+                this.MissileCapacity != p.MissileCapacity)
             {
                 return false;
             }

@@ -42,7 +42,7 @@ namespace PaperCraft
         /// Conversion rates from allocated megawatts to each stat.
         /// </summary>
         public static float ImpulsePerMW = 0.50f;
-        public static float MisslesPerMW = 0.02f;
+        public static float MissilesPerMW = 0.02f;
         public static float ROFPerMW = 0.002f;
         public static float ShieldPerMW = 0.06f;
         public static int TurretsPerMW = 125;
