@@ -5,7 +5,7 @@ namespace PaperCraft
         /// <summary>
         /// The name is spelled "Eneemy" and must be referenced that way.
         /// </summary>
-        public const float EneemyMissileSpeed = 100f;
+        public const float EnemyMissileSpeed = 100f;
         public const float PlayerMissileSpeed = 600f;
         public const string Texture = "Bullets/Missile";
         /// <summary>

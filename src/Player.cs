@@ -76,7 +76,7 @@ namespace PaperCraft
         // How long till the shield restarts
         private float m_nRechargeSpeedNormal;
         private float m_nRechargeTimer;
-        private float m_nStablizeTimer;
+        private float m_nStabilizeTimer;
         private float m_nBulletSpeed;
         private int m_nBulletDamage;
 
@@ -1368,15 +1368,15 @@ namespace PaperCraft
                 m_bPlayerHit = false;
                 // Any hit holds shield recharge off for 2 seconds, counted from the most recent
                 // hit.
-                m_nStablizeTimer = Player_Config.StabilizeTime; 
+                m_nStabilizeTimer = Player_Config.StabilizeTime; 
             }
             else
             {
                 // tick down the timer for shield
-                m_nStablizeTimer -= dtime;
-                if (m_nStablizeTimer < 0)
+                m_nStabilizeTimer -= dtime;
+                if (m_nStabilizeTimer < 0)
                 {
-                    m_nStablizeTimer = 0;
+                    m_nStabilizeTimer = 0;
                 }
 
             }
@@ -1398,7 +1398,7 @@ namespace PaperCraft
 
             // we are ready to recharge
             Recharging = false;
-            if (m_nStablizeTimer == 0)
+            if (m_nStabilizeTimer == 0)
             {
                 if (m_fShield < m_iMaxShield)
                 {

@@ -323,7 +323,7 @@ namespace PaperCraft
             hudFont = m_Content.Load<SpriteFont>(Store_Config.Font);
             titleFont = m_Content.Load<SpriteFont>(Store_Config.detailTitleFont);
             costFont = m_Content.Load<SpriteFont>(Store_Config.detailCostFont);
-            descriptionFont = m_Content.Load<SpriteFont>(Store_Config.detailDecriptionFont);
+            descriptionFont = m_Content.Load<SpriteFont>(Store_Config.detailDescriptionFont);
             detailsFont = m_Content.Load<SpriteFont>(Store_Config.detailValuesFont);
 
 

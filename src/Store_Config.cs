@@ -267,7 +267,7 @@ namespace PaperCraft
         public static int detailCostTextX = 180;
         public static int detailCostTextY = 79;
 
-        public static string detailDecriptionFont = "Fonts/StoreDetailDescription";
+        public static string detailDescriptionFont = "Fonts/StoreDetailDescription";
         public static int detailDescriptionTextX = 176;
         public static int detailDescriptionTextY = 106;
 

@@ -54,7 +54,7 @@ namespace PaperCraft
 
 
         // measurements for boxes
-        public static int BoxWdith = 118;
+        public static int BoxWidth = 118;
         public static int BoxHeight = 43;
 
         // color constants        
