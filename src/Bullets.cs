@@ -168,7 +168,7 @@ namespace PaperCraft
 
                     // asin(|dy| / distance) gives the acute angle from horizontal, from 0 to pi/2.
                     // For a target 3 right and 4 down, this is asin(4/5), about 53.13 degrees.
-                    double nAdjecent = Math.Sqrt(Math.Pow(m_vMidPos.X - mouse.X, 2) + Math.Pow(m_vMidPos.Y - mouse.Y, 2));
+                    double nAdjacent = Math.Sqrt(Math.Pow(m_vMidPos.X - mouse.X, 2) + Math.Pow(m_vMidPos.Y - mouse.Y, 2));
                     double nHypotenuse = Math.Sqrt(Math.Pow(player.X - mouse.X, 2) + Math.Pow(player.Y - mouse.Y, 2));
                     
                     // If the shooter and target coincide, the angle is 0 and the shot goes
@@ -176,7 +176,7 @@ namespace PaperCraft
                     if(nHypotenuse == 0)
                         angleBetweenPlayer = 0;
                     else
-                        angleBetweenPlayer = Math.Asin(nAdjecent / nHypotenuse);
+                        angleBetweenPlayer = Math.Asin(nAdjacent / nHypotenuse);
 
                     // Convert radians to degrees directly
                     m_nBulletAngle = (float)(angleBetweenPlayer * 180 / Math.PI);

@@ -308,7 +308,7 @@ namespace PaperCraft
                 }
             }
 
-            int couter = 0;
+            int battleshipCount = 0;
             int enemyCount = 0;
             for (int i = 0; i < m_lEnemyQueue.Count; i++)
             {
@@ -316,7 +316,7 @@ namespace PaperCraft
                 temp.Time -= elapsed;
                 if (temp.enemyType == EnemyType.BATTLESHIP && temp.Time <= 0)
                 {
-                    couter++;
+                    battleshipCount++;
                 }
             }
 
@@ -343,9 +343,9 @@ namespace PaperCraft
                             }
                         case EnemyType.BATTLESHIP:
                             {
-                                if (enemyCount < couter)
+                                if (enemyCount < battleshipCount)
                                 {
-                                    if (enemyCount + 2 <= couter)
+                                    if (enemyCount + 2 <= battleshipCount)
                                     {
                                         Vector2 dimensions = Vector2.Zero;
                                         dimensions.X = m_tShip_Battleship.Width;
@@ -494,7 +494,7 @@ namespace PaperCraft
             // The first pass only counts down the timers and counts due battleships. The second
             // pass spawns. Doing the count first gives the pairing logic the full number of due
             // battleships before any entry is removed.
-            int couter = 0;
+            int battleshipCount = 0;
             int enemyCount = 0;
             for (int i = 0; i < m_lEnemyQueue.Count; i++)
             {
@@ -502,7 +502,7 @@ namespace PaperCraft
                 temp.Time -= elapsed;
                 if (temp.enemyType == EnemyType.BATTLESHIP && temp.Time <= 0)
                 {
-                    couter++;
+                    battleshipCount++;
                 }
             }
 
@@ -529,16 +529,16 @@ namespace PaperCraft
                             }
                         case EnemyType.BATTLESHIP:
                             {
-                                // Paired spawning: couter counts the battleship entries that are
+                                // Paired spawning: battleshipCount counts the battleship entries that are
                                 // due this frame. While at least two remain unspawned, one entry
-                                // spawns two linked ships. Once enemyCount reaches couter, any
+                                // spawns two linked ships. Once enemyCount reaches battleshipCount, any
                                 // further due battleship entry is dropped without spawning.
                                 // Example: with 2 due, the first entry spawns a pair (enemyCount =
                                 // 2) and the second is removed, so two entries still give exactly
                                 // two ships. With 3 due, you get a pair and then a single.
-                                if (enemyCount < couter)
+                                if (enemyCount < battleshipCount)
                                 {
-                                    if (enemyCount + 2 <= couter)
+                                    if (enemyCount + 2 <= battleshipCount)
                                     {
                                         Vector2 dimensions = Vector2.Zero;
                                         dimensions.X = m_tShip_Battleship.Width;

@@ -13,7 +13,7 @@ namespace PaperCraft
         /// <summary>
         /// The parameter is ignored; it gives an empty score with one player and ID -1.
         /// </summary>
-        public PlayerScore(int crap)
+        public PlayerScore(int unused)
         {
             this.Name = "";
             this.Score = 0;

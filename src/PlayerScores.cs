@@ -15,7 +15,7 @@ namespace PaperCraft
         /// <summary>
         /// The parameter is ignored; structs cannot have a parameterless constructor in C#.
         /// </summary>
-        public PlayerScores(int crap)
+        public PlayerScores(int unused)
         {
             // Four slots per score entry, so every array is ScoreCount times 4 long.
             this.Name = new String[HighScores.ScoreCount * 4];
