@@ -360,7 +360,7 @@ namespace PaperCraft {
         /// <summary>
         /// Unlike EndOfLevel, player bullets survive here and players are not reset.
         /// </summary>
-        public void EndOfLevel2() {
+        public void EndOfBossBattle() {
             m_Audio.PlayLoopingSound(audioType.PLAYER_MISSILEFLYING, 0);
             m_Audio.PlayLoopingSound(audioType.PLAYER_SKILL_BIG_BEAM_WEAPON, 0);
             m_Bullets.EnemyBullets.Clear();

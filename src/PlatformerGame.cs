@@ -1314,7 +1314,7 @@ namespace PaperCraft
                     m_Enemy.Update(gameTime);
 
                     if (level.Phase.m_bEndOfLevel)
-                        level.EndOfLevel2();
+                        level.EndOfBossBattle();
 
                     if (m_Map.EndOfLevel)
                     {
@@ -2016,7 +2016,7 @@ namespace PaperCraft
                             foreach (Player player in m_Players.PlayerList)
                             {
                                 if(player.UseTac)
-                                player.UpdateTacTriangleInput2(gameTime);
+                                player.UpdateMiniTacTriangleInput(gameTime);
                             }
                         }
                     }

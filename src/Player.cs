@@ -1233,10 +1233,10 @@ namespace PaperCraft
         }
 
         /// <summary>
-        /// Updates the Joystick movement for the Tactical Triangle.
+        /// Updates the right-stick movement for the mini Tactical Triangle.
         /// </summary>
         /// <param name="gameTime">Gameplay time.</param>
-        public void UpdateTacTriangleInput2(GameTime gameTime)
+        public void UpdateMiniTacTriangleInput(GameTime gameTime)
         {
             GamePadState gamePadState = GamePad.GetState(Index);
 
