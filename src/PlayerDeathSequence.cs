@@ -455,11 +455,11 @@ namespace PaperCraft
             m_Audio.PlaySound(audioType.UI_MENU_DOWN);
         }
 
-        private void SpawnButtons(Player player, int num)
+        private void SpawnButtons(Player player, int index)
         {
             // Icons use the height of the combined sheet for both dimensions.
             Vector2 dimensions = new Vector2(m_tAll.Height, m_tAll.Height);
-            for (int i = 0; i < m_SpawnNumber[num]; i++)
+            for (int i = 0; i < m_SpawnNumber[index]; i++)
             {
                 Animation a = new Animation(m_tAll, 0.3f, true);
                 // All icons start at the player's PrimaryCD centre and spread out by their random
